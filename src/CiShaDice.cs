@@ -1,0 +1,34 @@
+using UnityEngine;
+
+/// <summary>
+/// After a merge, changes a random dice on the opposing side.
+/// </summary>
+public class CiShaDice : DiceUnitBase
+{
+    public override void MergeEffect(DiceUnitBase press, DiceUnitBase other)
+    {
+        base.MergeEffect(press, other);
+        PlayerCTRL faceDice = FightMng.Instance.GetFaceDice(PlayerCTRL);
+        // Throws an error if the opponent has no dice, because Range(0,0) returns 0.
+        int ran = Random.Range(0, faceDice.AllDiceUnit.Count);
+        DiceUnitBase randomDice = faceDice.AllDiceUnit[ran];
+
+        // In ProgressNum mode it lowers the target's grade, removing the dice at grade 1. In other
+        // modes it raises the grade, up to a cap of 7.
+        if (GameInfo.pattern == EFightPattern.ProgressNum) {
+            if (randomDice.Property.grade == 1) {
+                randomDice.DestroySelf();
+            }
+            else {
+                randomDice.SetGrade(randomDice.Property.grade - 1);
+            }
+        }
+        else {
+            if(randomDice.Property.grade == 7) {
+                return;
+            }
+            randomDice.SetGrade(randomDice.Property.grade + 1);
+        }
+
+    }
+}

@@ -1,0 +1,38 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class LianNuDice : DiceUnitBase
+{
+    /// <summary>
+    /// Sorts the passed list in place by path progress, ascending; the comparer never returns 0,
+    /// even for equal values.
+    /// </summary>
+    public Vector3 SelectMonster(List<MonsterBase> monsterBases)
+    {
+        monsterBases.Sort((a, b) =>
+        {
+            return a.PathProgress > b.PathProgress ? 1 : -1;
+        });
+
+        // Needs at least three monsters; with two or fewer it returns zero.
+        if (monsterBases.Count > 2)
+        {
+            Vector3 dir = monsterBases[1].transform.position - transform.position;
+            dir.z = transform.position.z;
+            return dir;
+        }
+        return Vector3.zero;
+    }
+    protected override void StartATK()
+    {
+        var tem = PlayerCTRL.GetCanAttackMonster();
+        var dir = m_SelectMonster.SelectMonster(tem, transform.position);
+        CreateBullet(dir);
+        // The second shot reuses the first target's direction; the computed direction is used only
+        // as a non-zero check.
+        if (SelectMonster(PlayerCTRL.GetCanAttackMonster()) != Vector3.zero)
+        {
+            CreateBullet(dir);
+        }
+    }
+}

@@ -1,0 +1,26 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class OpenWindow : MonoBehaviour
+{
+    public Button btn;
+    public GameObject prefabObj;
+    public bool IsSceneObj;
+    public bool isShow=true;
+    void Start()
+    {
+        btn.onClick.AddListener(OnClickBtn);
+    }
+
+    void OnClickBtn()
+    {
+        if (IsSceneObj)
+        {
+            prefabObj.SetActive(isShow);
+        }
+        else
+        {
+            var one= Instantiate(prefabObj,GameObject.Find("Canvas").transform);
+        }
+    }
+}

@@ -1,0 +1,48 @@
+public class PlayerAccountInfo
+{
+    /// <summary>
+    /// 账户
+    /// </summary>
+    public string account = "10000000000";
+    public int gold;
+    public int diamond;
+    public string nickname;
+    public void RefreshBaseInfo()
+    {
+        NetworkRequest<BasicsInfo> networkRequest = new NetworkRequest<BasicsInfo>("userapp/v1.User/getBasicInfo", BackBasicsInfo, false);
+        NetworkMng.Instance.AddPOSTRequest<BasicsInfo>(networkRequest, this);
+    }
+    /// <summary>
+    /// These overloads set values locally, with no server call, and notify listeners.
+    /// </summary>
+    public void RefreshBaseInfo(int glod)
+    {
+        gold = glod;
+        EventCenter.Broadcast(EventDefine.GetNumChange);
+    }
+    public void RefreshBaseInfo(int glod, int diamond)
+    {
+        gold = glod;
+        this.diamond = diamond;
+        EventCenter.Broadcast(EventDefine.GetNumChange);
+    }
+    private void BackBasicsInfo(BasicsInfo arg1, int arg2, string arg3)
+    {
+        if (NetworkMng.CodeAnalysis(arg2, arg3))
+        {
+            // Writes to the shared GameInfo.accountInfo, not to this instance.
+            GameInfo.accountInfo.gold = arg1.gold;
+            GameInfo.accountInfo.diamond = arg1.diamond;
+        }
+        // Broadcasts even when the request fails, so listeners redraw with the old values.
+        EventCenter.Broadcast(EventDefine.GetNumChange);
+    }
+    /// <summary>
+    /// 用户的基础信息
+    /// </summary>
+    private class BasicsInfo
+    {
+        public int gold;
+        public int diamond;
+    }
+}

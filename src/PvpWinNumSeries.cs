@@ -1,0 +1,24 @@
+using System;
+using UnityEngine;
+using Object = System.Object;
+
+
+public class PvpWinNumSeries : TaskSeries
+{
+    public override void Init()
+    {
+        EventCenter.AddListener<bool>((int)EGameEventID.PVPEnd,PvpWin);
+        type = typeof(PveWinNumTask);
+    }
+
+    /// <summary>
+    /// Counts only wins.
+    /// </summary>
+    private void PvpWin(bool obj)
+    {
+        if (obj)
+        {
+            PlayerPrefsValue.AddToDayWinNum();
+        }
+    }
+}

@@ -1,0 +1,43 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+
+public class ShengGungBullet : ScopeBullet
+{
+    public bool IsFanWei;
+
+    protected override void OnStrikeMonster(RaycastHit2D hint)
+    {
+        // Without IsFanWei, scope is 0 and base.OnStrikeMonster is skipped. With it, scope is set
+        // to 2 before base runs.
+        if (!IsFanWei)
+        {
+            scope = 0;
+        }
+        else
+        {
+            scope = 2;
+            base.OnStrikeMonster(hint);
+        }
+    }
+
+    protected override void ATKTargetMonster(MonsterBase monster)
+    {
+        List<MonsterBase> monsters = monster.MonsterCTRL.GetScopeMonster(monster, scope);
+        //计算伤害值
+        HarmInof atk = stats.FinalDamageCalculation(monster);
+        monster.CutDownHP(atk.atk, atk);
+        foreach (var item in monsters)
+        {
+            if (item != monster)
+            {
+                    // Splash damage is skill[0] plus FinalATKSpeed, each truncated separately, so
+                    // 10.9 and 2.5 give 12.
+                    item.CutDownHP((int) stats.skill[0] + (int) stats.FinalATKSpeed);
+
+            }
+        }
+    }
+
+
+}

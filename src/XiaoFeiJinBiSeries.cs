@@ -1,0 +1,24 @@
+using System;
+using UnityEngine;
+using Object = System.Object;
+
+public class XiaoFeiJinBiSeries : TaskSeries
+{
+    public override void Init()
+    {
+        EventCenter.AddListener<int>((int)EGameEventID.GameEventPlaryGoldChange,Diamond);
+        type =typeof(JingBiXiaoFeiTask);
+    }
+
+    /// <summary>
+    /// Only gold decreases are recorded; the amount is passed as is.
+    /// </summary>
+    private void Diamond(int obj)
+    {
+        if (obj<0)
+        {
+            PlayerPrefsValue.AddTodayGoldNum(obj);
+        }
+
+    }
+}

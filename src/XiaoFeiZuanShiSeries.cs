@@ -1,0 +1,25 @@
+using System;
+using UnityEngine;
+using Object = System.Object;
+
+
+public class XiaoFeiZuanShiSeries : TaskSeries
+{
+    public override void Init()
+    {
+        EventCenter.AddListener<int>((int)EGameEventID.GameEventPlaryDiamondChange,Diamond);
+        type =typeof(ZuanShiXiaoFeiTask);
+    }
+
+    /// <summary>
+    /// Only decreases (spending) are recorded; the negative amount is passed through as is.
+    /// </summary>
+    private void Diamond(int obj)
+    {
+        if (obj<0)
+        {
+            PlayerPrefsValue.AddTodayZuanShiNum(obj);
+        }
+
+    }
+}
