@@ -34,6 +34,9 @@ public class BaoXiangKaiQI : MonoBehaviour
     public void HideBox()
     {
         isCan = false;
+        StopAllCoroutines();
+        info = null;
+        timeTxt.gameObject.SetActive(false);
         getClick.SetActive(false);
         clickUnlock.SetActive(false);
         BoxImg.gameObject.SetActive(false);
@@ -42,7 +45,13 @@ public class BaoXiangKaiQI : MonoBehaviour
     public void ShowBox(FightPanl.BoxBackInfo info )
     {
         this.info = info;
-        CanGet();
+        StartCoroutine(DaoJiShi(info));
+    }
+
+    // A countdown stopped by hiding the lobby goes on when it shows again.
+    private void OnEnable()
+    {
+        if (info != null) StartCoroutine(DaoJiShi(info));
     }
 
     private void OnOpenBox()
@@ -69,6 +78,7 @@ public class BaoXiangKaiQI : MonoBehaviour
         TreasureBox treasure = TreasureBoxMng.GetTreasureBox(info.quality_id);
         BoxImg.image.sprite = Resources.Load<Sprite>("宝箱/" + treasure.treasure_chest_icon);
         BoxImg.gameObject.SetActive(true);
+        BoxImg.interactable = false;
         isCan = false;
         while (true)
         {

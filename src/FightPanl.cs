@@ -159,8 +159,9 @@ public class FightPanl : MonoBehaviour
 
             DiceTeamImg[i].sprite = info.GetDiceSprite();
             DiceTeaGradeTxt[i].text = "等级" + info.goldGrade.ToString();
-            // Listeners pile up on every OnEnable, so one click opens the details once for each
-            // enable.
+            // Cleared first, so one click opens the details once however often the panel is
+            // enabled.
+            DiceTeamBtn[i].onClick.RemoveAllListeners();
             DiceTeamBtn[i].onClick.AddListener(() => { popDiceDetails.OpenPanl(info.id); });
         }
     }

@@ -21,7 +21,7 @@ public class JingGuBuff : BuffMonsterBase
 		if (UnityEngine.Random.Range(0f, 1f) < skill[0])
 		{
 			// Subtracting the full base speed halts the monster for skill[1] seconds.
-			var valueBuffInfo = new ValueBuffInfo(EValueType.Speed,-monsterBase.baseSpeed, skill[1], this);
+			var valueBuffInfo = new ValueBuffInfo(EValueType.Speed,-monsterBase.baseSpeed, skill[1], this, EBuffExclusionType.coexist);
 			monsterBase.ValueBuff.AddValueBuff(valueBuffInfo);
 			buffObject = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("子弹/生成物/禁锢Buff"));
 

@@ -271,7 +271,7 @@ public abstract class MonsterBase : PoolElement
     /// </summary>
     /// <param name="atk">扣除血量</param>
     /// <returns>剩余血量</returns>
-    public virtual int CutDownHP(int atk, HarmInof info)
+    public virtual int CutDownHP(int atk, HarmInof info = null)
     {
         if (isDie)
         {

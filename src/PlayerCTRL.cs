@@ -19,7 +19,11 @@ public class PlayerCTRL
     public int SP
     {
         get => m_SP;
-        set => m_SP = value;
+        set
+        {
+            m_SP = value;
+            EventCenter.Broadcast(EventCenter.EventKey.OnDiceLevelUpdate);
+        }
     }
 
     /// <summary>
@@ -114,7 +118,7 @@ public class PlayerCTRL
         if (IsCanCreateDice() )
         {
             CreateRandomPosDiceUnit(1);
-            m_SP += m_DicePrice;
+            m_SP -= m_DicePrice;
             m_DicePrice += 10;
         }
     }
@@ -124,7 +128,7 @@ public class PlayerCTRL
         if (IsCanCreateDice())
         {
             CreateTargetPosgradeDiceUnit(1, t,GameInfo.DiceTeam[0]);
-            m_SP += m_DicePrice;
+            m_SP -= m_DicePrice;
             m_DicePrice += 10;
         }
         
@@ -184,7 +188,7 @@ public class PlayerCTRL
 
     public bool IsCanCreateDice()
     {
-        return true;
+        return m_SP >= m_DicePrice && DiceGrids.Count > 0;
     }
 
     public DiceInfo RangeDice()
@@ -237,6 +241,7 @@ public class PlayerCTRL
     public void AddSp(int sp)
     {
         m_SP += sp;
+        EventCenter.Broadcast(EventCenter.EventKey.OnDiceLevelUpdate);
     }
 
     /// <summary>
@@ -257,7 +262,7 @@ public class PlayerCTRL
         
         if (m_SP >= sp)
         {
-            m_SP += sp;
+            m_SP -= sp;
             m_IDAmdSPGrade[id] = grade;
             foreach (var t in m_AllDiceUnit)
             {
@@ -268,6 +273,7 @@ public class PlayerCTRL
             }
             // Broadcast after all dice are updated, so listeners see the new grade.
             EventCenter.Broadcast((int)EventType.UpgrateSpEnd);
+            EventCenter.Broadcast(EventCenter.EventKey.OnDiceLevelUpdate);
             return true;
         }
         return false;

@@ -324,7 +324,7 @@ public class PopDiceDetails : MonoBehaviour
     private void UpDataDiceInfo()
     {
         int block_id = GameInfo.cacheData.GetBlock_id(id);
-        NetworkRequest<SingleDiceInfo> request = new NetworkRequest<SingleDiceInfo>("userapp/v1.User_block/getUserBlockOnes", BackData,isShowWaitBox:false);
+        NetworkRequest<SingleDiceInfo> request = new NetworkRequest<SingleDiceInfo>("userapp/v1.User_block/getUserBlockOnes", BackData,isDebug:false);
         request.AddKeyValue("block_id", block_id);
         NetworkMng.Instance.AddPOSTRequest(request, this);
     }

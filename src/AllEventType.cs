@@ -1,0 +1,7 @@
+/// <summary>
+/// OnExitGame is EventType.EndGame (1003).
+/// </summary>
+public enum AllEventType
+{
+    OnExitGame = (int)EventType.EndGame,
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// 显示类型 of a buff's effect.
+/// </summary>
+public enum EBuffShowType
+{
+    none,
+    takeTurns,
+    perpetual,
+}

@@ -1,0 +1,38 @@
+// Stand-in for UnityEngine.LayerMask (Unity engine, not available here). Only Unity's built-in layer names exist.
+namespace UnityEngine
+{
+    public struct LayerMask
+    {
+        static readonly string[] Names = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI" };
+
+        int m_Mask;
+
+        public int value { get { return m_Mask; } set { m_Mask = value; } }
+
+        public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
+        public static implicit operator LayerMask(int intVal) { return new LayerMask { m_Mask = intVal }; }
+
+        public static int NameToLayer(string layerName)
+        {
+            for (int i = 0; i < Names.Length; i++)
+                if (Names[i] != null && Names[i] == layerName) return i;
+            return -1;
+        }
+
+        public static string LayerToName(int layer)
+        {
+            return layer >= 0 && layer < Names.Length && Names[layer] != null ? Names[layer] : "";
+        }
+
+        public static int GetMask(params string[] layerNames)
+        {
+            int mask = 0;
+            foreach (string n in layerNames)
+            {
+                int l = NameToLayer(n);
+                if (l >= 0) mask |= 1 << l;
+            }
+            return mask;
+        }
+    }
+}

@@ -1,0 +1,142 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+
+/// <summary>
+/// One run of the game as a test plays it: a fresh server stand-in on a free loopback port, a fresh save
+/// folder, the game's statics as a new play would have them, and the player on the named scene.
+/// </summary>
+public sealed class GameRun : IDisposable
+{
+    public static readonly string Root = FindRoot();
+    public readonly string SaveDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+    public Player Player;
+    Process server;
+    public int Port;
+
+    public GameRun(bool withServer = true)
+    {
+        Directory.CreateDirectory(SaveDir);
+        Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", SaveDir);
+        Environment.SetEnvironmentVariable("GAME_STREAMING_PATH", Path.Combine(SaveDir, "streaming"));
+        Environment.SetEnvironmentVariable("GAME_PROXY", null);
+        if (withServer) StartServer();
+    }
+
+    public void StartServer()
+    {
+        Port = FreePort();
+        var dir = Path.Combine(Root, "stubs", "GameServer");
+        var dll = Directory.GetFiles(Path.Combine(dir, "bin"), "GameServer.dll", SearchOption.AllDirectories).First();
+        var info = new ProcessStartInfo("dotnet", $"\"{dll}\" --urls http://127.0.0.1:{Port}")
+        {
+            WorkingDirectory = dir,
+            RedirectStandardOutput = true,
+            RedirectStandardError = true,
+        };
+        info.Environment["GAME_SERVER_SEED"] = "7";
+        server = Process.Start(info);
+        server.OutputDataReceived += (s, e) => { };
+        server.ErrorDataReceived += (s, e) => { };
+        server.BeginOutputReadLine();
+        server.BeginErrorReadLine();
+        for (int i = 0; i < 100; i++)
+        {
+            try
+            {
+                using (var client = new TcpClient("127.0.0.1", Port)) break;
+            }
+            catch (SocketException)
+            {
+                Thread.Sleep(100);
+            }
+        }
+        Environment.SetEnvironmentVariable("GAME_PROXY", "http://127.0.0.1:" + Port);
+    }
+
+    public void StopServer()
+    {
+        if (server == null) return;
+        try { server.Kill(true); } catch (InvalidOperationException) { }
+        server.WaitForExit();
+        server = null;
+        Environment.SetEnvironmentVariable("GAME_PROXY", null);
+    }
+
+    /// <summary>Starts the game on a scene (the first scene when null), as pressing play would.</summary>
+    public Player Start(string scene = null, int seed = 1)
+    {
+        Player?.Close();
+        ResetStatics(typeof(GameInfo).Assembly);
+        Player = new Player(scene, echo: false);
+        UnityEngine.Random.InitState(seed);
+        return Player;
+    }
+
+    public bool Printed(string part) => Player.Lines.ToArray().Any(l => l.Contains(part));
+
+    /// <summary>A new play starts with the scripts' static fields as they are declared (Unity reloads the domain):
+    /// every static field is cleared, then each type's static initializer runs again, those that read another
+    /// type's statics after it.</summary>
+    static bool initialized;
+
+    static unsafe void ResetStatics(Assembly game)
+    {
+        var types = game.GetTypes().Where(t => !t.ContainsGenericParameters).ToList();
+        if (!initialized)
+        {
+            // each type once as the runtime does it, before any is cleared
+            foreach (var type in types)
+                try { System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(type.TypeHandle); }
+                catch (TypeInitializationException) { }
+            initialized = true;
+            return;
+        }
+        foreach (var type in types)
+            foreach (var field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                if (!field.IsLiteral && !field.IsInitOnly)
+                    field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
+        var pending = types.Where(t => t.TypeInitializer != null).ToList();
+        for (int pass = 0; pass < 4 && pending.Count > 0; pass++)
+            pending = pending.Where(type =>
+            {
+                try
+                {
+                    ((delegate*<void>)type.TypeInitializer.MethodHandle.GetFunctionPointer())();
+                    return false;
+                }
+                catch (Exception)
+                {
+                    return true;
+                }
+            }).ToList();
+    }
+
+    static int FreePort()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        return port;
+    }
+
+    static string FindRoot()
+    {
+        var dir = new DirectoryInfo(AppContext.BaseDirectory);
+        while (!Directory.Exists(Path.Combine(dir.FullName, "stubs", "GameServer"))) dir = dir.Parent;
+        return dir.FullName;
+    }
+
+    public void Dispose()
+    {
+        Player?.Close();
+        StopServer();
+        try { Directory.Delete(SaveDir, true); } catch (IOException) { }
+    }
+}

@@ -1,0 +1,34 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class StartTests
+{
+    [Fact]
+    public void NewPlayerGetsGuestAccountAndReachesMainThenComesBackWithIt()
+    {
+        using var run = new GameRun();
+        run.Start();
+        Assert.True(run.Player.WaitFor(() => SceneManager.GetActiveScene().name == "Main", 10));
+        Assert.True(run.Printed("getUserBlock"));
+        Assert.NotEmpty(PlayerPrefs.GetString("玩家账号"));
+        Assert.NotNull(run.Player.Find("Canvas/主界面/战斗界面"));
+
+        run.Player.Lines.Clear();
+        run.Start();
+        Assert.True(run.Player.WaitFor(() => SceneManager.GetActiveScene().name == "Main", 10));
+        Assert.False(run.Printed("getAccount"));
+        Assert.True(run.Printed("checkAccount"));
+    }
+
+    [Fact]
+    public void WithoutTheServerThePopUpSaysNetworkError()
+    {
+        using var run = new GameRun(withServer: false);
+        run.Start();
+        run.Player.Wait(2);
+        Assert.Equal("启动", SceneManager.GetActiveScene().name);
+        Assert.Contains("网络错误", run.Player.Show("Canvas"));
+    }
+}
