@@ -13,7 +13,7 @@ public class BuildEditorCtrl:MonoBehaviour
 		builds = Resources.LoadAll<SpriteRenderer>("场景建筑物");
 		initImage = transform.Find("Scroll View/Viewport/Content/选择").GetComponent<Image>();
 
-		initBuildEditor= GameObject.Find("2D场景/建筑物集合/建筑物").GetComponent<BuildEditor>();
+		initBuildEditor= GameObject.Find("2D场景").transform.Find("建筑物集合/建筑物").GetComponent<BuildEditor>();
 		foreach (var item in builds)
 		{
 			AddBuild(item);

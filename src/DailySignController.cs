@@ -70,9 +70,12 @@ public class DailySignController : MonoBehaviour
         Debug.Log("day=" + item.day);
         var userSignInfo = DailySignProxy.Instance.userSignInfo;
         DailySignInfo signInfo = userSignInfo.sign[item.day - 1];
-        // A visible resign marker means a missed day; only type 1 (diamond cost) goes on to the
-        // request.
-        if (item.resignObj.activeSelf)
+        // A day already taken is not sent again.
+        if (signInfo.sign_state == 1)
+            return;
+        // A visible resign marker (cost or ad look) means a missed day; only type 1 (diamond cost)
+        // goes on to the request.
+        if (item.resignObj.activeSelf || item.resign2Obj.activeSelf)
         {
             if (userSignInfo.repairSign.type == 1)
             {

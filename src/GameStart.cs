@@ -30,7 +30,9 @@ public static class GameStart
         {
             Canvas();
             var panel = At("Canvas/登录面板", typeof(LoginPanl));
-            Hide(At(panel, "背景/手机登录"));
+            Hide(At(panel, "背景/登录"));
+            // 手机登录 stays shown: LoginPanl.Start finds 发送's Text, and GetComponentInChildren skips hidden objects
+            At(panel, "背景/手机登录/发送/Text", typeof(Text));
         });
         Prefabs.Register("UI/弹窗", popUp =>
         {

@@ -75,9 +75,8 @@ public class LoginWindow : MonoBehaviour
             PopPanl.Instance.OpenPanl("登录失败:" + arg3);
             return;
         }
-        // The account is stored DES-encrypted under a fixed key; anything reading "玩家账号" must
-        // decrypt with the same key.
-        PlayerPrefs.SetString("玩家账号", LoginPanl.EncryptDES(arg1.mobile, "75315945"));
+        // The account is stored DES-encrypted under the key LoginPanl and ExamineUpdatePanel read it with.
+        PlayerPrefs.SetString("玩家账号", LoginPanl.EncryptDES(arg1.mobile, "CHANGEME"));
         GameInfo.accountInfo.account = arg1.mobile;
         PopPanl.Instance.OpenPanl("登录成功", EnterMain, true);
     }

@@ -48,8 +48,9 @@ public class PopWindowFight : MonoBehaviour
         TeamTog[2].onValueChanged.AddListener((bool isOn) => { ChangeTeam(isOn, 2); });
 
         // Set after the listeners are attached so ChangeTeam runs and team 0 is applied at
-        // startup.
-        TeamTog[0].isOn = true;
+        // startup; a toggle already on fires nothing, so ChangeTeam is then called directly.
+        if (TeamTog[0].isOn) ChangeTeam(true, 0);
+        else TeamTog[0].isOn = true;
     }
     void ChangeTeam(bool isOn, int index)
     {

@@ -10,13 +10,16 @@ public class QianDaoPanl : MonoBehaviour
     QianDaoBtn[] qianDaoBtns;
     Image ShouCiFinal;
     Image XunHuanFinal;
-    void Start()
+    void Awake()
     {
         // Final reward images start black and are turned white once their condition is met.
         ShouCiFinal = transform.Find("签到面板/首次签到/签到按钮/最终奖励").GetComponent<Image>();
         XunHuanFinal = transform.Find("签到面板/循环签到/签到按钮/最终奖励").GetComponent<Image>();
         ShouCiFinal.color = Color.black;
         XunHuanFinal.color = Color.black;
+    }
+    void Start()
+    {
         // The automatic open on start skips showing if a claim was already made today.
         OpenPanl(true);
     }
@@ -102,6 +105,7 @@ public class QianDaoPanl : MonoBehaviour
         {
             qianDaoBtns[i].SetBtn(QianDaoBtn.EState.Wait, this);
         }
+        ShouCiJiangLi();
     }
 
     public void ClosePanl()

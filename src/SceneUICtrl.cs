@@ -89,7 +89,7 @@ public class SceneUICtrl : MonoBehaviour {
 	/// </summary>
 	private void CopySceneData() {
 		// Snapshots the level as last saved at nowSceneNum, not the unsaved edits on screen.
-		cacheSceneData = new SceneData(sceneList.sceneDatass[nowSceneNum]);
+		if (nowSceneNum < sceneList.sceneDatass.Length) cacheSceneData = new SceneData(sceneList.sceneDatass[nowSceneNum]);
 	}
 	/// <summary>
 	/// 粘贴关卡数据
@@ -100,10 +100,10 @@ public class SceneUICtrl : MonoBehaviour {
 		}
 	}
 	private void NewScene() {
-		// Length points one past the last level, which Save treats as append; the input then shows
-		// that raw index rather than index+1.
+		// Length points one past the last level, which Save treats as append; the input shows it
+		// one-based, as the level it becomes.
 		nowSceneNum = sceneList.sceneDatass.Length;
-		SceneNumInput.text = nowSceneNum.ToString();
+		SceneNumInput.text = (nowSceneNum + 1).ToString();
 		sceneEditor.NewScene();
 		wayCtrl.NewScene();
 		buildEditor.NewScene();

@@ -236,8 +236,10 @@ public class SelectDicePanl : MonoBehaviour
         TeamTog[0].onValueChanged.AddListener(delegate(bool isOn) { ChangeTeam(isOn, 0); } );
         TeamTog[1].onValueChanged.AddListener(delegate(bool isOn) { ChangeTeam(isOn, 1); } );
         TeamTog[2].onValueChanged.AddListener(delegate(bool isOn) { ChangeTeam(isOn, 2); } );
-        // Switching this on fires ChangeTeam(true, 0), loading team 0 on startup.
-        TeamTog[0].isOn = true;
+        // Switching this on fires ChangeTeam(true, 0), loading team 0 on startup; a toggle already
+        // on fires nothing, so ChangeTeam is then called directly.
+        if (TeamTog[0].isOn) ChangeTeam(true, 0);
+        else TeamTog[0].isOn = true;
     }
     /// <summary>
     /// 改变队伍

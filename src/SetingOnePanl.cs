@@ -33,6 +33,7 @@ public class SetingOnePanl : MonoBehaviour
     private void OpenQianDao()
     {
         QianDaoPanl.SetActive(true);
+        QianDaoPanl.GetComponent<QianDaoPanl>().OpenPanl();
         ClosePanl();
     }
 

@@ -22,7 +22,7 @@ public static class StartMain
         Prefabs.Register("UI/骰子格子", DiceCell);
         Prefabs.Register("UI/排行榜", Rank);
         Prefabs.Register("GameTask/GameTask", GameTask);
-        Prefabs.Register("DailySign/TreasureChestInfo", go => go.AddComponent<TreasureChestInfoController>());
+        Prefabs.Register("DailySign/TreasureChestInfo", ChestInfo);
         Prefabs.Register("DailySign/RewardTips", go => go.AddComponent<RewardTips>());
     }
 
@@ -61,7 +61,7 @@ public static class StartMain
         // 侧边菜单: 签到, 设置, 任务
         var side = At("Canvas/侧边菜单", typeof(SetingOnePanl));
         var sign = DailySign(Hide(At("Canvas/每日签到", typeof(DailySignController))));
-        side.GetComponent<SetingOnePanl>().QianDaoPanl = sign;
+        side.GetComponent<SetingOnePanl>().QianDaoPanl = QianDao(Hide(At("Canvas/签到板", typeof(QianDaoPanl))));
         Hide(At(side, "关闭")).GetComponent<Button>().onClick.AddListener(() => SetingOnePanl.Instance.ClosePanl());
         Hide(At(side, "面板"));
         C<Button>(main, "菜单").onClick.AddListener(() => SetingOnePanl.Instance.OpenPanl());
@@ -209,6 +209,41 @@ public static class StartMain
             item.takenTitleSprites = Art<Sprite>("签到/已领取", 2);
             item.willTakeTitleSprites = Art<Sprite>("签到/待领取", 2);
             item.takeTitleSprites = Art<Sprite>("签到/领取", 2);
+            // takeObj is the button, holding its title and the make-up looks; the chest icon is a button too
+            var take = At(item.gameObject, "takeObj");
+            item.takeBtn = take.GetComponent<Button>();
+            At(take, "takeTitleImage");
+            At(take, "resignObj/resignNumText");
+            At(take, "resign2Obj");
+            item.boxBtn = C<Button>(item.gameObject, "boxObj");
+        }
+        return go;
+    }
+
+    /// <summary>宝箱明细 (DailySign/TreasureChestInfo): 金币, 钻石与四档碎片的行, 行名如所写</summary>
+    static void ChestInfo(GameObject go)
+    {
+        go.AddComponent<TreasureChestInfoController>();
+        string[] rows = { "normal", "rare", "hero", "legend" };
+        string[] names = { "普通", "稀有", "史诗", "传说" };
+        for (int i = 0; i < rows.Length; i++)
+        {
+            C<Text>(go, "chestListObj/" + rows[i] + "Obj/" + rows[i] + "NameText").text = names[i];
+            At(go, "chestListObj/" + rows[i] + "Obj/" + rows[i] + "NumText");
+        }
+        At(go, "chestListObj/goldObj/goldNumText");
+        At(go, "chestListObj/diamondObj/diamondNumText");
+    }
+
+    /// <summary>签到板 (QianDaoPanl): 首次签到与循环签到, 各七个 QianDaoBtn 与最终奖励</summary>
+    static GameObject QianDao(GameObject go)
+    {
+        var panel = Hide(At(go, "签到面板"));
+        foreach (var board in new[] { "首次签到", "循环签到" })
+        {
+            Hide(At(panel, board));
+            Many<QianDaoBtn>(panel, board + "/签到按钮/第{0}天", 7);
+            At(panel, board + "/签到按钮/最终奖励", typeof(Image));
         }
         return go;
     }

@@ -13,14 +13,16 @@ using System.Threading;
 /// </summary>
 public sealed class GameRun : IDisposable
 {
-    public static readonly string Root = FindRoot();
+    public static readonly string Root = Environment.GetEnvironmentVariable("GAME_ROOT") ?? FindRoot();
     public readonly string SaveDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
     public Player Player;
     Process server;
     public int Port;
+    readonly string updateFile;
 
-    public GameRun(bool withServer = true)
+    public GameRun(bool withServer = true, string updateFile = null)
     {
+        this.updateFile = updateFile;
         Directory.CreateDirectory(SaveDir);
         Environment.SetEnvironmentVariable("GAME_PERSISTENT_PATH", SaveDir);
         Environment.SetEnvironmentVariable("GAME_STREAMING_PATH", Path.Combine(SaveDir, "streaming"));
@@ -40,6 +42,11 @@ public sealed class GameRun : IDisposable
             RedirectStandardError = true,
         };
         info.Environment["GAME_SERVER_SEED"] = "7";
+        if (updateFile != null)
+        {
+            info.Environment["GAME_UPDATE_FILE"] = Path.Combine(SaveDir, "update.txt");
+            File.WriteAllText(info.Environment["GAME_UPDATE_FILE"], updateFile);
+        }
         server = Process.Start(info);
         server.OutputDataReceived += (s, e) => { };
         server.ErrorDataReceived += (s, e) => { };

@@ -23,6 +23,20 @@ public class StartTests
     }
 
     [Fact]
+    public void ANewerVersionShowsBothVersionsAndSkipGoesToMain()
+    {
+        using var run = new GameRun(updateFile: "{\"url\":\"http://update.example/\",\"versions\":\"0.30\",\"enforce_versions\":\"0.24\",\"notice\":\"新版本\",\"diamond\":100}");
+        run.Start();
+        run.Player.Wait(2);
+        Assert.Equal("启动", SceneManager.GetActiveScene().name);
+        var panel = run.Player.Show("Canvas/更新面板/Panl");
+        Assert.Contains("0.24", panel);
+        Assert.Contains("0.30", panel);
+        run.Player.Click("Canvas/更新面板/Panl/跳过");
+        Assert.True(run.Player.WaitFor(() => SceneManager.GetActiveScene().name == "Main", 2));
+    }
+
+    [Fact]
     public void WithoutTheServerThePopUpSaysNetworkError()
     {
         using var run = new GameRun(withServer: false);

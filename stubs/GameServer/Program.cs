@@ -13,7 +13,8 @@ var json = new JsonSerializerOptions { IncludeFields = true, Encoder = JavaScrip
 var s = JsonSerializer.Deserialize<State>(File.ReadAllText(Path.Combine(dir, "state.json")), json);
 var rnd = int.TryParse(Environment.GetEnvironmentVariable("GAME_SERVER_SEED"), out var seed) ? new Random(seed) : new Random();
 var started = DateTime.UtcNow;
-var signStart = string.IsNullOrEmpty(s.sign.start) ? DateTime.Today : DateTime.Parse(s.sign.start, CultureInfo.InvariantCulture);
+// With no start date, today is the seeded day of the seven (so earlier unsigned days are missed ones).
+var signStart = string.IsNullOrEmpty(s.sign.start) ? DateTime.Today.AddDays(1 - Math.Max(1, s.sign.today)) : DateTime.Parse(s.sign.start, CultureInfo.InvariantCulture);
 var chests = ReadTable("宝箱明细") ?? ParseCsv(BuiltIn.Chests);
 var allDice = (ReadTable("骰子明细") ?? ParseCsv(BuiltIn.Dice))
     .Select(r => (id: int.Parse(r["id"]), rarity: int.Parse(r["rarity"]), name: r.GetValueOrDefault("name", ""))).ToList();
@@ -24,7 +25,7 @@ var builder = WebApplication.CreateBuilder(args);
 builder.Logging.AddFilter("Microsoft.AspNetCore", LogLevel.Warning);
 var app = builder.Build();
 
-app.MapGet("/update.txt", () => Results.Text(File.ReadAllText(Path.Combine(dir, "update.txt")), "text/plain; charset=utf-8"))
+app.MapGet("/update.txt", () => Results.Text(File.ReadAllText(Environment.GetEnvironmentVariable("GAME_UPDATE_FILE") ?? Path.Combine(dir, "update.txt")), "text/plain; charset=utf-8"))
     .RequireHost("update.example");
 app.MapGet("/userapp/v1.User/getAccount", () =>
 {
@@ -457,7 +458,7 @@ class Dice { public int id, level, fragments; }
 class Cost { public int gold, fragments; }
 class Chest { public int id, quality_id, count_down; }
 class Award { public int quality_id, pve_num, block_number, fragment_num, gold, diamond; }
-class Sign { public string start; public int type, repair_type, repair_cost; public int[] signed; public List<SignDay> days; }
+class Sign { public string start; public int today, type, repair_type, repair_cost; public int[] signed; public List<SignDay> days; }
 class SignDay { public int gold, diamonds, chest; }
 class DailyTask { public int id; public string name, txt; public int parameter, gold, diamond, experience, task_points, progress, is_receive; }
 class ScoreChest { public int is_receive, integral, box_id, quality_id; }
