@@ -82,7 +82,7 @@ public class Player
             case "type":
                 {
                     var go = FindPrefix(arg, out string text);
-                    go.GetComponents<InputField>().First().text = text;
+                    if (!StandInPointer.Type(go, text)) Print("no input field at " + go.name);
                     Frames(1);
                     break;
                 }

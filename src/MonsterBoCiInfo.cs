@@ -62,8 +62,8 @@ public class MonsterBoCiInfo : MonoBehaviour
     /// </summary>
     void DelEvn()
     {
-        // The last row is never deleted, so at least one row always remains.
-        if (this.transform.parent.childCount>1)
+        // The last row is never deleted (the hidden template 排 is a child too), so one row always remains.
+        if (this.transform.parent.childCount>2)
         {
             // Detached first so childCount and the sibling indices drop at once, before the
             // deferred Destroy.

@@ -111,7 +111,7 @@ public class NotGetDiceCell : MonoBehaviour
     {
         if (isOn)
         {
-            selectDicePanl.dicePop.OpenPanl(info.block_number);
+            followDiceMenu.OpenMenu(toggle, transform, DiceImg.sprite, info, selectDicePanl, info.is_have != 0);
         }
         else
         {

@@ -189,7 +189,7 @@ public class PopDiceDetails : MonoBehaviour
         // added twice.
         if (UI)
             return;
-        piecesProgress = GetComponentInChildren<PiecesProgress>();
+        piecesProgress = GetComponentInChildren<PiecesProgress>(true);
         UI = transform.Find("背景");
         DiceImg = UI.Find("上部UI/骰子Img").GetComponent<Image>();
         MaxCloseBtn = transform.Find("关闭").GetComponent<Button>();
@@ -373,7 +373,7 @@ public class PopDiceDetails : MonoBehaviour
         {
             GongJiLi.text =$"{dasics.GetATK(1)}";
         }
-        if (dasics.GetATK(1) == 0)
+        if (dasics.GetATKSpeed(1) == 0)
         {
             GongJiSuDu.text = "---";
         }
@@ -559,7 +559,7 @@ public class PopDiceDetails : MonoBehaviour
     /// </summary>
     private void OnDisable()
     {
-        Text text = SPTiSheng.GetComponentInChildren<Text>();
+        Text text = SPTiSheng.GetComponentInChildren<Text>(true);
         SpSet(false);
         text.text = "SP科技";
     }

@@ -6,6 +6,8 @@ public class ShopController : MonoBehaviour
     public LoopListView2 mLoopListView;
 
     private void Start() {
+        // The purchases check the diamonds held, which nothing else loads on entering Main.
+        GameInfo.accountInfo.RefreshBaseInfo();
         // Item count is read once here; later count changes need the list re-initialised.
         mLoopListView.InitListView(ShopProxy.Instance.GetItemCount(), OnGetItemByIndex, null);
     }

@@ -327,6 +327,7 @@ public class ShopProxy
                 {
                    BaoXiangPanl.Instance.Show(info);
                 }
+                RefreshSpecialGiftInfo();
             }
             //失败
             else

@@ -208,7 +208,12 @@ public static class StartFight
         var texts = new Text[6];
         for (int i = 0; i < texts.Length; i++) texts[i] = C<Text>(go, "背景/中部UI/点数提升/" + (i + 2) + "点/Text");
         go.GetComponent<PopDiceDetails>().gunTxt = texts;
+        // No dice panel in a fight: a hidden one stands in the field the engine would fill with a live one.
+        go.GetComponent<PopDiceDetails>().selectDicePanl = Hide(At(go, "骰子选择", typeof(SelectDicePanl))).GetComponent<SelectDicePanl>();
         At(go, "背景/底部UI/碎片进度", typeof(PiecesProgress));
+        // The two tab buttons' labels are their state (ShowPaoKou, SpBtnEvn, OnDisable).
+        C<Text>(go, "背景/上部UI/点数提升Btn/Text").text = "点数提升";
+        C<Text>(go, "背景/上部UI/SP科技Btn/Text").text = "SP科技";
         return go.GetComponent<PopDiceDetails>();
     }
 

@@ -23,7 +23,13 @@ public static class StartMain
         Prefabs.Register("UI/排行榜", Rank);
         Prefabs.Register("GameTask/GameTask", GameTask);
         Prefabs.Register("DailySign/TreasureChestInfo", ChestInfo);
-        Prefabs.Register("DailySign/RewardTips", go => go.AddComponent<RewardTips>());
+        Prefabs.Register("DailySign/RewardTips", go =>
+        {
+            go.AddComponent<RewardTips>();
+            At(go, "sureBtn");
+            At(go, "numText");
+            C<Text>(go, "titleText").text = "签到奖励";
+        });
     }
 
     static void BuildMain()
@@ -164,8 +170,8 @@ public static class StartMain
         var bg = Hide(At(go, "背景"));
         Hide(At(bg, "宝箱"));
         Hide(At(bg, "宝箱/宝箱/卡池"));
+        // 卡池行模板: 留在场景里并显示 (复制品上的 GetComponentInChildren<Text> 只找显示的物体)
         C<Text>(bg, "宝箱/宝箱/卡池/Scroll View/Viewport/Content/Image/Text");
-        Hide(At(bg, "宝箱/宝箱/卡池/Scroll View/Viewport/Content/Image", typeof(Image)));
         box.NumberTxt = new[]
         {
             C<Text>(bg, "宝箱/碎片/普通/数量"), C<Text>(bg, "宝箱/碎片/稀有/数量"),
@@ -215,6 +221,8 @@ public static class StartMain
             At(take, "takeTitleImage");
             At(take, "resignObj/resignNumText");
             At(take, "resign2Obj");
+            At(item.gameObject, "willTakeObj/willTakeTitleImage");
+            At(item.gameObject, "rightObj/takeIconImage");
             item.boxBtn = C<Button>(item.gameObject, "boxObj");
         }
         return go;
@@ -224,6 +232,8 @@ public static class StartMain
     static void ChestInfo(GameObject go)
     {
         go.AddComponent<TreasureChestInfoController>();
+        At(go, "closeBtn");
+        At(go, "sureBtn");
         string[] rows = { "normal", "rare", "hero", "legend" };
         string[] names = { "普通", "稀有", "史诗", "传说" };
         for (int i = 0; i < rows.Length; i++)

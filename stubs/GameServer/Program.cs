@@ -46,26 +46,32 @@ Call("User/mobileLogin", () =>
     return new { id = 1, name = s.nickname, s.mobile };
 });
 
-Call("User_block/getUserBlock", () => allDice.Select(d =>
+// getUserBlockOnes names its dice only in the body: after getUserBlock the tiles ask, one by one in its order, for
+// the owned dice, so the next calls answer those in turn; any other (the details pop-up) the dice an upgrade takes.
+var tiles = new Queue<Dice>();
+Call("User_block/getUserBlock", () =>
 {
-    var own = s.dice.Find(x => x.id == d.id);
-    return new { block_number = d.id, block_id = BlockId(d.id), is_have = own == null ? 0 : 1, level = own?.level ?? d.rarity * 2 - 1 };
-}));
+    tiles.Clear();
+    return allDice.Select(d =>
+    {
+        var own = s.dice.Find(x => x.id == d.id);
+        if (own != null)
+            tiles.Enqueue(own);
+        return new { block_number = d.id, block_id = BlockId(d.id), is_have = own == null ? 0 : 1, level = own?.level ?? d.rarity * 2 - 1 };
+    }).ToList();
+});
 Call("User_block/getUserBlockOnes", () =>
 {
-    var d = s.dice[0];
+    var d = tiles.Count > 0 ? tiles.Dequeue() : ToUpgrade();
     var c = CostOf(d);
     return new { block_id = BlockId(d.id), d.level, debris_num = d.fragments, upgrade_state = c == null ? 0 : 1, expend_gold = c?.gold ?? 0, expend_debris = c?.fragments ?? 0 };
 });
 Call("User_block/getBlockUpgrade", () =>
 {
-    var d = s.dice.Find(x => CostOf(x) is Cost c && c.gold <= s.gold && c.fragments <= x.fragments);
-    if (d == null)
-    {
-        var up = s.dice.Find(x => CostOf(x) != null);
-        return new Refuse(up == null ? "已满级" : CostOf(up).gold > s.gold ? "金币不足" : "碎片不足");
-    }
+    var d = ToUpgrade();
     var cost = CostOf(d);
+    if (cost == null || cost.gold > s.gold || cost.fragments > d.fragments)
+        return new Refuse(cost == null ? "已满级" : cost.gold > s.gold ? "金币不足" : "碎片不足");
     s.gold -= cost.gold;
     d.fragments -= cost.fragments;
     d.level++;
@@ -252,9 +258,16 @@ Call("Achievement_Task/receiveTaskReward", () =>
 });
 Call("Achievement_Task/addUserHurt", () => "ok");
 
-Call("Shop_manage/specialChestInfo", () => new
+Call("Shop_manage/specialChestInfo", () =>
 {
-    s.shop.special.name, s.shop.special.diamond, s.shop.special.quality_id, surplus_time = s.shop.special.taken == 1 ? 0 : Left(s.shop.special.surplus_time)
+    // A bought or ended gift gives way to the next one, on sale for a period.
+    var sp = s.shop.special;
+    if (sp.taken == 1 || Left(sp.surplus_time) == 0)
+    {
+        sp.taken = 0;
+        sp.surplus_time = Now() + sp.period;
+    }
+    return new { sp.name, sp.diamond, sp.quality_id, surplus_time = Left(sp.surplus_time) };
 });
 Call("Shop_manage/openSpecialChest", () =>
 {
@@ -334,6 +347,9 @@ void Call(string path, Func<object> handler)
 int Now() => (int)(DateTime.UtcNow - started).TotalSeconds;
 int Left(int at) => Math.Max(0, at - Now());
 int NewDays() => Math.Clamp((DateTime.Today - signStart).Days + 1, 1, 7);
+// The dice an upgrade takes: the first whose gold and fragments suffice, else the first with a next level.
+Dice ToUpgrade() => s.dice.Find(x => CostOf(x) is Cost c && c.gold <= s.gold && c.fragments <= x.fragments)
+    ?? s.dice.Find(x => CostOf(x) != null) ?? s.dice[0];
 int BlockId(int diceId) => allDice.FindIndex(d => d.id == diceId) + 1;
 // The upgrade cost table's row at the dice's level, in its rarity's columns; none from level 15 on.
 Cost CostOf(Dice d)
@@ -465,7 +481,7 @@ class ScoreChest { public int is_receive, integral, box_id, quality_id; }
 class Gift { public int gold, diamond, box_id, quality_id, is_gold, is_diamond, is_chest; }
 class Achievement { public int id; public string task, task_txt; public int parameter, big_series, series, gold, diamond, record, is_receive; }
 class Shop { public Special special; public FreeChests free_chests; public List<SixChest> six_chests; public FreeDiamond free_diamond; public List<GoldOffer> gold_offers; }
-class Special { public string name; public int diamond, quality_id, surplus_time, taken; }
+class Special { public string name; public int diamond, quality_id, surplus_time, period, taken; }
 class FreeChests { public int ordinary_num, rare_num, epic_num, ordinary, rare, epic; }
 class SixChest { public int id; public string name; public int consume_diamonds, quality_id; }
 class FreeDiamond { public int diamond, refresh_time_limit, surplus_time; }
