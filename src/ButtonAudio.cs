@@ -20,6 +20,6 @@ public class ButtonAudio : Button {
 	public override void OnPointerClick(PointerEventData eventData)
 	{
         base.OnPointerClick(eventData);
-        Source.Play();
+        if (PlayerPrefs.GetInt("音效") == 0) Source.Play();
 	}
 }

@@ -100,6 +100,21 @@ public static class ConfigMng
     }
 
     /// <summary>
+    /// 已有骰子: filled from the server's dice list where it arrives (getUserBlock), id and level of each owned one
+    /// </summary>
+    public static void SetOwnDice(DiceInfoForNetwork[] dices)
+    {
+        ownDiceInfos.Clear();
+        foreach (var item in dices)
+        {
+            if (item.is_have != 0)
+            {
+                ownDiceInfos[item.block_number] = new DiceConfigInfo { id = item.block_number, goldGrade = item.level };
+            }
+        }
+    }
+
+    /// <summary>
     /// 获取玩家名字
     /// </summary>
     /// <returns></returns>

@@ -1,12 +1,12 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public class DianJiBullet : GeneralBullet
+public class DianJiBullet : ReflectBullet
 {
     private MonsterBase tempMonster;
     private List<MonsterBase> monsterBases = new List<MonsterBase>();
 
-    protected virtual void ATKTargetMonster(MonsterBase TargetMonster)
+    protected override void ATKTargetMonster(MonsterBase TargetMonster)
     {
         tempMonster = TargetMonster;
         monsterBases.Clear();

@@ -88,10 +88,7 @@ public class EndlessFightMng : FightMng
 
         EventCenter.AddListener<MonsterBase>(EventCenter.EventKey.OnMonsterDie, OnMonsterDie); 
 
-        if (PlayerPrefs.GetInt("初次") == 1)
-        {
-            StartGame();
-        }
+        StartGame();
     }
     /// <summary>
     /// 获取接下来的Boss的信息并显示预览
@@ -217,7 +214,7 @@ public class EndlessFightMng : FightMng
 
         if(boci%5 == 0)
         {
-            BossCreate(GetHP(boCi, montersNum) * 10, 20, 10, cacheBossInfo);
+            BossCreate(GetHP(boci, montersNum) * 10, 20, 10, cacheBossInfo);
             BossPreview();
         }
     }
@@ -262,6 +259,8 @@ public class EndlessFightMng : FightMng
                 // 过一轮刷一次新的
                 BoCiPanl.SetActive(true);
                 BoCiTxt.text = "第" + boCi + "回合";
+                OnBoutStart(boCi);
+                UIUpDate(boCi);
                 yield return new WaitForSeconds(3);// 给玩家预留时间
                 BoCiPanl.SetActive(false);
                 StartCoroutine(Round(boCi, monsterNum));
@@ -323,7 +322,7 @@ public class EndlessFightMng : FightMng
         GameRankProxy.Instance.CommitScore(score);
 
         var random = Random.Range(0f, 100f);
-        random = 1;
+        random = score;
         var treasureId = 1;
         var time = System.DateTime.Now - new System.TimeSpan(1, 0, 0, 0);
         if (score < 10000)

@@ -90,7 +90,7 @@ public class FaLaoWang : MonsterBossBase
 
     private void OnDestroy()
     {
-        // It is not a child of the boss, so it has to be destroyed separately.
-        Destroy(blackHole);
+        // It is not a child of the boss, so it has to be destroyed separately (its object, not only the component).
+        if (blackHole) Destroy(blackHole.gameObject);
     }
 }

@@ -106,6 +106,19 @@ public class FightMng : MonoBehaviour
 
         UICtrlInit(UIRoot.Find("交互UI"));//交互UI初始化
 
+        // 对方: 有第二个棋盘的场景由AIPlayer操作
+        var otherRoot = GameObject.Find("对方2D场景");
+        if (otherRoot)
+        {
+            m_OtherCTRL = new MonsterCTRL();
+            m_OtherPlayer = new PlayerCTRL(otherRoot.transform.Find("我方格子合集"), OtherDices, m_OtherCTRL);
+            m_OtherCTRL.Init(otherRoot.transform.Find("怪物池"), m_OtherPlayer);
+            AIPlayer.playerCTRL = m_OtherPlayer;
+            AIPlayer.gameObject.SetActive(true);
+            OtherUIInit(UIRoot.Find("UI/对方"));
+            OtherLevneText();
+        }
+
         EventCenter.AddListener(EventCenter.EventKey.OnDiceLevelUpdate, UIUpdate);
         Init();
 
@@ -204,6 +217,7 @@ public class FightMng : MonoBehaviour
         if (createNumber == 1  && PlayerPrefs.GetInt("初次") <= 0)
         {
             m_Player.CreatePosDiceUnit(m_Player.DiceGrids[7]);//第二次出击生成的骰子
+            PlayerPrefs.SetInt("初次", 1);
             DicePriceTxt.text = m_Player.DicePrice.ToString();
             HoldSp.text = m_Player.SP.ToString();
 

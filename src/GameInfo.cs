@@ -59,6 +59,7 @@ public class GameInfo
         {
             upDateBack?.Invoke();
             cacheData.allDiceInfo = arg1;
+            ConfigMng.SetOwnDice(arg1);
         }
     }
     /// <summary>
@@ -127,6 +128,7 @@ public class CacheData
         if (NetworkMng.CodeAnalysis(arg2, arg3))
         {
             allDiceInfo = arg1;
+            ConfigMng.SetOwnDice(arg1);
             onRefreshDiceInfo?.Invoke();
         }
     }

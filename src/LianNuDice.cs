@@ -28,11 +28,7 @@ public class LianNuDice : DiceUnitBase
         var tem = PlayerCTRL.GetCanAttackMonster();
         var dir = m_SelectMonster.SelectMonster(tem, transform.position);
         CreateBullet(dir);
-        // The second shot reuses the first target's direction; the computed direction is used only
-        // as a non-zero check.
-        if (SelectMonster(PlayerCTRL.GetCanAttackMonster()) != Vector3.zero)
-        {
-            CreateBullet(dir);
-        }
+        // The second shot aims at its own target (CreateBullet skips a zero direction).
+        CreateBullet(SelectMonster(PlayerCTRL.GetCanAttackMonster()));
     }
 }

@@ -490,7 +490,6 @@ public class PVPAppearCTRL
         if(i == appearInfos.Length - 1)
         {
             IsBoss = true;
-            FightMng.Instance.BossCreate(hp, 20f, GetBossSp(), bossID);
             // Iterates over a copy because Vanish can change the live Monsters list during
             // enumeration.
             foreach(MonsterBase monster in new List<MonsterBase>(FightMng.Instance.SelfCTRL.Monsters))
@@ -501,6 +500,7 @@ public class PVPAppearCTRL
             {
                 monster.Vanish();
             }
+            FightMng.Instance.BossCreate(hp, 20f, GetBossSp(), bossID);
         }
         else
         {

@@ -6,6 +6,14 @@ using UnityEngine;
 /// </summary>
 public class MonsterInvincible : MonsterBase
 {
+    public override void Init(int hp, float speed, MonsterCTRL monsterCTRL, MonsterWay monsterWay, int spValue)
+    {
+        base.Init(hp, speed, monsterCTRL, monsterWay, spValue);
+        // Not pooled, so no OnCreate marks it alive; it walks its route like the others.
+        isDie = false;
+        StartMove();
+    }
+
     public override int CutDownHP(int atk, HarmInof info = null)
     {
         return 0;

@@ -18,17 +18,18 @@ public class MonsterShield : MonsterOrdinary
         private int num = 5;
         public float ValueChange(float value, float basicsValue, ValueBuffInfo present)
         {
-            // Counts calls down from 5. On the fifth call the result becomes -basicsValue instead
-            // of -value, the buff model plays "out", and present.time is set one second ahead.
+            // The result is the damage taken (see ValueBuffCtrl). Counts calls down from 5: hits are
+            // taken whole; on the fifth only the base damage is taken, the buff model plays "out", and
+            // present.time is set one second ahead.
             num--;
             if (num == 0)
             {
-                value = basicsValue;
                 present.buffMod.GetComponent<SkeletonAnimation>().AnimationState.SetAnimation(0, "out", false);
                 present.time = Time.time + 1f;
+                return value - basicsValue;
             }
 
-            return -value;
+            return 0;
         }
     }
 

@@ -89,6 +89,7 @@ public class PVEFightMng : FightMng
         boutNum.text ="回合"+ bout;
 
         var request = new NetworkRequest<int>("userapp/v1.User_treasure_chest/addPveFragment",null, false);
+        request.AddKeyValue("number", box);
         NetworkMng.Instance.AddPOSTRequest<int>(request, this);
     }
     /// <summary>

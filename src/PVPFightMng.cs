@@ -89,11 +89,13 @@ public class PVPFightMng : FightMng
         OtherName.text = "AI";
         SelfName.text = ConfigMng.GetPlayerName();
 
-        pVPAppearCTRL = new PVPAppearCTRL(this);
-        if (PlayerPrefs.GetInt("初次") > 0)
+        QueDing.onClick.AddListener(()=>
         {
-            StartFlow();
-        }
+            SceneManager.LoadScene("Main");
+        });
+
+        pVPAppearCTRL = new PVPAppearCTRL(this);
+        StartFlow();
     }
 
     private void TouXiangEvent()
@@ -114,12 +116,6 @@ public class PVPFightMng : FightMng
         StartCoroutine(CreateSpeedMonster());
 
         StartCoroutine(BossTimeShow());
-
-        QueDing.onClick.AddListener(()=>
-        {
-            SceneManager.LoadScene("Main");
-        });
-
     }
 
     /// <summary>
@@ -203,8 +199,8 @@ public class PVPFightMng : FightMng
         while (true)
         {
             yield return new WaitForSeconds(20);
-            SelfCTRL.MonsterCreate(pVPAppearCTRL.GetHpMonsterHp(), 20, pVPAppearCTRL.GetHpSp(), EMonsterType.Ordinary, null);
-            OtherCTRL.MonsterCreate(pVPAppearCTRL.GetHpMonsterHp(), 20, pVPAppearCTRL.GetHpSp(), EMonsterType.Ordinary, null);
+            SelfCTRL.MonsterCreate(pVPAppearCTRL.GetHpMonsterHp(), 20, pVPAppearCTRL.GetHpSp(), EMonsterType.HP, null);
+            OtherCTRL.MonsterCreate(pVPAppearCTRL.GetHpMonsterHp(), 20, pVPAppearCTRL.GetHpSp(), EMonsterType.HP, null);
         }
     }
 
@@ -294,18 +290,18 @@ public class PVPFightMng : FightMng
         if (m_MonsterCTRL == SelfCTRL)
         {
             SelfHP--;
-            for (int i = 0; i < SelfHP && i >= 0; i++)
-            {
-                SelfHPImg[i].gameObject.SetActive(true);
-            }
         }
         else
         {
             OtherHP--;
-            for (int i = 0; i < OtherHP && i >= 0; i++)
-            {
-                OtherHPImg[i].gameObject.SetActive(true);
-            }
+        }
+        for (int i = 0; i < SelfHP && i >= 0; i++)
+        {
+            SelfHPImg[i].gameObject.SetActive(true);
+        }
+        for (int i = 0; i < OtherHP && i >= 0; i++)
+        {
+            OtherHPImg[i].gameObject.SetActive(true);
         }
         if (SelfHP == 0)
         {

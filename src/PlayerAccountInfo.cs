@@ -13,15 +13,19 @@ public class PlayerAccountInfo
         NetworkMng.Instance.AddPOSTRequest<BasicsInfo>(networkRequest, this);
     }
     /// <summary>
-    /// These overloads set values locally, with no server call, and notify listeners.
+    /// These overloads set values locally, with no server call, and notify listeners (the spending
+    /// series get the change).
     /// </summary>
     public void RefreshBaseInfo(int glod)
     {
+        EventCenter.Broadcast((int)EGameEventID.GameEventPlaryGoldChange, glod - gold);
         gold = glod;
         EventCenter.Broadcast(EventDefine.GetNumChange);
     }
     public void RefreshBaseInfo(int glod, int diamond)
     {
+        EventCenter.Broadcast((int)EGameEventID.GameEventPlaryGoldChange, glod - gold);
+        EventCenter.Broadcast((int)EGameEventID.GameEventPlaryDiamondChange, diamond - this.diamond);
         gold = glod;
         this.diamond = diamond;
         EventCenter.Broadcast(EventDefine.GetNumChange);
@@ -31,6 +35,8 @@ public class PlayerAccountInfo
         if (NetworkMng.CodeAnalysis(arg2, arg3))
         {
             // Writes to the shared GameInfo.accountInfo, not to this instance.
+            EventCenter.Broadcast((int)EGameEventID.GameEventPlaryGoldChange, arg1.gold - GameInfo.accountInfo.gold);
+            EventCenter.Broadcast((int)EGameEventID.GameEventPlaryDiamondChange, arg1.diamond - GameInfo.accountInfo.diamond);
             GameInfo.accountInfo.gold = arg1.gold;
             GameInfo.accountInfo.diamond = arg1.diamond;
         }

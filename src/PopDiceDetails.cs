@@ -345,6 +345,8 @@ public class PopDiceDetails : MonoBehaviour
             useBtn.gameObject.SetActive(true);
             piecesProgress.gameObject.SetActive(true);
             piecesProgress.Show(id);
+            // BackData weighs the cost against the account's gold: it is loaded first (requests run in order).
+            GameInfo.accountInfo.RefreshBaseInfo();
             UpDataDiceInfo();
         }
         else

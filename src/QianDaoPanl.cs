@@ -98,9 +98,9 @@ public class QianDaoPanl : MonoBehaviour
         if (isToday && i < qianDaoBtns.Length)
         {
             qianDaoBtns[i].SetBtn(QianDaoBtn.EState.LingQu, this);
+            // Skips the claimable slot so the remaining buttons show as waiting.
+            i++;
         }
-        // Skips the claimable slot so the remaining buttons show as waiting.
-        i++;
         for (; i < qianDaoBtns.Length; i++)
         {
             qianDaoBtns[i].SetBtn(QianDaoBtn.EState.Wait, this);

@@ -28,6 +28,7 @@ public class SetingOnePanl : MonoBehaviour
         qianDaoBtn.onClick.AddListener(OpenQianDao);
         setingBtn.onClick.AddListener(OpenSetingPanl);
         taskBnt.onClick.AddListener(OpenTaskPanl);
+        closeBtn.onClick.AddListener(ClosePanl);
     }
 
     private void OpenQianDao()

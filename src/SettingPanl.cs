@@ -74,12 +74,12 @@ public class SettingPanl : MonoBehaviour
     {
         if (arg0)
         {
-            effect.GetComponentInChildren<Text>().text = "开启";
+            effect.GetComponentInChildren<Text>(true).text = "开启";
             PlayerPrefs.SetInt("音效", 0);
         }
         else
         {
-            effect.GetComponentInChildren<Text>().text = "关闭";
+            effect.GetComponentInChildren<Text>(true).text = "关闭";
             PlayerPrefs.SetInt("音效", -1);
         }
         effectOpne = arg0;
@@ -88,12 +88,12 @@ public class SettingPanl : MonoBehaviour
     {
         if (arg0)
         {
-            BGMtg.GetComponentInChildren<Text>().text = "开启";
+            BGMtg.GetComponentInChildren<Text>(true).text = "开启";
             PlayerPrefs.SetInt("BGM", 0);
         }
         else
         {
-            BGMtg.GetComponentInChildren<Text>().text = "关闭";
+            BGMtg.GetComponentInChildren<Text>(true).text = "关闭";
             PlayerPrefs.SetInt("BGM", -1);
         }
         BgmOpen = arg0;

@@ -8,21 +8,17 @@ public class ShengGungBullet : ScopeBullet
 
     protected override void OnStrikeMonster(RaycastHit2D hint)
     {
-        // Without IsFanWei, scope is 0 and base.OnStrikeMonster is skipped. With it, scope is set
-        // to 2 before base runs.
-        if (!IsFanWei)
+        // Without IsFanWei the hit effect is skipped.
+        if (IsFanWei)
         {
-            scope = 0;
-        }
-        else
-        {
-            scope = 2;
             base.OnStrikeMonster(hint);
         }
     }
 
     protected override void ATKTargetMonster(MonsterBase monster)
     {
+        // Splash radius 2 with IsFanWei, none without.
+        scope = IsFanWei ? 2 : 0;
         List<MonsterBase> monsters = monster.MonsterCTRL.GetScopeMonster(monster, scope);
         //计算伤害值
         HarmInof atk = stats.FinalDamageCalculation(monster);

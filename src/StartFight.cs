@@ -42,6 +42,7 @@ public static class StartFight
         {
             Prefabs.Register("场景建筑物/" + name, Shelter);
         }
+        DiceEffects();
     }
 
     /// <summary>选择关卡: 关卡页, 页点, 锁, 奖励预览, 开始, 返回</summary>
@@ -316,6 +317,19 @@ public static class StartFight
         go.AddComponent<SpriteRenderer>();
         go.AddComponent<BoxCollider2D>().size = new Vector2(0.8f, 0.8f);
     }
+
+    #region Dice kinds: the bullet and effect prefabs the *Dice, *Bullet and *Buff classes load
+    /// <summary>
+    /// The prefabs whose children the dice classes read: the SP pop-up 骰子/Buff效果/矿产加SP (KuangChanDice,
+    /// ChuCunDice: its Text) and the laser 子弹/激光子弹 (JiGuangBullet: 激光 with its animation). The other
+    /// bullets and effects need only the component the code asks for, which the engine gives.
+    /// </summary>
+    static void DiceEffects()
+    {
+        Prefabs.Register("骰子/Buff效果/矿产加SP", go => C<Text>(go, "Text"));
+        Prefabs.Register("子弹/激光子弹", go => At(go, "激光", typeof(SkeletonAnimation)));
+    }
+    #endregion
 
     /// <summary>The component T on the object at path under parent (both made where missing).</summary>
     static T C<T>(GameObject parent, string path) where T : Component

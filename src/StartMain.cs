@@ -51,7 +51,10 @@ public static class StartMain
         // 骰子详情弹窗
         var details = Hide(At("Canvas/骰子详情", typeof(PopDiceDetails)));
         details.GetComponent<PopDiceDetails>().gunTxt = Many<Text>(details, "背景/中部UI/点数提升/{0}/Text", 6);
+        Hide(At(details, "背景/中部UI/点数提升"));
         At(details, "背景/底部UI/碎片进度", typeof(PiecesProgress));
+        C<Text>(details, "背景/上部UI/点数提升Btn/Text").text = "点数提升";
+        C<Text>(details, "背景/上部UI/SP科技Btn/Text").text = "SP科技";
 
         // 匹配弹窗: 三个队伍
         var match = Hide(At("Canvas/匹配弹窗", typeof(PopWindowFight)));
@@ -70,15 +73,16 @@ public static class StartMain
         side.GetComponent<SetingOnePanl>().QianDaoPanl = QianDao(Hide(At("Canvas/签到板", typeof(QianDaoPanl))));
         Hide(At(side, "关闭")).GetComponent<Button>().onClick.AddListener(() => SetingOnePanl.Instance.ClosePanl());
         Hide(At(side, "面板"));
-        C<Button>(main, "菜单").onClick.AddListener(() => SetingOnePanl.Instance.OpenPanl());
+        At(main, "菜单", typeof(ButtonAudio)).GetComponent<Button>().onClick.AddListener(() => SetingOnePanl.Instance.OpenPanl());
 
         // 设置面板, 手机登录
         var settings = At("Canvas/设置", typeof(SettingPanl));
         Hide(At(settings, "Image"));
-        C<Toggle>(settings, "Image/BGM").isOn = true;
-        C<Toggle>(settings, "Image/音效").isOn = true;
-        C<Text>(settings, "Image/BGM/Label");
-        C<Text>(settings, "Image/音效/Label");
+        // both toggles on, as SettingPanl.Start expects; it turns off those saved off
+        C<Toggle>(settings, "Image/BGM").SetIsOnWithoutNotify(true);
+        C<Toggle>(settings, "Image/音效").SetIsOnWithoutNotify(true);
+        C<Text>(settings, "Image/BGM/Label").text = "开启";
+        C<Text>(settings, "Image/音效/Label").text = "开启";
         Hide(At(settings, "Image/手机登录", typeof(LoginWindow)));
         C<Text>(settings, "Image/手机登录/发送/Text");
 
@@ -89,14 +93,24 @@ public static class StartMain
         Opens(At(main, "战斗界面/等级"), grade, true);
         Opens(At(grade, "关闭"), grade, false);
 
+        // 任务板 (TaskPanl): no script opens it; like 等级奖励 an OpenWindow button on the fight lobby shows it
+        var board = TaskBoard(Hide(At("Canvas/任务板", typeof(TaskPanl))));
+        Opens(At(main, "战斗界面/成就"), board, true);
+
         // 更新奖励
         Hide(At(At("Canvas/更新奖励", typeof(UpdateAwardPanl)), "跟新奖励"));
+
+        // 敬请期待: 好友 (QDaipanl), 公会 (PopPanl.QiDai)
+        var friends = At(main, "好友", typeof(QDaipanl));
+        friends.GetComponent<Button>().onClick.AddListener(friends.GetComponent<QDaipanl>().Open);
+        C<Button>(main, "公会").onClick.AddListener(() => PopPanl.Instance.QiDai());
 
         // 管理: 任务, 自动弹出签到, 音效, 背景音乐
         At("管理", typeof(GlobalInit), typeof(MainAutoTriggerController))
             .GetComponent<MainAutoTriggerController>().dailySignObj = sign;
         At("音效", typeof(AudioMng));
-        At("背景音乐", typeof(AudioSource), typeof(SceneBGM), typeof(BGMCrtl));
+        var bgm = At("背景音乐", typeof(AudioSource), typeof(SceneBGM), typeof(BGMCrtl));
+        bgm.GetComponent<BGMCrtl>().AS = bgm.GetComponent<AudioSource>();
     }
 
     /// <summary>战斗界面: 模式按钮, 无尽宝箱, 限时宝箱, 当前队伍</summary>
@@ -264,28 +278,85 @@ public static class StartMain
         var task = go.AddComponent<GameTaskController>();
         var daily = At(go, "每日任务", typeof(DailyTaskController)).GetComponent<DailyTaskController>();
         daily.menuBtn = C<Button>(go, "菜单/每日任务");
-        daily.scrollViewRootObj = At(daily.gameObject, "Scroll View");
-        daily.mLoopListView = C<LoopListView2>(daily.gameObject, "Scroll View");
-        Hide(At(daily.gameObject, "Scroll View/Viewport/Content/DailyTaskGiftItem", typeof(DailyTaskGiftItem)));
-        Hide(At(daily.gameObject, "Scroll View/Viewport/Content/DailyTaskItem", typeof(DailyTaskItem)));
-        At(daily.gameObject, "积分宝箱", typeof(TaskScoreRewardItem));
+        // 页面: the list and the score chest, shown together
+        daily.scrollViewRootObj = At(daily.gameObject, "页面");
+        daily.mLoopListView = C<LoopListView2>(daily.gameObject, "页面/Scroll View");
+        var gift = Hide(At(daily.gameObject, "页面/Scroll View/Viewport/Content/DailyTaskGiftItem", typeof(DailyTaskGiftItem)));
+        C<Text>(gift, "titleText");
+        C<Image>(gift, "chestObj/chestIconImage");
+        foreach (var kind in new[] { "gold", "diamond", "chest" })
+        {
+            C<Button>(gift, kind + "Obj/" + kind + "Btn");
+            At(gift, kind + "Obj/" + kind + "GreyObj");
+            if (kind != "chest") C<Text>(gift, kind + "Obj/" + kind + "NumText");
+        }
+        TaskRow(Hide(At(daily.gameObject, "页面/Scroll View/Viewport/Content/DailyTaskItem", typeof(DailyTaskItem))), "gold", "diamond", "exp");
+        var score = At(daily.gameObject, "页面/积分宝箱", typeof(TaskScoreRewardItem));
+        foreach (var text in new[] { "nameText", "gradeNumText", "progressText" }) C<Text>(score, "frameObj/" + text);
+        C<Slider>(score, "frameObj/progressSlider");
+        C<Image>(score, "frameObj/chestIconImage");
+        C<Button>(score, "frameObj/chestBtn");
+        C<Button>(score, "frameObj/questionBtn");
+        At(score, "frameObj/completedObj");
         var achievement = At(go, "成就", typeof(AchievementTaskController)).GetComponent<AchievementTaskController>();
         achievement.menuBtn = C<Button>(go, "菜单/成就");
         achievement.mLoopListView = C<LoopListView2>(achievement.gameObject, "Scroll View");
-        Hide(At(achievement.gameObject, "Scroll View/Viewport/Content/AchievementTaskItem", typeof(AchievementTaskItem)));
+        TaskRow(Hide(At(achievement.gameObject, "Scroll View/Viewport/Content/AchievementTaskItem", typeof(AchievementTaskItem))), "gold", "diamond");
         task.dailyTaskController = daily;
         task.achievementTaskController = achievement;
+        task.bgBtn = C<Button>(go, "背景");
+        task.closeBtn = C<Button>(go, "关闭");
+    }
+
+    /// <summary>A task row's children, named as its fields: texts, progress, claimed mark, claim button, a number per reward.</summary>
+    static void TaskRow(GameObject row, params string[] rewards)
+    {
+        foreach (var text in new[] { "titleText", "contentText", "progressText" }) C<Text>(row, text);
+        C<Slider>(row, "progressSlider");
+        At(row, "completedObj");
+        C<Button>(row, "takeBtn");
+        foreach (var reward in rewards) C<Text>(row, reward + "Obj/" + reward + "NumText");
+    }
+
+    /// <summary>任务板 (TaskPanl): 成就与每日两个列表, 行模板 成就表格 (TaskGrideUI: 奖励 holds gold, diamond, exp), 页签, 关闭</summary>
+    static GameObject TaskBoard(GameObject go)
+    {
+        var panel = go.GetComponent<TaskPanl>();
+        var row = Hide(At(go, "成就表格", typeof(TaskGrideUI)));
+        foreach (var text in new[] { "任务名", "任务介绍", "进度条/进度Txt", "成就点数" }) C<Text>(row, text);
+        C<Image>(row, "进度条/进度");
+        C<Button>(row, "奖励");
+        foreach (var reward in new[] { "金币", "钻石", "经验" }) C<Text>(row, "奖励/" + reward + "/数量");
+        At(row, "任务完成");
+        // both lists start shown: the rows' reward texts are found among active children (GetComponentInChildren)
+        At(go, "背景/成就/Viewport/Content");
+        At(go, "背景/每日任务/Viewport/Content");
+        C<Button>(go, "背景/成就页").onClick.AddListener(panel.OpenChengJiuPanl);
+        C<Button>(go, "背景/每日页").onClick.AddListener(panel.OpenDayPanl);
+        Opens(At(go, "背景/关闭"), go, false);
+        return go;
     }
 
     /// <summary>排行榜 (UI/排行榜): 列表模板 GameRankItem 与我的名次</summary>
     static void Rank(GameObject go)
     {
         var rank = go.AddComponent<GameRankController>();
+        rank.bgBtn = C<Button>(go, "背景");
         rank.loopListView2 = C<LoopListView2>(go, "Scroll View");
-        var item = Hide(At(go, "Scroll View/Viewport/Content/GameRankItem", typeof(GameRankItem)));
-        item.GetComponent<GameRankItem>().topThreeSprtes = Art<Sprite>("排行榜/前三", 3);
-        rank.myGameRankItem = C<GameRankItem>(go, "我的名次");
-        rank.myGameRankItem.topThreeSprtes = Art<Sprite>("排行榜/前三", 3);
+        RankRow(Hide(At(go, "Scroll View/Viewport/Content/GameRankItem", typeof(GameRankItem))).GetComponent<GameRankItem>());
+        rank.myGameRankItem = RankRow(C<GameRankItem>(go, "我的名次"));
+    }
+
+    /// <summary>排行榜的一行: 前三图标或名次, 名字, 积分, 都在 frameObj 下</summary>
+    static GameRankItem RankRow(GameRankItem row)
+    {
+        row.topThreeSprtes = Art<Sprite>("排行榜/前三", 3);
+        row.frameObj = At(row.gameObject, "frameObj");
+        row.topThreeIconImage = C<Image>(row.frameObj, "前三");
+        row.rankNumText = C<Text>(row.frameObj, "名次");
+        row.playerNameText = C<Text>(row.frameObj, "名字");
+        row.scoreText = C<Text>(row.frameObj, "积分");
+        return row;
     }
 
     /// <summary>等级奖励格子: 图标 (金币/宝箱/钻石 先隐藏), 进度条, 左右位置</summary>

@@ -32,11 +32,11 @@ public abstract class TaskSeries
     {
         foreach (var item in tasks)
         {
-            // Only logs; the instantiation below then fails with a null type.
+            // A series with no task type (ChengZhangSeries) logs and stays empty.
             if (type==null)
             {
                 Debug.LogError(ToString());
-                
+                return;
                 
             }
             

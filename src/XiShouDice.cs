@@ -34,9 +34,9 @@ public class XiShouDice : DiceUnitBase
 
             // Grade 3 plus grade 3 gives grade 4 of the partner's ID, in the partner's freed slot.
             if (press == this)
-                other.PlayerCTRL.CreateTargetPosgradeDiceUnit(other.Property.grade + 1, press.DiceUnitPos, other.ID);
+                other.PlayerCTRL.CreateTargetPosgradeDiceUnit(other.Property.grade + 1, other.DiceUnitPos, other.ID);
             else
-                press.PlayerCTRL.CreateTargetPosgradeDiceUnit(press.Property.grade + 1, other.DiceUnitPos, press.ID);
+                press.PlayerCTRL.CreateTargetPosgradeDiceUnit(press.Property.grade + 1, press.DiceUnitPos, press.ID);
         }
 
 

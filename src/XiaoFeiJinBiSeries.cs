@@ -11,13 +11,13 @@ public class XiaoFeiJinBiSeries : TaskSeries
     }
 
     /// <summary>
-    /// Only gold decreases are recorded; the amount is passed as is.
+    /// Only gold decreases are recorded, as the amount spent.
     /// </summary>
     private void Diamond(int obj)
     {
         if (obj<0)
         {
-            PlayerPrefsValue.AddTodayGoldNum(obj);
+            PlayerPrefsValue.AddTodayGoldNum(-obj);
         }
 
     }

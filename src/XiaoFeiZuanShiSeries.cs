@@ -12,13 +12,13 @@ public class XiaoFeiZuanShiSeries : TaskSeries
     }
 
     /// <summary>
-    /// Only decreases (spending) are recorded; the negative amount is passed through as is.
+    /// Only decreases (spending) are recorded, as the amount spent.
     /// </summary>
     private void Diamond(int obj)
     {
         if (obj<0)
         {
-            PlayerPrefsValue.AddTodayZuanShiNum(obj);
+            PlayerPrefsValue.AddTodayZuanShiNum(-obj);
         }
 
     }

@@ -46,29 +46,28 @@ Call("User/mobileLogin", () =>
     return new { id = 1, name = s.nickname, s.mobile };
 });
 
-// getUserBlockOnes names its dice only in the body: after getUserBlock the tiles ask, one by one in its order, for
-// the owned dice, so the next calls answer those in turn; any other (the details pop-up) the dice an upgrade takes.
+// getUserBlockOnes and getBlockUpgrade name their dice only in the body: after getUserBlock the tiles ask, one by one
+// in its order, for the owned dice, so the next calls answer those in turn; any other (the details pop-up) and the
+// upgrade take the first owned dice in that order, the first tile.
 var tiles = new Queue<Dice>();
 Call("User_block/getUserBlock", () =>
 {
-    tiles.Clear();
+    tiles = new Queue<Dice>(Owned());
     return allDice.Select(d =>
     {
         var own = s.dice.Find(x => x.id == d.id);
-        if (own != null)
-            tiles.Enqueue(own);
         return new { block_number = d.id, block_id = BlockId(d.id), is_have = own == null ? 0 : 1, level = own?.level ?? d.rarity * 2 - 1 };
-    }).ToList();
+    });
 });
 Call("User_block/getUserBlockOnes", () =>
 {
-    var d = tiles.Count > 0 ? tiles.Dequeue() : ToUpgrade();
+    var d = tiles.Count > 0 ? tiles.Dequeue() : Owned().First();
     var c = CostOf(d);
     return new { block_id = BlockId(d.id), d.level, debris_num = d.fragments, upgrade_state = c == null ? 0 : 1, expend_gold = c?.gold ?? 0, expend_debris = c?.fragments ?? 0 };
 });
 Call("User_block/getBlockUpgrade", () =>
 {
-    var d = ToUpgrade();
+    var d = Owned().First();
     var cost = CostOf(d);
     if (cost == null || cost.gold > s.gold || cost.fragments > d.fragments)
         return new Refuse(cost == null ? "已满级" : cost.gold > s.gold ? "金币不足" : "碎片不足");
@@ -347,9 +346,7 @@ void Call(string path, Func<object> handler)
 int Now() => (int)(DateTime.UtcNow - started).TotalSeconds;
 int Left(int at) => Math.Max(0, at - Now());
 int NewDays() => Math.Clamp((DateTime.Today - signStart).Days + 1, 1, 7);
-// The dice an upgrade takes: the first whose gold and fragments suffice, else the first with a next level.
-Dice ToUpgrade() => s.dice.Find(x => CostOf(x) is Cost c && c.gold <= s.gold && c.fragments <= x.fragments)
-    ?? s.dice.Find(x => CostOf(x) != null) ?? s.dice[0];
+IEnumerable<Dice> Owned() => allDice.Select(d => s.dice.Find(x => x.id == d.id)).Where(x => x != null);
 int BlockId(int diceId) => allDice.FindIndex(d => d.id == diceId) + 1;
 // The upgrade cost table's row at the dice's level, in its rarity's columns; none from level 15 on.
 Cost CostOf(Dice d)

@@ -109,9 +109,14 @@ namespace UnityEngine.StandIn
         static Transform Walk(Transform t, string[] parts, int i)
         {
             if (i == parts.Length) return t;
+            // "name#2": the second active child of that name
+            string name = parts[i];
+            int hash = name.LastIndexOf('#'), nth = 0, seen = 0;
+            if (hash > 0 && int.TryParse(name.Substring(hash + 1), out nth)) name = name.Substring(0, hash);
             foreach (var c in t.children)
             {
-                if (c.destroyed || c.gameObject.name != parts[i] || !c.gameObject.activeSelf) continue;
+                if (c.destroyed || c.gameObject.name != name || !c.gameObject.activeSelf) continue;
+                if (nth > 0 && ++seen != nth) continue;
                 var f = Walk(c, parts, i + 1);
                 if (f != null) return f;
             }

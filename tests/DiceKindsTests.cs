@@ -1,0 +1,113 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class DiceKindsTests
+{
+    /// <summary>Boots to Main (which fills the dice cache), then starts 防守 with the given team.</summary>
+    static FightMng Guard(GameRun run, params int[] team)
+    {
+        if (SceneManager.GetActiveScene().name != "防守")
+            Assert.True(run.Player.WaitFor(() => SceneManager.GetActiveScene().name == "Main", 10));
+        GameInfo.DiceTeam = team;
+        SceneManager.LoadScene(StartFight.GuardScene);
+        run.Player.Frames(2);
+        return FightMng.Instance;
+    }
+
+    [Fact]
+    public void EveryKindSummonedIntoADefenceHurtsAMonster()
+    {
+        using var run = new GameRun();
+        run.Start(null, 3);
+        var missed = new List<string>();
+        foreach (var id in DiceInfoMng.DiceInfos.Keys.OrderBy(k => k).ToList())
+        {
+            // a team of this kind alone, four of it summoned
+            var fight = Guard(run, id);
+            for (int i = 0; i < 4; i++) run.Player.Click("Canvas/背景/交互UI/出击");
+            int sp = fight.m_Player.SP;
+            var kind = fight.m_Player.AllDiceUnit[0].GetType().Name;
+            // KuangChan never attacks (attack speed 0): it mines SP instead
+            bool done = run.Player.WaitFor(() => kind == "KuangChanDice"
+                ? fight.m_Player.SP > sp
+                : fight.m_Player.SP > sp || fight.SelfCTRL.Monsters.Any(m => m.HP < m.InitHP), 15);
+            if (!done) missed.Add(kind);
+        }
+        Assert.Equal(45, DiceInfoMng.DiceInfos.Count);
+        Assert.Empty(missed);
+    }
+
+    [Fact]
+    public void BuffsReplaceCoexistOrStaySingle()
+    {
+        var ctrl = new ValueBuffCtrl(null);
+        Assert.True(ctrl.AddValueBuff(new ValueBuffInfo(EValueType.Speed, -0.25f, -1, "冰1", EBuffExclusionType.single)));
+        Assert.False(ctrl.AddValueBuff(new ValueBuffInfo(EValueType.Speed, -0.25f, -1, "冰2", EBuffExclusionType.single)));
+        Assert.True(ctrl.AddValueBuff(new ValueBuffInfo(EValueType.Speed, -0.5f, -1, "极寒", EBuffExclusionType.coexist)));
+        Assert.Equal(0.25f, ctrl.GetFinalChangeValue(EValueType.Speed, 1), 3);
+        ctrl.AddValueBuff(new ValueBuffInfo(EValueType.Kill, 0.02f, -1, "恶魔1", EBuffExclusionType.replace));
+        ctrl.AddValueBuff(new ValueBuffInfo(EValueType.Kill, 0.05f, -1, "恶魔2", EBuffExclusionType.replace));
+        Assert.Equal(0.05f, ctrl.GetFinalChangeValue(EValueType.Kill, 0), 3);
+
+        // in a fight: Du's bullets poison each monster they hit once (single), however often they hit
+        using var run = new GameRun();
+        run.Start(null, 3);
+        var fight = Guard(run, 1003);
+        for (int i = 0; i < 4; i++) run.Player.Click("Canvas/背景/交互UI/出击");
+        run.Player.Wait(6);
+        var hit = fight.SelfCTRL.Monsters.Where(m => m.buffs.Count > 0).ToList();
+        Assert.NotEmpty(hit);
+        Assert.All(hit, m => Assert.Single(m.buffs.OfType<DuBulletBuff>()));
+        var monster = hit[0];
+        var du = fight.m_Player.AllDiceUnit[0];
+        monster.AddBuff(new DuBulletBuff(EBuffExclusionType.coexist, du));
+        Assert.Equal(2, monster.buffs.Count);
+        var fresh = new DuBulletBuff(EBuffExclusionType.replace, du);
+        monster.AddBuff(fresh);
+        Assert.Equal(2, monster.buffs.Count);
+        Assert.Contains(fresh, monster.buffs);
+    }
+
+    [Fact]
+    public void MergesFollowEachKindsRule()
+    {
+        using var run = new GameRun();
+        run.Start(null, 3);
+        // Huo, Dian, BaiDa (wildcard), MoXing (copies), XiShou (becomes the partner)
+        var player = Guard(run, 1001, 1002, 3011, 3006, 2010).m_Player;
+        Transform Slot(int i) => GameObject.Find("2D场景/我方格子合集/格子" + i).transform;
+        DiceUnitBase At(int i) => Slot(i).GetComponentInChildren<DiceUnitBase>();
+        DiceUnitBase Put(int i, int id, int grade)
+        {
+            player.CreateTargetPosgradeDiceUnit(grade, Slot(i), id);
+            return At(i);
+        }
+        void Drag(int from, int to) => run.Player.Drag("2D场景/我方格子合集/格子" + from + "/骰子(Clone)", "2D场景/我方格子合集/格子" + to + "/骰子(Clone)");
+
+        var huo = Put(0, 1001, 1);
+        var huo2 = Put(1, 1001, 2);
+        var dian = Put(2, 1002, 1);
+        var baiDa = Put(3, 3011, 1);
+        Put(5, 2010, 1);
+        Put(6, 3006, 2);
+        Assert.False(huo.BothIsCanMerge(huo, huo2));
+        Assert.False(huo.BothIsCanMerge(huo, dian));
+        Assert.True(dian.BothIsCanMerge(dian, baiDa) && dian.BothIsCanMerge(baiDa, dian));
+        Assert.False(Put(10, 3011, 7).BothIsCanMerge(At(10), Put(11, 3011, 7)));
+
+        Drag(3, 2); // BaiDa onto Dian: a team dice of grade 2 in Dian's slot
+        Assert.Null(At(3));
+        Assert.Equal(2, At(2).Property.grade);
+        Drag(5, 0); // XiShou onto Huo: Huo of grade 2 in Huo's slot
+        Assert.Null(At(5));
+        Assert.IsType<HuoDice>(At(0));
+        Assert.Equal(2, At(0).Property.grade);
+        Drag(6, 1); // MoXing onto a Huo of its grade: it turns into that Huo, which stays
+        Assert.IsType<HuoDice>(At(6));
+        Assert.Equal(2, At(6).Property.grade);
+        Assert.Same(huo2, At(1));
+    }
+}

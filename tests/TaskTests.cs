@@ -1,0 +1,97 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+public class TaskTests
+{
+    const string Window = "Canvas/GameTask(Clone)/";
+    const string Daily = Window + "每日任务/页面/Scroll View/Viewport/Content";
+    const string Gift = Daily + "/DailyTaskGiftItem(Clone)/";
+    const string Board = "Canvas/任务板/背景/";
+
+    [Fact]
+    public void NewPlayerSeesTheBoardCountDiceClaimsATaskEachGiftOnceAndAnAchievement()
+    {
+        using var run = new GameRun();
+        var p = run.Start();
+        Assert.True(p.WaitFor(() => SceneManager.GetActiveScene().name == "Main", 10));
+        p.Wait(2);
+
+        // The local board: the dice-grade series count the owned dice (4008 L7, 3003 L5, 2001 L3 reach grade 3).
+        p.Click("Canvas/主界面/战斗界面/成就");
+        var row = p.Find(Board + "成就/Viewport/Content/成就表格(Clone)");
+        Assert.Equal("普通收藏家1", Text(row, "任务名"));
+        Assert.Equal("3/5", Text(row, "进度条/进度Txt"));
+        p.Click(Board + "关闭");
+
+        p.Click("Canvas/主界面/菜单");
+        p.Click("Canvas/侧边菜单/面板/任务");
+        p.Wait(2);
+        // The finished task comes first; claimed, it is marked and goes last.
+        Assert.Equal("3/3", Text(DailyRows(p).First().gameObject, "progressText"));
+        int collected = DailyRows(p).Single(r => r.data.id == 2).data.progress;
+        p.Click(Daily + "/DailyTaskItem(Clone)/takeBtn");
+        p.Wait(1);
+        var claimed = DailyRows(p).Last();
+        Assert.Equal(1, claimed.data.id);
+        Assert.True(claimed.completedObj.activeSelf);
+        Assert.False(claimed.takeBtn.interactable);
+
+        // Each gift once; the chest opens in the chest panel, which counts toward a daily task.
+        foreach (var kind in new[] { "gold", "diamond", "chest" })
+        {
+            p.Click(Gift + kind + "Obj/" + kind + "Btn");
+            p.Wait(1);
+            Assert.True(p.Find(Gift + kind + "Obj/" + kind + "GreyObj").activeSelf);
+        }
+        p.Click(Gift + "goldObj/goldBtn");
+        p.Wait(1);
+        Assert.True(run.Printed("已领取"));
+
+        p.Click(Window + "菜单/成就");
+        p.Wait(1);
+        p.Click(Window + "成就/Scroll View/Viewport/Content/AchievementTaskItem(Clone)/takeBtn");
+        p.Wait(1);
+        Assert.Equal("累计消耗5000金币", Text(p.Find(Window + "成就/Scroll View/Viewport/Content/AchievementTaskItem(Clone)"), "contentText"));
+
+        // Reopened, the window shows the progress the chest made.
+        p.Click(Window + "关闭");
+        p.Wait(4);
+        p.Click("Canvas/主界面/菜单");
+        p.Click("Canvas/侧边菜单/面板/任务");
+        p.Wait(2);
+        Assert.True(DailyRows(p).Single(r => r.data.id == 2).data.progress > collected);
+    }
+
+    [Fact]
+    public void TheBoardCountsSpendingAsSpentAndAGrowthRowLeavesItWorking()
+    {
+        using var run = new GameRun();
+        var p = run.Start();
+        Assert.True(p.WaitFor(() => SceneManager.GetActiveScene().name == "Main", 10));
+        p.Wait(2);
+        p.Click("Canvas/主界面/战斗界面/成就");
+
+        // 1000 gold for 10 diamonds: the diamonds count as spent, the gold gained doesn't.
+        p.Do("toggle Canvas/主界面/分页/商城 on");
+        Assert.True(p.WaitFor(() => ShopProxy.Instance.exchangeGoldInfoResults != null, 5));
+        int gold = GameInfo.accountInfo.gold;
+        p.Click("Canvas/主界面/商城界面/Scroll View/Viewport/Content/ShopItem5(Clone)/layoutObj/金币1/btn");
+        p.Click("Canvas/弹窗(Clone)/Close/Image/按钮/确定");
+        Assert.True(p.WaitFor(() => GameInfo.accountInfo.gold == gold + 1000, 3));
+        Assert.Equal(10, PlayerPrefsValue.GetTodayZuanShiNum());
+        Assert.Equal(0, PlayerPrefsValue.GetTodayGoldNum());
+
+        var series = new List<TaskSeries>();
+        AchievementMng.Init(new Dictionary<string, List<TaskInfo>>(), series,
+            new[] { new TaskInfo { id = 301, task = "成长", parameter = "5", series = "ChengZhangSeries" } });
+        Assert.Null(series.Single().GetTask());
+    }
+
+    static IEnumerable<DailyTaskItem> DailyRows(Player p) =>
+        p.Find(Daily).GetComponentsInChildren<DailyTaskItem>();
+
+    static string Text(UnityEngine.GameObject row, string path) => row.transform.Find(path).GetComponent<Text>().text;
+}
