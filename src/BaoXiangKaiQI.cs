@@ -21,6 +21,7 @@ public class BaoXiangKaiQI : MonoBehaviour
         getClick = transform.Find("台子/可领取").gameObject;
         BoxImg = transform.Find("宝箱").GetComponent<Button>();
         clickUnlock = transform.Find("点击解锁").gameObject;
+        BoxImg.onClick.RemoveListener(OpenBox);
         BoxImg.onClick.AddListener(OpenBox);
     }
 

@@ -9,7 +9,8 @@ public class CiShaDice : DiceUnitBase
     {
         base.MergeEffect(press, other);
         PlayerCTRL faceDice = FightMng.Instance.GetFaceDice(PlayerCTRL);
-        // Throws an error if the opponent has no dice, because Range(0,0) returns 0.
+        // No opponent (a defence level) or no dice on its board: nothing to change.
+        if (faceDice == null || faceDice.AllDiceUnit.Count == 0) return;
         int ran = Random.Range(0, faceDice.AllDiceUnit.Count);
         DiceUnitBase randomDice = faceDice.AllDiceUnit[ran];
 

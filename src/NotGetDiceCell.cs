@@ -109,7 +109,6 @@ public class NotGetDiceCell : MonoBehaviour
 
     private void OnValueChanged(bool isOn)
     {
-        Debug.Log("DBG cell " + isOn + " " + (selectDicePanl == null) + " " + (selectDicePanl?.dicePop == null));
         if (isOn)
         {
             followDiceMenu.OpenMenu(toggle, transform, DiceImg.sprite, info, selectDicePanl, info.is_have != 0);

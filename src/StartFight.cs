@@ -132,7 +132,7 @@ public static class StartFight
         At("Canvas/背景/UI/警告", typeof(Image), typeof(WarningNotices));
 
         var details = DiceDetails(Hide(At("Canvas/骰子详情弹窗", typeof(PopDiceDetails))));
-        ChestPanel(At("Canvas/宝箱面板", typeof(BaoXiangPanl)));
+        StartMain.ChestPanel(At("Canvas/宝箱面板", typeof(BaoXiangPanl)));
 
         // FightMng's own fields: the pop-up and 场景生成物 (Start sets them again) and the AI, hidden and
         // without its PlayerCTRL until a scene with a second side hands it one and shows it.
@@ -216,40 +216,6 @@ public static class StartFight
         C<Text>(go, "背景/上部UI/点数提升Btn/Text").text = "点数提升";
         C<Text>(go, "背景/上部UI/SP科技Btn/Text").text = "SP科技";
         return go.GetComponent<PopDiceDetails>();
-    }
-
-    /// <summary>宝箱面板: what BaoXiangPanl.Show needs to show the fragments a clear gave.</summary>
-    static void ChestPanel(GameObject go)
-    {
-        var box = go.GetComponent<BaoXiangPanl>();
-        var bg = Hide(At(go, "背景", typeof(Image), typeof(Button)));
-        Hide(At(bg, "宝箱"));
-        Hide(At(bg, "宝箱/宝箱/卡池"));
-        Hide(At(bg, "宝箱/宝箱/卡池/Scroll View/Viewport/Content/Image", typeof(Image)));
-        box.NumberTxt = new[]
-        {
-            C<Text>(bg, "宝箱/碎片/普通/数量"), C<Text>(bg, "宝箱/碎片/稀有/数量"),
-            C<Text>(bg, "宝箱/碎片/史诗/数量"), C<Text>(bg, "宝箱/碎片/传说/数量"),
-        };
-        box.Goldtex = C<Text>(bg, "宝箱/金币/Text");
-        box.OpenBoxBtn = C<Button>(bg, "宝箱/开启");
-        box.BoxGraphic = Hide(At(bg, "开启动画", typeof(SkeletonGraphic))).GetComponent<SkeletonGraphic>();
-        var single = Hide(At(bg, "开启后面板/单个展示"));
-        box.SingleDiceImg = C<Image>(single, "骰子");
-        box.TextSingle = C<Text>(single, "名字");
-        box.NumberSingle = C<Text>(single, "数量");
-        box.NextDiceBtn = C<Button>(single, "下一个");
-        box.EscapeBtn = C<Button>(single, "跳过");
-        var list = Hide(At(bg, "开启后面板/骰子列表"));
-        var row = Hide(At(list, "列表/骰子", typeof(Image)));
-        C<Text>(row, "数量");
-        C<Text>(row, "名字");
-        At(row, "new");
-        box.DiceInstanc = row;
-        box.DiceListParent = row.transform.parent;
-        box.CloseBtnDiceListPanl = C<Button>(list, "确定");
-        box.ListGold = C<Text>(list, "金币/Text");
-        box.ListDiamond = C<Text>(list, "钻石/Text");
     }
 
     /// <summary>A monster prefab: its class, sprite, HP text, hit and death animations, and the collider bullets hit.</summary>

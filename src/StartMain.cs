@@ -71,7 +71,7 @@ public static class StartMain
         var side = At("Canvas/侧边菜单", typeof(SetingOnePanl));
         var sign = DailySign(Hide(At("Canvas/每日签到", typeof(DailySignController))));
         side.GetComponent<SetingOnePanl>().QianDaoPanl = QianDao(Hide(At("Canvas/签到板", typeof(QianDaoPanl))));
-        Hide(At(side, "关闭")).GetComponent<Button>().onClick.AddListener(() => SetingOnePanl.Instance.ClosePanl());
+        Hide(At(side, "关闭"));
         Hide(At(side, "面板"));
         At(main, "菜单", typeof(ButtonAudio)).GetComponent<Button>().onClick.AddListener(() => SetingOnePanl.Instance.OpenPanl());
 
@@ -178,7 +178,7 @@ public static class StartMain
     }
 
     /// <summary>宝箱面板: 预览, 卡池, 开启, 逐个展示, 奖励列表</summary>
-    static void ChestPanel(GameObject go)
+    public static void ChestPanel(GameObject go)
     {
         var box = go.GetComponent<BaoXiangPanl>();
         var bg = Hide(At(go, "背景"));

@@ -17,7 +17,7 @@ public class MenuTests
 
         p.Click("Canvas/主界面/菜单");
         p.Click("Canvas/侧边菜单/关闭");
-        Assert.Null(p.Find("Canvas/侧边菜单/面板"));
+        Assert.Null(GameObject.Find("Canvas/侧边菜单/面板"));
         p.Click("Canvas/主界面/菜单");
         p.Click("Canvas/侧边菜单/面板/设置");
         p.Click("Canvas/设置/Image/BGM");

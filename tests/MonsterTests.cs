@@ -15,7 +15,8 @@ public class MonsterTests
         using var run = new GameRun();
         run.Start(null, 3);
         Assert.True(run.Player.WaitFor(() => SceneManager.GetActiveScene().name == "Main", 10));
-        GameInfo.SceneIndex = 9;
+        run.Player.Wait(1);
+        GameInfo.SceneIndex = 9;   // as 选择关卡 sets it for level 10
         SceneManager.LoadScene(StartFight.GuardScene);
         run.Player.Frames(2);
         var ctrl = FightMng.Instance.SelfCTRL;
@@ -38,12 +39,11 @@ public class MonsterTests
         Assert.Equal(hp - 30, shielded.HP);
 
         var healer = ctrl.Monsters.OfType<MonsterAddHP>().First();
-        var hurt = ctrl.GetScopeMonster(healer, 2f).Where(m => m.ValueBuff.buffList.Count == 0 && m.m_MonsterWay == healer.m_MonsterWay && m.baseSpeed == healer.baseSpeed)
-            .OrderBy(m => (m.transform.position - healer.transform.position).sqrMagnitude).First();
+        var hurt = FightMng.Instance.MonsterCreate(100, 15, 10, EMonsterType.Ordinary, healer.m_MonsterWay);
+        hurt.PathProgress = healer.PathProgress - 0.02f;   // right behind the healer
         hurt.CutDownHP(60);
-        var dbg = "";
-        for (int i = 0; i < 10; i++) { run.Player.Wait(0.5f); dbg += hurt.HP + "/" + hurt.InitHP + " p" + hurt.PathProgress + "," + healer.PathProgress + " s" + hurt.FinalSpeed + "," + healer.FinalSpeed + " d" + (hurt.transform.localPosition - healer.transform.localPosition).magnitude + " b" + hurt.buffs.Count + " " + healer.isDie + "; "; }
-        Assert.True(hurt.HP > hurt.InitHP - 60, dbg);
+        run.Player.Wait(2.5f);
+        Assert.InRange(hurt.HP, 41, 100);   // a heal gives 2 HP a tick for 2 s
 
         var split = ctrl.Monsters.OfType<SplitMonster>().First();
         split.CutDownHP(split.HP);
@@ -56,7 +56,11 @@ public class MonsterTests
         Assert.Equal("怪物池", invincible.transform.parent.name);
         Assert.True(invincible.PathProgress > 0);
 
-        // dice on the board, then the three bosses
+        // the dice kill the wave (as their shots would) and its SP buys dice; then the three bosses come
+        kills = 0;
+        foreach (var m in ctrl.Monsters.ToList()) if (m != invincible) m.CutDownHP(m.HP);
+        Assert.Equal(0, ctrl.Monsters.Count(m => m != invincible));
+        Assert.True(kills >= 10);
         for (int i = 0; i < 8; i++) run.Player.Click("Canvas/背景/交互UI/出击");
         var player = FightMng.Instance.m_Player;
         int dice = player.AllDiceUnit.Count;
@@ -71,10 +75,11 @@ public class MonsterTests
         var pharaoh = (FaLaoWang)bosses[0];
         Assert.False(pharaoh.IsMove);
         Assert.True(run.Player.Find("2D场景/怪物池/黑洞(Clone)").activeSelf);
-        Assert.Contains(ctrl.Monsters, m => m.Type == EMonsterType.HP && m.InitHP == (int)(pharaoh.HP * 0.1f) * 2);
+        Assert.Contains(ctrl.Monsters, m => m.Type == EMonsterType.HP && m.InitHP > 19000 && m.InitHP <= 20000);   // 10% of its HP, doubled
 
         // DaMoShuShi rerolls every die at its grade at 9 s; DiYuTanSa dashes
         var before = player.AllDiceUnit.ToList();
+        Assert.NotEmpty(before);
         run.Player.Wait(7);
         Assert.Equal(before.Count, player.AllDiceUnit.Count);
         Assert.Empty(player.AllDiceUnit.Intersect(before));

@@ -77,8 +77,10 @@ public class TaskTests
         // 1000 gold for 10 diamonds: the diamonds count as spent, the gold gained doesn't.
         p.Do("toggle Canvas/主界面/分页/商城 on");
         Assert.True(p.WaitFor(() => ShopProxy.Instance.exchangeGoldInfoResults != null, 5));
+        p.Wait(1);
         int gold = GameInfo.accountInfo.gold;
         p.Click("Canvas/主界面/商城界面/Scroll View/Viewport/Content/ShopItem5(Clone)/layoutObj/金币1/btn");
+        p.Wait(1);
         p.Click("Canvas/弹窗(Clone)/Close/Image/按钮/确定");
         Assert.True(p.WaitFor(() => GameInfo.accountInfo.gold == gold + 1000, 3));
         Assert.Equal(10, PlayerPrefsValue.GetTodayZuanShiNum());
