@@ -56,7 +56,7 @@ public class DaMoShuShi : MonsterBossBase
         {
             PathProgress += Time.deltaTime * FinalSpeed;
 
-            transform.position = m_MonsterWay.GetPos(PathProgress);
+            transform.localPosition = m_MonsterWay.GetPos(PathProgress);
 
             // Progress runs from 0 to 1 along the path. Reaching 1 counts as arriving and damages
             // the player.

@@ -14,7 +14,7 @@ public class DiCiBullet : BulletBase
         float rd = UnityEngine.Random.Range(0.0f, 1);
         // Picks a random point on a random way. isSetIndex false leaves that way's PosIndex
         // unchanged.
-        transform.position = m.GetPos(rd, false);
+        transform.position = m_DiceUnit.transform.root.TransformPoint(m.GetPos(rd, false));
 
         StartCoroutine(Buff());
         // Lives for skill[1] seconds and deals skill[0] on each 0.5 s tick.

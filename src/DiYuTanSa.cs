@@ -86,7 +86,7 @@ public class DiYuTanSa : MonsterBossBase
         while (true)
         {
             PathProgress += Time.deltaTime * FinalSpeed;
-            transform.position = m_MonsterWay.GetPos(PathProgress);
+            transform.localPosition = m_MonsterWay.GetPos(PathProgress);
             PosIndex = m_MonsterWay.PosIndex;
             // Points the dash effect against the direction of movement, 0.6 units along that axis.
             if (this.transform.position != oldPos)

@@ -48,7 +48,8 @@ public class DianBullet : ReflectBullet
         }
         else
         {
-            return -1;
+            // equal distances (a monster with itself) compare equal, as List.Sort requires
+            return sqrMagnitudeX < sqrMagnitudeY ? -1 : 0;
         }
     }
 }

@@ -25,7 +25,7 @@ public class FaLaoWang : MonsterBossBase
         blackHole = Instantiate(Resources.Load<SkeletonAnimation>("怪物/特效/黑洞"));
         blackHole.gameObject.SetActive(false);
         blackHole.transform.SetParent(transform.parent, false);
-        blackHole.transform.position = m_MonsterWay.GetPos(0.02f);
+        blackHole.transform.localPosition = m_MonsterWay.GetPos(0.02f);
 
 
         yield return new WaitForSeconds(2);
@@ -69,7 +69,7 @@ public class FaLaoWang : MonsterBossBase
         {
             PathProgress += Time.deltaTime * FinalSpeed;
 
-            transform.position = m_MonsterWay.GetPos(PathProgress);
+            transform.localPosition = m_MonsterWay.GetPos(PathProgress);
 
             PosIndex = m_MonsterWay.PosIndex;
 

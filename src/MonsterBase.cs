@@ -312,7 +312,7 @@ public abstract class MonsterBase : PoolElement
         while (true)
         {
             PathProgress += Time.deltaTime * FinalSpeed;
-            transform.position = m_MonsterWay.GetPos(PathProgress);
+            transform.localPosition = m_MonsterWay.GetPos(PathProgress);
             PosIndex = m_MonsterWay.PosIndex;
             if (PathProgress >= 1)
             {

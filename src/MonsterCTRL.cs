@@ -158,6 +158,7 @@ public class MonsterCTRL
                 Debug.LogError("怪物类型错误");
                 return null;
         }
+        m.transform.SetParent(MonsterParent, false);
         m.Type = monsterType;
         // A null way picks a random route. SplitMonster passes its own route so both halves stay
         // on it.

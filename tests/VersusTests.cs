@@ -7,7 +7,7 @@ public class VersusTests
     const string UI = "Canvas/背景/UI/";
 
     [Fact]
-    public void PvpAgainstTheAIIsLostBySurrenderAndWonByOutlastingIt()
+    public void PvpAgainstTheAIIsLostBySurrenderAndPlayedOutOnBothBoards()
     {
         using var run = new GameRun();
         run.Start();
@@ -31,13 +31,15 @@ public class VersusTests
         Assert.True(p.WaitFor(() => SceneManager.GetActiveScene().name == "PVP", 5));
         p.Wait(1);
         for (int i = 0; i < 6; i++) p.Click("Canvas/背景/交互UI/出击");
-        // Both boards fill: the AI buys on its own board with its own SP.
+        // Both boards fill: the AI buys on its own board with its own SP, and its monsters walk that board
+        // (x 12) where its dice hurt them.
+        var ai = FightMng.Instance.OtherCTRL;
         Assert.True(p.WaitFor(() => FightMng.Instance.AIPlayer.playerCTRL.AllDiceUnit.Count >= 3, 30));
-        Assert.True(p.WaitFor(() => FightMng.Instance.OtherCTRL.Monsters.Count > 0, 60));
+        Assert.True(p.WaitFor(() => ai.Monsters.Exists(m => m.transform.position.x > 7 && m.HP < m.InitHP), 60));
         Assert.True(p.WaitFor(() => GameObject.Find(UI + "比赛结果") != null, 400));
-        Assert.NotNull(p.Find(UI + "比赛结果/我方/获胜"));
-        Assert.Equal(1, PlayerPrefsValue.GetToDayWinNum());
-        Assert.InRange(PlayerPrefsValue.GetPVPIntegral(), 20, 40);
+        bool won = GameObject.Find(UI + "比赛结果/我方/获胜") != null;
+        Assert.NotEqual(won, GameObject.Find(UI + "比赛结果/敌方/获胜") != null);
+        Assert.Equal(won ? 1 : 0, PlayerPrefsValue.GetToDayWinNum());
     }
 
     [Fact]
