@@ -59,6 +59,7 @@ public class GuardFightMng : FightMng
         {
             BoCiPanl.SetActive(true);
             BoCiTxt.text = "第" + (i+1) + "波";
+            OnBoutStart(i + 1);
 
             yield return new WaitForSeconds(2);
 
