@@ -501,11 +501,13 @@ public class PVPAppearCTRL
                 monster.Vanish();
             }
             FightMng.Instance.BossCreate(hp, 20f, GetBossSp(), bossID);
+            FightMng.Instance.OtherCTRL.BossCreate(hp, 20f, GetBossSp(), bossID);
         }
         else
         {
             IsBoss = false;
             FightMng.Instance.MonsterCreate(hp, 20f, 10, EMonsterType.Ordinary);
+            FightMng.Instance.OtherCTRL.MonsterCreate(hp, 20f, 10, EMonsterType.Ordinary);
         }
       
     }
