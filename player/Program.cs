@@ -53,6 +53,9 @@ public class Player
         return done();
     }
 
+    public bool WaitForScene(string name, float seconds = 30) =>
+        WaitFor(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == name, seconds);
+
     public GameObject Find(string path)
     {
         var go = Host.Find(path);

@@ -9,11 +9,11 @@ public class DefenceTests
     {
         using var run = new GameRun();
         var player = run.Start();
-        Assert.True(player.WaitFor(() => SceneManager.GetActiveScene().name == "Main", 10));
+        Assert.True(player.WaitForScene("Main", 10));
         player.Click("Canvas/主界面/战斗界面/PVP");
         Assert.True(player.WaitFor(() => Text(player, "Canvas/选择关卡/标题/Text") == "当前关卡: 0/18", 5));
         player.Click("Canvas/选择关卡/开始");
-        Assert.True(player.WaitFor(() => SceneManager.GetActiveScene().name == "防守", 5));
+        Assert.True(player.WaitForScene("防守", 5));
         player.Wait(1);
 
         player.Click("Canvas/背景/交互UI/出击");
@@ -24,7 +24,7 @@ public class DefenceTests
         Assert.True(player.WaitFor(() => UnityEngine.GameObject.Find("Canvas/背景/UI/结束/成功") != null, 300));
         Assert.True(player.WaitFor(() => run.Printed("addUserClearance"), 5));
         player.Click("Canvas/背景/UI/结束/成功/退出");
-        Assert.True(player.WaitFor(() => SceneManager.GetActiveScene().name == "Main", 5));
+        Assert.True(player.WaitForScene("Main", 5));
         player.Click("Canvas/主界面/战斗界面/PVP");
         Assert.True(player.WaitFor(() => Text(player, "Canvas/选择关卡/标题/Text") == "当前关卡: 1/18", 5));
     }

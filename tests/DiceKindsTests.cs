@@ -10,7 +10,7 @@ public class DiceKindsTests
     static FightMng Guard(GameRun run, params int[] team)
     {
         if (SceneManager.GetActiveScene().name != "防守")
-            Assert.True(run.Player.WaitFor(() => SceneManager.GetActiveScene().name == "Main", 10));
+            Assert.True(run.Player.WaitForScene("Main", 10));
         GameInfo.DiceTeam = team;
         SceneManager.LoadScene(StartFight.GuardScene);
         run.Player.Frames(2);

@@ -14,7 +14,7 @@ public class DiceTests
     {
         using var run = new GameRun();
         var p = run.Start();
-        Assert.True(p.WaitFor(() => SceneManager.GetActiveScene().name == "Main", 10));
+        Assert.True(p.WaitForScene("Main", 10));
         p.Wait(1);
         p.Do("toggle Canvas/主界面/分页/骰子 on");
 
@@ -51,7 +51,7 @@ public class DiceTests
         p.Click(Panel + "当前队伍/骰子1");
         Assert.Equal(new[] { 1001, 3003, 4008, 1002, 1004 }, GameInfo.DiceTeam);
         p = run.Start();
-        Assert.True(p.WaitFor(() => SceneManager.GetActiveScene().name == "Main", 10));
+        Assert.True(p.WaitForScene("Main", 10));
         Assert.Equal(new[] { 1001, 3003, 4008, 1002, 1004 }, GameInfo.DiceTeam);
         Assert.Same(DiceInfoMng.GetDiceInfo(1001).GetDiceSprite(), p.Find("Canvas/主界面/战斗界面/队伍/骰子1").GetComponent<Image>().sprite);
     }

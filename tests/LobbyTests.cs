@@ -15,7 +15,7 @@ public class LobbyTests
     {
         using var run = new GameRun();
         var p = run.Start();
-        Assert.True(p.WaitFor(() => SceneManager.GetActiveScene().name == "Main", 10));
+        Assert.True(p.WaitForScene("Main", 10));
         p.Wait(2);
 
         // The second slot (a 白银宝箱, 60 s) counts down, then can be opened.
@@ -75,7 +75,7 @@ public class LobbyTests
         p.Click(Lobby + "PVE");
         p.Do("toggle Canvas/匹配弹窗/队伍/队伍2");
         p.Click("Canvas/匹配弹窗/匹配");
-        Assert.True(p.WaitFor(() => SceneManager.GetActiveScene().name == "无尽模式", 10));
+        Assert.True(p.WaitForScene("无尽模式", 10));
         Assert.Equal(new[] { 1001, 1002, 1003, 1004, 1005 }, GameInfo.DiceTeam);
     }
 

@@ -30,13 +30,13 @@ public class LoginTests
 
         p.Do("type " + Form + "验证码 1234");
         p.Click(Form + "登录");
-        Assert.True(p.WaitFor(() => SceneManager.GetActiveScene().name == "Main", 10));
+        Assert.True(p.WaitForScene("Main", 10));
         Assert.Equal("13800000000", LoginPanl.DecryptDES(PlayerPrefs.GetString("玩家账号"), "CHANGEME"));
 
         // The server now knows the phone: the saved account goes straight to Main.
         run.Player.Lines.Clear();
         run.Start("登录");
-        Assert.True(run.Player.WaitFor(() => SceneManager.GetActiveScene().name == "Main", 10));
+        Assert.True(run.Player.WaitForScene("Main", 10));
         Assert.False(run.Printed("getAccount"));
         Assert.True(run.Printed("{\"account\":\"13800000000\"}"));
     }
@@ -47,7 +47,7 @@ public class LoginTests
         const string S = "Canvas/设置/Image/";
         using var run = new GameRun();
         var p = run.Start();
-        Assert.True(p.WaitFor(() => SceneManager.GetActiveScene().name == "Main", 10));
+        Assert.True(p.WaitForScene("Main", 10));
         p.Click("Canvas/主界面/菜单");
         p.Click("Canvas/侧边菜单/面板/设置");
         p.Click(S + "手机号");

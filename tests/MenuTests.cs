@@ -10,7 +10,7 @@ public class MenuTests
         using var run = new GameRun();
         run.Start();
         var p = run.Player;
-        Assert.True(p.WaitFor(() => SceneManager.GetActiveScene().name == "Main", 10));
+        Assert.True(p.WaitForScene("Main", 10));
         p.Wait(1);
         Assert.True(GameObject.Find("背景音乐").GetComponent<AudioSource>().isPlaying);
         Assert.Contains("X100", p.Show("Canvas/更新奖励"));
@@ -28,7 +28,7 @@ public class MenuTests
 
         // after a restart: music stays off, a click plays nothing, the settings show both off
         p = run.Start();
-        Assert.True(p.WaitFor(() => SceneManager.GetActiveScene().name == "Main", 10));
+        Assert.True(p.WaitForScene("Main", 10));
         p.Wait(1);
         Assert.False(GameObject.Find("背景音乐").GetComponent<AudioSource>().isPlaying);
         p.Click("Canvas/主界面/菜单");

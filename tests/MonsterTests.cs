@@ -14,7 +14,7 @@ public class MonsterTests
     {
         using var run = new GameRun();
         run.Start(null, 3);
-        Assert.True(run.Player.WaitFor(() => SceneManager.GetActiveScene().name == "Main", 10));
+        Assert.True(run.Player.WaitForScene("Main", 10));
         run.Player.Wait(1);
         GameInfo.SceneIndex = 9;   // as 选择关卡 sets it for level 10
         SceneManager.LoadScene(StartFight.GuardScene);

@@ -12,7 +12,7 @@ public class ShopTests
     {
         using var run = new GameRun();
         var p = run.Start();
-        Assert.True(p.WaitFor(() => SceneManager.GetActiveScene().name == "Main", 10));
+        Assert.True(p.WaitForScene("Main", 10));
         p.Wait(2);
         p.Do("toggle Canvas/主界面/分页/商城 on");
         Assert.True(p.WaitFor(() => ShopProxy.Instance.exchangeGoldInfoResults != null, 5));

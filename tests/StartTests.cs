@@ -10,14 +10,14 @@ public class StartTests
     {
         using var run = new GameRun();
         run.Start();
-        Assert.True(run.Player.WaitFor(() => SceneManager.GetActiveScene().name == "Main", 10));
+        Assert.True(run.Player.WaitForScene("Main", 10));
         Assert.True(run.Printed("getUserBlock"));
         Assert.NotEmpty(PlayerPrefs.GetString("玩家账号"));
         Assert.NotNull(run.Player.Find("Canvas/主界面/战斗界面"));
 
         run.Player.Lines.Clear();
         run.Start();
-        Assert.True(run.Player.WaitFor(() => SceneManager.GetActiveScene().name == "Main", 10));
+        Assert.True(run.Player.WaitForScene("Main", 10));
         Assert.False(run.Printed("getAccount"));
         Assert.True(run.Printed("checkAccount"));
     }
@@ -33,7 +33,7 @@ public class StartTests
         Assert.Contains("0.24", panel);
         Assert.Contains("0.30", panel);
         run.Player.Click("Canvas/更新面板/Panl/跳过");
-        Assert.True(run.Player.WaitFor(() => SceneManager.GetActiveScene().name == "Main", 2));
+        Assert.True(run.Player.WaitForScene("Main", 2));
     }
 
     [Fact]

@@ -16,7 +16,7 @@ public class TaskTests
     {
         using var run = new GameRun();
         var p = run.Start();
-        Assert.True(p.WaitFor(() => SceneManager.GetActiveScene().name == "Main", 10));
+        Assert.True(p.WaitForScene("Main", 10));
         p.Wait(2);
 
         // The local board: the dice-grade series count the owned dice (4008 L7, 3003 L5, 2001 L3 reach grade 3).
@@ -70,7 +70,7 @@ public class TaskTests
     {
         using var run = new GameRun();
         var p = run.Start();
-        Assert.True(p.WaitFor(() => SceneManager.GetActiveScene().name == "Main", 10));
+        Assert.True(p.WaitForScene("Main", 10));
         p.Wait(2);
         p.Click("Canvas/主界面/战斗界面/成就");
 

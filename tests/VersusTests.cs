@@ -28,7 +28,7 @@ public class VersusTests
 
         p.Wait(1);
         SceneManager.LoadScene("PVP");
-        Assert.True(p.WaitFor(() => SceneManager.GetActiveScene().name == "PVP", 5));
+        Assert.True(p.WaitForScene("PVP", 5));
         p.Wait(1);
         for (int i = 0; i < 6; i++) p.Click("Canvas/背景/交互UI/出击");
         // Both boards fill: the AI buys on its own board with its own SP, and its monsters walk that board
@@ -56,6 +56,6 @@ public class VersusTests
         Assert.Matches("回合([2-9]|1[0-9])", rounds);
         Assert.True(p.WaitFor(() => run.Printed("addPveFragment"), 5));
         p.Click(UI + "结束/确定");
-        Assert.True(p.WaitFor(() => SceneManager.GetActiveScene().name == "Main", 5));
+        Assert.True(p.WaitForScene("Main", 5));
     }
 }
