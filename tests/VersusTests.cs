@@ -79,5 +79,6 @@ public class VersusTests
         Assert.True(p.WaitFor(() => run.Printed("addPveFragment"), 5));
         p.Click(UI + "结束/确定");
         Assert.True(p.WaitForScene("Main", 5));
+        Assert.True(p.WaitFor(() => p.Show("Canvas/主界面/战斗界面/无尽宝箱/碎片").Contains("\"11/10\""), 10));
     }
 }
