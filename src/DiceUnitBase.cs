@@ -416,7 +416,7 @@ public abstract class DiceUnitBase : MonoBehaviour
             return;
         }
         Property.grade = grade;
-        m_GunMuzzle = transform.Find(grade + "级").GetComponentsInChildren<SpriteRenderer>();
+        m_GunMuzzle = transform.Find(grade + "级").GetComponentsInChildren<SpriteRenderer>(true);
         m_GunMuzzleParent = m_GunMuzzle[0].transform.parent.gameObject;
         m_GunMuzzleParent.SetActive(true);
     }

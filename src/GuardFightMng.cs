@@ -65,9 +65,7 @@ public class GuardFightMng : FightMng
 
             BoCiPanl.SetActive(false);
 
-            StartCoroutine(Round(i,monsterWaves[i]));
-
-            yield return new WaitForSeconds(1);
+            yield return StartCoroutine(Round(i,monsterWaves[i]));
             int flagNum = 20;
             while (IsHaveMonster())
             {
@@ -170,7 +168,7 @@ public class GuardFightMng : FightMng
         }
         if (monsterWaves.Boss!=0)
         {
-            BossInfo bossInfo = BossInfoMng.GetRandomBossInfo();
+            BossInfo bossInfo = BossInfoMng.GetBossInfo(monsterWaves.Boss);
             BossCreate(GetHP(boci,montersNum)*10, 20, 10, bossInfo);
         }
     }

@@ -25,7 +25,5 @@ public class MonsterBossBase : MonsterBase
         base.Die();
         gameObject.SetActive(false);
         Destroy(gameObject);
-        // base.Die has already broadcast KillMonster, so listeners receive it twice for a boss.
-        EventCenter.Broadcast(EventDefine.KillMonster, this);
     }
 }

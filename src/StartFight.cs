@@ -66,7 +66,7 @@ public static class StartFight
         C<Button>(go, "下一页");
     }
 
-    /// <summary>防守: the fight with GuardFightMng; SceneCreaet places the level's shelters and routes.</summary>
+    /// <summary>防守: the fight with GuardFightMng; SceneCreaet places the level's shelters and routes. 退出 (BackMainPanl) ends the game.</summary>
     static void BuildGuard()
     {
         var guard = Fight(typeof(GuardFightMng), typeof(SceneCreaet)).GetComponent<GuardFightMng>();
@@ -80,11 +80,11 @@ public static class StartFight
         C<Text>(ui, "碎片数/Text");
         var end = Hide(At(ui, "结束"));
         var win = Hide(At(end, "成功"));
-        C<Button>(win, "退出");
+        At(win, "退出", typeof(Button), typeof(BackMainPanl));
         C<Button>(win, "下一关");
         Rewards(At(win, "奖励列表"));
         var lose = Hide(At(end, "失败"));
-        C<Button>(lose, "退出");
+        At(lose, "退出", typeof(Button), typeof(BackMainPanl));
         C<Button>(lose, "重玩此关");
     }
 
@@ -247,7 +247,8 @@ public static class StartFight
 
     /// <summary>
     /// The dice 骰子/骰子 (PlayerCTRL adds the kind's class): sprite, sorting group, the 方块 collider the drag's
-    /// ray and the bullets see, the hurt animation 缩放动画 and the muzzles of grades 1..7 (a face's pips).
+    /// ray and the bullets see, the hurt animation 缩放动画 and the muzzles of grades 1..7 (a face's pips), hidden
+    /// until SetGrade shows the dice's own.
     /// </summary>
     static void Dice(GameObject go)
     {
@@ -269,6 +270,7 @@ public static class StartFight
         };
         for (int grade = 1; grade <= 7; grade++)
         {
+            Hide(At(go, grade + "级"));
             for (int i = 0; i < pips[grade - 1].Length; i++)
             {
                 At(go, grade + "级/炮口" + (i + 1), typeof(SpriteRenderer)).transform.localPosition = pips[grade - 1][i];

@@ -8,7 +8,7 @@ using static GameStart;
 /// The start of the fights with a second side, in place of their scene files (see GameStart): endless mode
 /// "无尽模式" (EndlessFightMng, MonsterDetailsPanl), "PVP" (PVPFightMng) and "PVE" (PVEFightMng). Each is
 /// StartFight.Fight with the routes, the second board "对方2D场景" that FightMng hands to the AI, and the
-/// manager's own UI under Canvas/背景/UI.
+/// manager's own UI under Canvas/背景/UI, whose 确定 back to Main (BackMainPanl) ends the game.
 /// </summary>
 public static class StartVersus
 {
@@ -41,7 +41,7 @@ public static class StartVersus
         At(end, "得分/得分", typeof(Text));
         At(end, "宝箱/Image", typeof(Image));
         At(end, "宝箱碎片/Text", typeof(Text));
-        At(end, "确定", typeof(Image), typeof(Button));
+        At(end, "确定", typeof(Image), typeof(Button), typeof(BackMainPanl));
         // 排行榜 opens the leaderboard prefab as the lobby's button does (OpenWindow).
         var rank = At(end, "排行榜", typeof(Image), typeof(Button), typeof(OpenWindow)).GetComponent<OpenWindow>();
         rank.btn = rank.GetComponent<Button>();
@@ -72,7 +72,7 @@ public static class StartVersus
             for (int i = 1; i <= 3; i++) Hide(At(ui, "比赛结果/" + side + "/皇冠/" + i, typeof(Image)));
             Hide(At(ui, "比赛结果/" + side + "/获胜"));
         }
-        At(ui, "比赛结果/确定", typeof(Image), typeof(Button));
+        At(ui, "比赛结果/确定", typeof(Image), typeof(Button), typeof(BackMainPanl));
         Hide(At(ui, "比赛结果"));
         At(ui, "Boss随机/Boss图标", typeof(Image));
         Hide(At(ui, "Boss随机"));
@@ -97,7 +97,7 @@ public static class StartVersus
         var end = Hide(At(ui, "结束"));
         At(end, "回合", typeof(Text));
         At(end, "Text", typeof(Text));
-        At(end, "确定", typeof(Image), typeof(Button));
+        At(end, "确定", typeof(Image), typeof(Button), typeof(BackMainPanl));
     }
 
     /// <summary>
