@@ -55,7 +55,8 @@ public class DianJiBullet : ReflectBullet
         }
         else
         {
-            return -1;
+            // equal distances (a monster with itself) compare equal, as List.Sort requires
+            return sqrMagnitudeX < sqrMagnitudeY ? -1 : 0;
         }
     }
 

@@ -4,14 +4,13 @@ using UnityEngine;
 public class LianNuDice : DiceUnitBase
 {
     /// <summary>
-    /// Sorts the passed list in place by path progress, ascending; the comparer never returns 0,
-    /// even for equal values.
+    /// Sorts the passed list in place by path progress, ascending.
     /// </summary>
     public Vector3 SelectMonster(List<MonsterBase> monsterBases)
     {
         monsterBases.Sort((a, b) =>
         {
-            return a.PathProgress > b.PathProgress ? 1 : -1;
+            return a.PathProgress > b.PathProgress ? 1 : a.PathProgress < b.PathProgress ? -1 : 0;
         });
 
         // Needs at least three monsters; with two or fewer it returns zero.

@@ -25,7 +25,7 @@ public class SaiYaRenDice : DiceUnitBase
         // Both buffs are built only once, so restarting the coroutine reuses the same instances.
         if (speedBuff == null)
         {
-            speedBuff = new ValueBuffInfo(EValueType.Speed
+            speedBuff = new ValueBuffInfo(EValueType.ATKSpeed
                     , -10
                     , -1
                     , this, EBuffExclusionType.replace);

@@ -18,7 +18,7 @@ public class DiceKindsTests
     }
 
     [Fact]
-    public void EveryKindSummonedIntoADefenceHurtsAMonster()
+    public void EveryKindSummonedIntoADefenceShowsItsOwnEffect()
     {
         using var run = new GameRun();
         run.Start(null, 3);
@@ -28,16 +28,35 @@ public class DiceKindsTests
             // a team of this kind alone, four of it summoned
             var fight = Guard(run, id);
             for (int i = 0; i < 4; i++) run.Player.Click("Canvas/背景/交互UI/出击");
-            int sp = fight.m_Player.SP;
-            var kind = fight.m_Player.AllDiceUnit[0].GetType().Name;
-            // KuangChan never attacks (attack speed 0): it mines SP instead
-            bool done = run.Player.WaitFor(() => kind == "KuangChanDice"
-                ? fight.m_Player.SP > sp
-                : fight.m_Player.SP > sp || fight.SelfCTRL.Monsters.Any(m => m.HP < m.InitHP), 15);
-            if (!done) missed.Add(kind);
+            var me = fight.m_Player;
+            var monsters = fight.SelfCTRL.Monsters;
+            int sp = me.SP;
+            var kind = me.AllDiceUnit[0].GetType().Name;
+            // DianJi's chain and LianNu's second shot sort the monsters: more than 16 of them, side by side,
+            // sturdy enough to outlive Du's first poison tick
+            if (kind is "DianJiDice" or "LianNuDice" or "DuDice")
+                for (int i = 0; i < 20; i++) fight.MonsterCreate(1000, 15, 10, EMonsterType.Ordinary);
+            int hurt() => monsters.Count(m => m.HP < m.InitHP);
+            // the kind's own effect where it has one the fight shows, else SP or a hurt monster
+            System.Func<bool> done = kind switch
+            {
+                "BingDice" => () => monsters.Any(m => m.FinalSpeed < m.baseSpeed),
+                "DianDice" => () => hurt() > 1,
+                // a bullet takes 15 (twice on a crit), a poison tick 10
+                "DuDice" => () => monsters.Any(m => (m.InitHP - m.HP) % 15 != 0),
+                // skill[0] of its attack for each ChiLun beside it
+                "ChiLunDice" => () => me.AllDiceUnit.Any(d => me.GetRoundDice(d).Count > 0) && me.AllDiceUnit.All(d =>
+                    d.Property.ValueBuff.GetFinalChangeValue(EValueType.ATK, 0) == d.Property.BasicsATK * me.GetRoundDice(d).Count * d.Property.skill[0]),
+                "SaiYaRenDice" => () => me.AllDiceUnit.Any(d => d.Property.FinalATKSpeed == 0.3f),
+                // KuangChan never attacks (attack speed 0): each mines 8 SP every 5 s
+                "KuangChanDice" => () => me.SP == sp + 8,
+                _ => () => me.SP > sp || hurt() > 0,
+            };
+            if (!run.Player.WaitFor(done, 15)) missed.Add(kind);
         }
         Assert.Equal(45, DiceInfoMng.DiceInfos.Count);
         Assert.Empty(missed);
+        Assert.False(run.Printed("IComparer"));
     }
 
     [Fact]
