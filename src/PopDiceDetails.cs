@@ -273,6 +273,8 @@ public class PopDiceDetails : MonoBehaviour
         {
             EventCenter.Broadcast(EventType.SINGLEDICE_UP, id, arg1);
             GameInfo.accountInfo.RefreshBaseInfo(arg1.gold);
+            // the new level and next cost come from the dice's own info
+            UpDataDiceInfo();
             // The shard progress is redrawn from the counts returned after the upgrade, not from
             // cached data.
             piecesProgress.Show(arg1.debris_num, arg1.expend_debris, arg1.is_have);

@@ -39,6 +39,9 @@ public class DiceTests
         Assert.Equal("火焰骰子", Text(p.Find(Pop + "上部UI/信息").transform, "名字"));
         p.Click(Pop + "底部UI/升级使用/升级");
         Assert.True(p.WaitFor(() => GameInfo.accountInfo.gold == 11980, 3));
+        // the pop-up shows the new level and the next cost
+        Assert.True(p.WaitFor(() => Text(p.Find(Pop + "上部UI/信息").transform, "级别") == "2级", 3));
+        Assert.Equal("80", Text(up.transform, "消耗"));
         Assert.Equal("3/4", Fragments()[0]);
         Assert.Equal("3/4", Text(p.Find(Pop + "底部UI/碎片进度").transform, "已有碎片"));
         Assert.False(up.interactable);
