@@ -28,10 +28,10 @@ public static class StartEditor
         camera.orthographicSize = 8;
         camera.transform.position = new Vector3(0, 2.5f, -10);
 
-        // 2D场景: the routes and the buildings, dragged with the mouse (ChuMoBan raycasts their colliders)
+        // 2D场景: the route points and the buildings, dragged with the mouse (ChuMoBan raycasts their colliders)
         var board = At("2D场景", typeof(ChuMoBan));
         var route = Hide(At(board, "路径集合/路径", typeof(WayEditor)));
-        Hide(At(route, "路径点"));
+        Hide(At(route, "路径点", typeof(ChuMoObj), typeof(BoxCollider)));
         At(board, "路径集合").AddComponent<WayEditorCtrl>();
         Hide(At(board, "建筑物集合/建筑物", typeof(ChuMoObj), typeof(BoxCollider), typeof(BuildEditor)));
 

@@ -15,6 +15,8 @@ public class EditorTests
         player.Do("type Canvas/UI/场景数 2");
         player.Click("Canvas/UI/读取场景");
         player.Click("2D场景/路径集合/路径(Clone)/UI/增加节点");
+        // the new point (at 0,-1) dragged to where the camera shows 0,4.5
+        player.Drag("2D场景/路径集合/路径(Clone)/路径点(Clone)#6", "540,1200");
         player.Do("type Canvas/UI/奖励/首通/金币 777");
         player.Do("type Canvas/怪物波次配置/Viewport/Content/排(Clone)/普通怪 9");
         player.Click("Canvas/UI/保存");
@@ -29,6 +31,7 @@ public class EditorTests
         var level = levels[1];
         Assert.Equal(777, level.awardInfos.first.glod);
         Assert.Equal(6, level.ways[0].poss.Length);
+        Assert.True(level.ways[0].poss[5] == new Vector3(0, 4.5f, 0));
         Assert.Equal(9, level.monsterWaves[0].Ordinary);
     }
 }
