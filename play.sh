@@ -6,9 +6,10 @@ cd "$(dirname "$0")"
 PORT=${GAME_SERVER_PORT:-5080}
 dotnet build -v q -nologo stubs/GameServer >/dev/null
 dotnet build -v q -nologo player >/dev/null
-# the level editor edits its own copy of the level list
-mkdir -p streaming/Config
-[ -f streaming/Config/SceneData.json ] || cp src/Resources/配置表/SceneData.json streaming/Config/
+# the level editor edits its own copy of the level list, in the streaming path
+STREAMING=${GAME_STREAMING_PATH:-streaming}
+mkdir -p "$STREAMING/Config"
+[ -f "$STREAMING/Config/SceneData.json" ] || cp src/Resources/配置表/SceneData.json "$STREAMING/Config/"
 dotnet run --no-build --project stubs/GameServer -- --urls "http://127.0.0.1:$PORT" >/tmp/game-server.log 2>&1 &
 SERVER=$!
 trap 'kill $SERVER 2>/dev/null' EXIT
