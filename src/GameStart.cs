@@ -24,6 +24,7 @@ public static class GameStart
             Canvas();
             var panel = At("Canvas/更新面板", typeof(ExamineUpdatePanel));
             Hide(At(panel, "Panl"));
+            Hide(At(panel, "Panl/钻石"));
             Hide(At(panel, "Image"));
         });
         Scenes.Register(LoginScene, () =>

@@ -32,6 +32,7 @@ public class StartTests
         var panel = run.Player.Show("Canvas/更新面板/Panl");
         Assert.Contains("0.24", panel);
         Assert.Contains("0.30", panel);
+        Assert.DoesNotContain("钻石", panel);   // the diamonds go with a forced update only
         run.Player.Click("Canvas/更新面板/Panl/跳过");
         Assert.True(run.Player.WaitForScene("Main", 2));
     }
