@@ -18,6 +18,8 @@ public static class GameStart
     [RuntimeInitializeOnLoadMethod]
     static void Register()
     {
+        // AchievementMng's static constructor adds the board's series listeners: they count from the start
+        System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(AchievementMng).TypeHandle);
         Scenes.First = FirstScene;
         Scenes.Register(FirstScene, () =>
         {

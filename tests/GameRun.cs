@@ -87,9 +87,12 @@ public sealed class GameRun : IDisposable
 
     public bool Printed(string part) => Player.Lines.ToArray().Any(l => l.Contains(part));
 
-    /// <summary>A new play starts with the scripts' static fields as they are declared (Unity reloads the domain):
-    /// every static field is cleared, then each type's static initializer runs again, those that read another
-    /// type's statics after it.</summary>
+    /// <summary>A new play starts with the scripts' static fields as they are declared (Unity reloads the domain).
+    /// The first play leaves each static initializer to the runtime, which runs it when the game first touches the
+    /// type; the runtime does that once per process, so a later play clears every static field, then runs each type's
+    /// static initializer again up front, those that read another type's statics after it. Up front gives no job a
+    /// start the game lacks: AchievementMng's (the board's listeners) runs at the game's start (GameStart); ConfigMng's
+    /// (the save) and the table managers' load what they load when first touched.</summary>
     static bool initialized;
 
     static unsafe void ResetStatics(Assembly game)
@@ -97,13 +100,13 @@ public sealed class GameRun : IDisposable
         var types = game.GetTypes().Where(t => !t.ContainsGenericParameters).ToList();
         if (!initialized)
         {
-            // each type once as the runtime does it, before any is cleared
-            foreach (var type in types)
-                try { System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(type.TypeHandle); }
-                catch (TypeInitializationException) { }
             initialized = true;
             return;
         }
+        // each type once as the runtime does it, before any is cleared, so none runs again when first touched
+        foreach (var type in types)
+            try { System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(type.TypeHandle); }
+            catch (TypeInitializationException) { }
         foreach (var type in types)
             foreach (var field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 if (!field.IsLiteral && !field.IsInitOnly)
