@@ -12,17 +12,17 @@ public class PveWinSeries : TaskSeries
     }
 
     /// <summary>
-    /// A win clears the stored count and a loss increments it.
+    /// A win increments the stored count and a loss clears it.
     /// </summary>
     private void PvpWin(bool isWin)
     {
         if (isWin)
         {
-            PlayerPrefsValue.PvpWinNumClean();
+            PlayerPrefsValue.AddPvpWinNum();
         }
         else
         {
-            PlayerPrefsValue.AddPvpWinNum();
+            PlayerPrefsValue.PvpWinNumClean();
         }
     }
 }
