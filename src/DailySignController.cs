@@ -16,6 +16,7 @@ public class DailySignController : MonoBehaviour
     void Start()
     {
         MainAutoTriggerController.FirstShowSign = true;
+        GameInfo.accountInfo.RefreshBaseInfo(); // the make-up checks the diamonds held, which nothing else loads on entering Main
         bgBtn.onClick.AddListener(OnClickClose);
         Init();
     }

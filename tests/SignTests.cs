@@ -19,19 +19,21 @@ public class SignTests
         Assert.Contains("\"4天\"", p.Show("Canvas/每日签到/signedDayText"));
         Assert.Contains("x500", p.Show(Days + "第4天/takeObj/resignObj"));
 
+        // First thing, a make-up goes out: the diamonds held are loaded. The stand-in, which can't read the day a
+        // sign-in names, signs today at the first call and makes up day 4 at the next.
         const int gold = 12000; // seeded in state.json
-        p.Click(Days + "第7天/takeObj");
+        p.Click(Days + "第4天/takeObj");
         Assert.True(p.WaitFor(() => GameObject.Find("Canvas/RewardTips(Clone)") != null, 5));
         Assert.Contains("x500", p.Show("Canvas/RewardTips(Clone)/numText"));
         Assert.True(p.WaitFor(() => GameInfo.accountInfo.gold == gold + 500, 5));
         p.Click("Canvas/RewardTips(Clone)/sureBtn");
-        p.Click(Days + "第7天/takeObj");
+        p.Click(Days + "第4天/takeObj");
         p.Wait(1);
         Assert.Equal(1, SignCalls(run));
         Assert.Equal(gold + 500, GameInfo.accountInfo.gold);
 
         int diamonds = GameInfo.accountInfo.diamond;
-        p.Click(Days + "第4天/takeObj");
+        p.Click(Days + "第7天/takeObj");
         Assert.True(p.WaitFor(() => GameInfo.accountInfo.diamond <= diamonds - 495, 5));
         Assert.Contains("\"6天\"", p.Show("Canvas/每日签到/signedDayText"));
         Assert.NotNull(p.Find(Days + "第4天/rightObj"));
