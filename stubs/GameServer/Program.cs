@@ -72,6 +72,7 @@ Call("User_block/getBlockUpgrade", () =>
     if (cost == null || cost.gold > s.gold || cost.fragments > d.fragments)
         return new Refuse(cost == null ? "已满级" : cost.gold > s.gold ? "金币不足" : "碎片不足");
     s.gold -= cost.gold;
+    s.gold_spent += cost.gold;
     d.fragments -= cost.fragments;
     d.level++;
     var next = CostOf(d);
@@ -244,10 +245,10 @@ Call("Daily_tasks/receiveChest", () =>
 });
 
 Call("Achievement_Task/getTasksList", () => s.achievements);
-Call("Achievement_Task/getUserTasksList", () => CurrentStages().Select(a => new { a.id, a.big_series, a.series, a.record, a.is_receive }));
+Call("Achievement_Task/getUserTasksList", () => CurrentStages().Select(a => new { a.id, a.big_series, a.series, record = Record(a), a.is_receive }));
 Call("Achievement_Task/receiveTaskReward", () =>
 {
-    var a = CurrentStages().FirstOrDefault(x => x.is_receive == 0 && x.record >= x.parameter);
+    var a = CurrentStages().FirstOrDefault(x => x.is_receive == 0 && Record(x) >= x.parameter);
     if (a == null)
         return new Refuse("没有可领取的成就");
     a.is_receive = 1;
@@ -357,6 +358,8 @@ Cost CostOf(Dice d)
 int Points() => s.daily_tasks.Where(t => t.is_receive == 1).Sum(t => t.task_points);
 IEnumerable<Achievement> CurrentStages() =>
     s.achievements.GroupBy(a => a.big_series).Select(g => g.FirstOrDefault(a => a.is_receive == 0) ?? g.Last());
+// An achievement's record, from the state: gold spent on upgrades, clears (addUserClearance), dice owned.
+int Record(Achievement a) => a.task switch { "金币消耗" => s.gold_spent, "通关" => s.clearance, "收集骰子" => s.dice.Count, _ => 0 };
 Dictionary<string, string> Row(int quality) => chests.FirstOrDefault(r => r["id"] == quality.ToString()) ?? chests[0];
 int Roll(string range)
 {
@@ -454,7 +457,7 @@ record Refuse(string msg);
 class State
 {
     public string nickname, mobile;
-    public int is_phone, gold, diamonds, level, exp, next_account, clearance, pve_number, pve_consume, pve_quality, endless_integral, endless_step;
+    public int is_phone, gold, diamonds, level, exp, next_account, clearance, gold_spent, pve_number, pve_consume, pve_quality, endless_integral, endless_step;
     public List<Dice> dice;
     public List<Chest> chests;
     public Award clear_award;
@@ -476,7 +479,7 @@ class SignDay { public int gold, diamonds, chest; }
 class DailyTask { public int id; public string name, txt; public int parameter, gold, diamond, experience, task_points, progress, is_receive; }
 class ScoreChest { public int is_receive, integral, box_id, quality_id; }
 class Gift { public int gold, diamond, box_id, quality_id, is_gold, is_diamond, is_chest; }
-class Achievement { public int id; public string task, task_txt; public int parameter, big_series, series, gold, diamond, record, is_receive; }
+class Achievement { public int id; public string task, task_txt; public int parameter, big_series, series, gold, diamond, is_receive; }
 class Shop { public Special special; public FreeChests free_chests; public List<SixChest> six_chests; public FreeDiamond free_diamond; public List<GoldOffer> gold_offers; }
 class Special { public string name; public int diamond, quality_id, surplus_time, period, taken; }
 class FreeChests { public int ordinary_num, rare_num, epic_num, ordinary, rare, epic; }
