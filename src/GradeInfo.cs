@@ -21,6 +21,6 @@ public class GradeInfo
             if (exp < infos[i].experience) return i + 1;
         }
 
-        return 1;
+        return infos.Length + 1;
     }
 }

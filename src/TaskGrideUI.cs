@@ -46,11 +46,12 @@ public class TaskGrideUI : MonoBehaviour
     }
 
     /// <summary>
-    /// Marks the task claimed, then refreshes, which moves on to the next task in the series.
+    /// Marks the task claimed and adds its experience, then refreshes, which moves on to the next task in the series.
     /// </summary>
     public void BtnEvn()
     {
         PlayerPrefsValue.SetGetTake(taskBase.ID);
+        PlayerPrefsValue.AddExP(taskBase.experience);
         UpDateUI();
     }
     /// <summary>

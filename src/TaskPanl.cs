@@ -10,8 +10,8 @@ public class TaskPanl : MonoBehaviour
     private Transform ChengJiuContent;
     private Transform DayPanl;
     private Transform DayContent;
-    // Start is called before the first frame update
-    void Start()
+    // Built each time the board opens, so it shows the progress made meanwhile
+    void OnEnable()
     {
         // A hidden template row that is cloned for each task and then activated.
         grideUI = transform.Find("成就表格").GetComponent<TaskGrideUI>();
@@ -33,6 +33,8 @@ public class TaskPanl : MonoBehaviour
     }
     private void CreateTask()
     {
+        foreach (Transform item in ChengJiuContent) Destroy(item.gameObject);
+        foreach (Transform item in DayContent) Destroy(item.gameObject);
         // Achievement rows and daily rows use the same template and are both filled with false.
         foreach (var item in AchievementMng.ChengJiutaskSeriess)
         {

@@ -24,7 +24,12 @@ public class TaskTests
         var row = p.Find(Board + "成就/Viewport/Content/成就表格(Clone)");
         Assert.Equal("普通收藏家1", Text(row, "任务名"));
         Assert.Equal("3/5", Text(row, "进度条/进度Txt"));
+        // A claimed row hands on its experience: 传说收藏家1 (4008 is legend) gives 50 of the 100 to level 2.
+        p.Click(Board + "成就/Viewport/Content/成就表格(Clone)#4/奖励");
         p.Click(Board + "关闭");
+        p.Click("Canvas/主界面/战斗界面/等级");
+        Assert.Equal(0.5f, p.Find("Canvas/等级奖励/Scroll View/Viewport/Content/格子(Clone)/进度条/进度条").GetComponent<Image>().fillAmount);
+        p.Click("Canvas/等级奖励/关闭");
 
         p.Click("Canvas/主界面/菜单");
         p.Click("Canvas/侧边菜单/面板/任务");
@@ -54,7 +59,10 @@ public class TaskTests
         p.Wait(1);
         p.Click(Window + "成就/Scroll View/Viewport/Content/AchievementTaskItem(Clone)/takeBtn");
         p.Wait(1);
-        Assert.Equal("累计消耗5000金币", Text(p.Find(Window + "成就/Scroll View/Viewport/Content/AchievementTaskItem(Clone)"), "contentText"));
+        // The claimed series goes on to its next stage; the six dice owned make 拥有5种骰子 claimable.
+        var rows = p.Find(Window + "成就/Scroll View/Viewport/Content").GetComponentsInChildren<AchievementTaskItem>();
+        Assert.Contains(rows, r => r.contentText.text == "累计消耗5000金币");
+        Assert.True(rows.Single(r => r.contentText.text == "拥有5种骰子").takeBtn.interactable);
 
         // Reopened, the window shows the progress the chest made.
         p.Click(Window + "关闭");
@@ -72,18 +80,25 @@ public class TaskTests
         var p = run.Start();
         Assert.True(p.WaitForScene("Main", 10));
         p.Wait(2);
-        p.Click("Canvas/主界面/战斗界面/成就");
 
-        // 1000 gold for 10 diamonds: the diamonds count as spent, the gold gained doesn't.
+        // 1000 gold for 10 diamonds, before the board is first opened: the diamonds count as spent, the gold
+        // gained doesn't; opened again, the board shows the next 10.
         p.Do("toggle Canvas/主界面/分页/商城 on");
         Assert.True(p.WaitFor(() => ShopProxy.Instance.exchangeGoldInfoResults != null, 5));
-        p.Wait(1);
-        int gold = GameInfo.accountInfo.gold;
-        p.Click("Canvas/主界面/商城界面/Scroll View/Viewport/Content/ShopItem5(Clone)/layoutObj/金币1/btn");
-        p.Wait(1);
-        p.Click("Canvas/弹窗(Clone)/Close/Image/按钮/确定");
-        Assert.True(p.WaitFor(() => GameInfo.accountInfo.gold == gold + 1000, 3));
-        Assert.Equal(10, PlayerPrefsValue.GetTodayZuanShiNum());
+        for (int i = 1; i <= 2; i++)
+        {
+            p.Wait(1);
+            int gold = GameInfo.accountInfo.gold;
+            p.Click("Canvas/主界面/商城界面/Scroll View/Viewport/Content/ShopItem5(Clone)/layoutObj/金币1/btn");
+            p.Wait(1);
+            p.Click("Canvas/弹窗(Clone)/Close/Image/按钮/确定");
+            Assert.True(p.WaitFor(() => GameInfo.accountInfo.gold == gold + 1000, 3));
+            p.Do("toggle Canvas/主界面/分页/战斗 on");
+            p.Click("Canvas/主界面/战斗界面/成就");
+            Assert.Equal(i * 10 + "/50", Text(p.Find(Board + "每日任务/Viewport/Content/成就表格(Clone)#3"), "进度条/进度Txt"));
+            p.Click(Board + "关闭");
+            p.Do("toggle Canvas/主界面/分页/商城 on");
+        }
         Assert.Equal(0, PlayerPrefsValue.GetTodayGoldNum());
 
         var series = new List<TaskSeries>();
