@@ -71,22 +71,24 @@ public class DefenceTests
                 Assert.Equal(grade == dice.Property.grade, dice.transform.Find(grade + "级").gameObject.activeSelf);
     }
 
-    /// <summary>Plays until done or the game time runs out, as a player would: buy while the SP lasts,
-    /// merge on a full board, else raise an SP grade.</summary>
-    public static bool Play(Player p, Func<bool> done, float seconds)
+    /// <summary>Plays until done or the game time runs out, as a player would: buy while the SP lasts, merge on
+    /// a full board, else raise an SP grade; from upgradeFrom dice on, raising an SP grade comes first.</summary>
+    public static bool Play(Player p, Func<bool> done, float seconds, int upgradeFrom = 16)
     {
         var me = FightMng.Instance.m_Player;
-        return p.WaitFor(() =>
+        float end = Time.time + seconds;
+        while (!done())
         {
-            if (done()) return true;
+            if (Time.time > end) return false;
             var pair = me.AllDiceUnit.SelectMany(a => me.AllDiceUnit.Where(b => b != a && a.BothIsCanMerge(a, b)).Select(b => (a, b))).FirstOrDefault();
             int sp = Array.FindIndex(me.SelfDices, id => me.IDAmdSPGrade[id] < 5 && me.SP >= me.GetUpgradeSp(id));
-            if (me.SP >= me.DicePrice && me.DiceGrids.Count > 0) p.Click("Canvas/背景/交互UI/出击");
+            if (sp >= 0 && me.AllDiceUnit.Count >= upgradeFrom) p.Click("Canvas/背景/交互UI/可选骰子/骰子" + (sp + 1));
+            else if (me.SP >= me.DicePrice && me.DiceGrids.Count > 0) p.Click("Canvas/背景/交互UI/出击");
             else if (pair.a != null && me.DiceGrids.Count == 0) p.Drag(Dice(pair.a), Dice(pair.b));
             else if (sp >= 0) p.Click("Canvas/背景/交互UI/可选骰子/骰子" + (sp + 1));
             p.Wait(0.5f);
-            return false;
-        }, seconds);
+        }
+        return true;
     }
 
     static string Dice(DiceUnitBase dice) => "2D场景/我方格子合集/" + dice.transform.parent.name + "/" + dice.name;

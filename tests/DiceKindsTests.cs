@@ -76,9 +76,8 @@ public class DiceKindsTests
         run.Start(null, 3);
         var fight = Guard(run, 1003);
         for (int i = 0; i < 4; i++) run.Player.Click("Canvas/背景/交互UI/出击");
-        run.Player.Wait(6);
+        Assert.True(run.Player.WaitFor(() => fight.SelfCTRL.Monsters.Any(m => m.buffs.Count > 0), 10));
         var hit = fight.SelfCTRL.Monsters.Where(m => m.buffs.Count > 0).ToList();
-        Assert.NotEmpty(hit);
         Assert.All(hit, m => Assert.Single(m.buffs.OfType<DuBulletBuff>()));
         var monster = hit[0];
         var du = fight.m_Player.AllDiceUnit[0];

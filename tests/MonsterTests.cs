@@ -65,6 +65,7 @@ public class MonsterTests
         var player = FightMng.Instance.m_Player;
         int dice = player.AllDiceUnit.Count;
         Assert.True(dice >= 6);
+        UnityEngine.Random.InitState(3);   // the bosses' rolls are fixed: DiYuTanSa leaves dice for DaMoShuShi
         foreach (var id in new[] { 1, 2, 3 }) FightMng.Instance.BossCreate(100000, 20, 10, BossInfoMng.GetBossInfo(id));
         var bosses = ctrl.Monsters.OfType<MonsterBossBase>().ToList();
         Assert.Equal(new[] { "FaLaoWang", "DaMoShuShi", "DiYuTanSa" }, bosses.Select(b => b.GetType().Name));
@@ -85,11 +86,11 @@ public class MonsterTests
         Assert.Empty(player.AllDiceUnit.Intersect(before));
         Assert.True(bosses[2].transform.Find("冲刺").gameObject.activeSelf);
 
-        // a boss's death is a kill (each boss broadcasts it twice), and the black hole goes with the pharaoh
+        // a boss's death is one kill, and the black hole goes with the pharaoh
         kills = 0;
         foreach (var boss in bosses) boss.CutDownHP(boss.HP);
         run.Player.Frames(1);
-        Assert.Equal(6, kills);
+        Assert.Equal(3, kills);
         Assert.Empty(ctrl.Monsters.OfType<MonsterBossBase>());
         Assert.Null(GameObject.Find("2D场景/怪物池/黑洞(Clone)"));
     }

@@ -9,12 +9,48 @@ public class VersusTests
     const string UI = "Canvas/背景/UI/";
 
     [Fact]
-    public void PvpAgainstTheAIIsLostBySurrenderAndWonByOutlastingIt()
+    public void PvpAgainstTheAIIsWonByOutlastingItAndLostBySurrenderOrDoingNothing()
     {
         using var run = new GameRun();
         run.Start();
         var p = run.Player;
         Assert.True(p.WaitFor(() => GameObject.Find("Canvas/主界面/战斗界面") != null, 10));
+        p.Wait(1);
+        // Team 3 from the lobby, then played as a player would (DefenceTests.Play), raising SP grades first
+        // from 8 dice on (the AI never does).
+        p.Do("toggle Canvas/主界面/分页/骰子 on");
+        p.Do("toggle Canvas/主界面/骰子选择面板/队伍/队伍3");
+        // The dice rolls of this match are fixed, whatever the lobby drew.
+        UnityEngine.Random.InitState(1);
+        SceneManager.LoadScene("PVP");
+        Assert.True(p.WaitForScene("PVP", 5));
+        p.Wait(1);
+        var ai = FightMng.Instance.OtherCTRL;
+        bool aiHurt = false, bosses = false;
+        Assert.True(DefenceTests.Play(p, () =>
+        {
+            // Both boards fill: the AI buys on its own board with its own SP, and its monsters walk that
+            // board (x 12) where its dice hurt them.
+            aiHurt |= FightMng.Instance.AIPlayer.playerCTRL.AllDiceUnit.Count >= 3 && ai.Monsters.Exists(m => m.transform.position.x > 7 && m.HP < m.InitHP);
+            // The boss time is reached: a boss walks each board while both sides still hold all three HP.
+            var boss = UnityEngine.Object.FindObjectsOfType<MonsterBossBase>();
+            bosses |= boss.Any(b => b.transform.position.x < 7) && boss.Any(b => b.transform.position.x > 7)
+                && GameObject.Find(UI + "我方/血量/3") != null && GameObject.Find(UI + "敌方/血量/3") != null;
+            return GameObject.Find(UI + "比赛结果") != null;
+        }, 300, 8));
+        Assert.True(bosses);
+        Assert.True(aiHurt);
+        Assert.NotNull(p.Find(UI + "比赛结果/我方/获胜"));
+        Assert.Null(GameObject.Find(UI + "比赛结果/敌方/获胜"));
+        // The win counts for the PvP task, starts a new streak and adds 21 to 34 points.
+        Assert.Equal(1, PlayerPrefsValue.GetToDayWinNum());
+        Assert.Equal(1, PlayerPrefsValue.GetPvpWinNum());
+        Assert.Equal(1, PlayerPrefsValue.GetVictoryDefeat());
+        Assert.InRange(PlayerPrefsValue.GetPVPIntegral(), 21, 34);
+
+        // Surrender: a loss, and the streak turns to -1.
+        p.Click(UI + "比赛结果/确定");
+        Assert.True(p.WaitForScene("Main", 5));
         p.Wait(1);
         SceneManager.LoadScene("PVP");
         Assert.True(p.WaitFor(() => FightMng.Instance is PVPFightMng, 5));
@@ -26,43 +62,14 @@ public class VersusTests
         Assert.NotNull(p.Find(UI + "比赛结果/敌方/获胜"));
         Assert.Equal(-1, PlayerPrefsValue.GetVictoryDefeat());
         p.Click(UI + "比赛结果/确定");
-        Assert.True(p.WaitFor(() => GameObject.Find("Canvas/主界面/战斗界面") != null, 10));
+        Assert.True(p.WaitForScene("Main", 5));
 
-        // Team 3 from the lobby, then played as a player would: buy while the SP lasts, merge on a full
-        // board, else raise an SP grade (the AI never does).
+        // A player who does nothing loses.
         p.Wait(1);
-        p.Do("toggle Canvas/主界面/分页/骰子 on");
-        p.Do("toggle Canvas/主界面/骰子选择面板/队伍/队伍3");
-        // The dice rolls of this match are fixed, whatever the lobby drew.
-        UnityEngine.Random.InitState(1);
         SceneManager.LoadScene("PVP");
-        Assert.True(p.WaitForScene("PVP", 5));
-        p.Wait(1);
-        var me = FightMng.Instance.m_Player;
-        var ai = FightMng.Instance.OtherCTRL;
-        bool aiHurt = false;
-        while (GameObject.Find(UI + "比赛结果") == null && Time.time < 300)
-        {
-            var pair = me.AllDiceUnit.SelectMany(a => me.AllDiceUnit.Where(b => b != a && a.BothIsCanMerge(a, b)).Select(b => (a, b))).FirstOrDefault();
-            int sp = Array.FindIndex(me.SelfDices, id => me.IDAmdSPGrade[id] < 5 && me.SP >= me.GetUpgradeSp(id));
-            if (me.SP >= me.DicePrice && me.DiceGrids.Count > 0) p.Click("Canvas/背景/交互UI/出击");
-            else if (pair.a != null && me.DiceGrids.Count == 0) p.Drag(Dice(pair.a), Dice(pair.b));
-            else if (sp >= 0) p.Click("Canvas/背景/交互UI/可选骰子/骰子" + (sp + 1));
-            p.Wait(0.5f);
-            // Both boards fill: the AI buys on its own board with its own SP, and its monsters walk that
-            // board (x 12) where its dice hurt them.
-            aiHurt |= FightMng.Instance.AIPlayer.playerCTRL.AllDiceUnit.Count >= 3 && ai.Monsters.Exists(m => m.transform.position.x > 7 && m.HP < m.InitHP);
-        }
-        Assert.True(aiHurt);
-        Assert.NotNull(p.Find(UI + "比赛结果/我方/获胜"));
-        Assert.Null(GameObject.Find(UI + "比赛结果/敌方/获胜"));
-        // The win counts for the PvP task, starts a new streak and adds 21 to 34 points.
-        Assert.Equal(1, PlayerPrefsValue.GetToDayWinNum());
-        Assert.Equal(1, PlayerPrefsValue.GetVictoryDefeat());
-        Assert.InRange(PlayerPrefsValue.GetPVPIntegral(), 21, 34);
+        Assert.True(p.WaitFor(() => GameObject.Find(UI + "比赛结果") != null, 120));
+        Assert.NotNull(p.Find(UI + "比赛结果/敌方/获胜"));
     }
-
-    static string Dice(DiceUnitBase dice) => "2D场景/我方格子合集/" + dice.transform.parent.name + "/" + dice.name;
 
     [Fact]
     public void PveRunsItsRoundsToTheEndPanelAndSendsTheFragments()

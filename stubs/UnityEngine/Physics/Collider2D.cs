@@ -39,6 +39,16 @@ namespace UnityEngine
 
         internal abstract Shape2D Shape();
 
+        // The shape the physics step synced this frame (Unity syncs transforms to physics at the step, so
+        // queries see the colliders where the step left them); a collider the step did not see is read now.
+        internal Shape2D synced;
+        internal int syncedFrame = -1;
+
+        internal Shape2D SyncedShape()
+        {
+            return syncedFrame == Time.frameCount ? synced : Shape();
+        }
+
         public Bounds bounds
         {
             get

@@ -43,7 +43,7 @@ namespace UnityEngine
             var hits = new List<RaycastHit2D>();
             foreach (Collider2D c in Candidates(layerMask))
             {
-                Shape2D s = c.Shape();
+                Shape2D s = c.SyncedShape();
                 if (!queriesStartInColliders && s.DistanceTo(origin) <= radius) continue;
                 if (s.Cast(origin, radius, d, distance, out float t, out Vector2 point, out Vector2 normal))
                 {
@@ -95,7 +95,7 @@ namespace UnityEngine
 
         public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask = DefaultRaycastLayers)
         {
-            return Candidates(layerMask).Where(c => c.Shape().DistanceTo(point) <= radius).ToArray();
+            return Candidates(layerMask).Where(c => c.SyncedShape().DistanceTo(point) <= radius).ToArray();
         }
 
         public static Collider2D OverlapPoint(Vector2 point, int layerMask = DefaultRaycastLayers)
@@ -140,7 +140,9 @@ namespace UnityEngine
             {
                 if (!c.Live) continue;
                 live.Add(c);
-                shapes.Add(c.Shape());
+                c.synced = c.Shape();
+                c.syncedFrame = Time.frameCount;
+                shapes.Add(c.synced);
             }
             var now = new HashSet<(Collider2D, Collider2D)>(new PairComparer());
             var events = new List<(string, Collider2D, Collider2D)>();
