@@ -135,14 +135,12 @@ namespace UnityEngine
                 if (b != null) b.Step(Time.deltaTime);
 
             var live = new List<Collider2D>();
-            var shapes = new List<Shape2D>();
             foreach (Collider2D c in Collider2D.All)
             {
                 if (!c.Live) continue;
                 live.Add(c);
                 c.synced = c.Shape();
                 c.syncedFrame = Time.frameCount;
-                shapes.Add(c.synced);
             }
             var now = new HashSet<(Collider2D, Collider2D)>(new PairComparer());
             var events = new List<(string, Collider2D, Collider2D)>();
@@ -152,7 +150,7 @@ namespace UnityEngine
                     Collider2D a = live[i], b = live[j];
                     if (!a.isTrigger && !b.isTrigger) continue;
                     if (a.gameObject == b.gameObject) continue;
-                    if (!shapes[i].Overlaps(shapes[j])) continue;
+                    if (!a.synced.Overlaps(b.synced)) continue;
                     now.Add((a, b));
                     events.Add((touching.Contains((a, b)) ? "OnTriggerStay2D" : "OnTriggerEnter2D", a, b));
                 }
