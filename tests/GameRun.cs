@@ -80,8 +80,8 @@ public sealed class GameRun : IDisposable
     {
         Player?.Close();
         ResetStatics(typeof(GameInfo).Assembly);
-        Player = new Player(scene, echo: false);
         UnityEngine.Random.InitState(seed);
+        Player = new Player(scene, echo: false);
         return Player;
     }
 
