@@ -63,7 +63,9 @@ public static class StartVersus
     /// <summary>PVP: 我方/敌方 with three HP marks and the name, Boss随机, Boss时间, 投降 and its panel, 比赛结果 with crowns and winner.</summary>
     static void BuildPvp()
     {
-        Versus(typeof(PVPFightMng));
+        // The AI's dice in PVP: chain, fast and poison dice and one that aims at the highest HP. Without a splash
+        // dice it floods the player's board less, so both boards hold until the boss.
+        Versus(typeof(PVPFightMng)).OtherDices = new[] { 1002, 1005, 1003, 2007 };
         var ui = At("Canvas/背景/UI");
         foreach (var side in new[] { "我方", "敌方" })
         {
@@ -105,7 +107,7 @@ public static class StartVersus
     /// the start, endless mode moves to the next every 30 s), and the other side: the board 对方2D场景 off
     /// screen, its four dice (FightMng.OtherDices) and their icons under Canvas/背景/UI/对方/骰子小图标.
     /// </summary>
-    static void Versus(Type manager)
+    static FightMng Versus(Type manager)
     {
         var mng = StartFight.Fight(manager);
         var ways = At("2D场景/怪物路线").GetComponent<MonsterWayMng>();
@@ -127,6 +129,7 @@ public static class StartVersus
             At("Canvas/背景/UI/对方/骰子小图标/骰子" + i, typeof(Image));
             At("Canvas/背景/UI/对方/骰子小图标/骰子" + i + "/SP等级", typeof(Text));
         }
+        return fight;
     }
 
     /// <summary>A route under the MonsterWayMng: its points (x, y pairs) as children in order.</summary>

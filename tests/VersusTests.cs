@@ -12,18 +12,10 @@ public class VersusTests
     public void PvpAgainstTheAIIsWonByOutlastingItAndLostBySurrenderOrDoingNothing()
     {
         using var run = new GameRun();
-        run.Start();
+        // As play.sh starts it, with the starting team (GameInfo.DiceTeam), played as a player would
+        // (DefenceTests.Play), raising SP grades first from 8 dice on (the AI never does).
+        run.Start("PVP");
         var p = run.Player;
-        Assert.True(p.WaitFor(() => GameObject.Find("Canvas/主界面/战斗界面") != null, 10));
-        p.Wait(1);
-        // Team 3 from the lobby, then played as a player would (DefenceTests.Play), raising SP grades first
-        // from 8 dice on (the AI never does).
-        p.Do("toggle Canvas/主界面/分页/骰子 on");
-        p.Do("toggle Canvas/主界面/骰子选择面板/队伍/队伍3");
-        // The dice rolls of this match are fixed, whatever the lobby drew.
-        UnityEngine.Random.InitState(1);
-        SceneManager.LoadScene("PVP");
-        Assert.True(p.WaitForScene("PVP", 5));
         p.Wait(1);
         var ai = FightMng.Instance.OtherCTRL;
         bool aiHurt = false, bosses = false;
