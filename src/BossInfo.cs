@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 public class BossInfo
@@ -26,9 +27,8 @@ public class BossInfo
         float[] datas = new float[str.Length];
         for (int i = 0; i < str.Length; i++)
         {
-            // float.Parse uses the current culture, so the decimal separator depends on the device
-            // locale.
-            datas[i] = float.Parse(str[i]);
+            // The table writes decimals with a point, whatever the device's locale.
+            datas[i] = float.Parse(str[i], CultureInfo.InvariantCulture);
         }
 
         return datas;

@@ -28,16 +28,17 @@ public class BuildEditor : MonoBehaviour
         removeBtn.onClick.AddListener(()=>{
             editorCtrl.RemoveEditor(this);
         });
-        // Fills the fields with the starting position. Awake runs before ReadScene, so they can
-        // show the template's position.
+        // Fills the fields with the starting position. Awake can run before ReadScene, so Start
+        // fills them again.
         OnMove();
     }
 
     private void Start()
     {
-        // The sprite is loaded in Start so that buildName, set by ReadScene after Instantiate, is
-        // already in place.
+        // The sprite and the fields are set in Start so that buildName and the position, set by
+        // ReadScene after Instantiate, are already in place.
         sprite.sprite = Resources.Load<SpriteRenderer>("场景建筑物/"+buildName).sprite;
+        OnMove();
     }
 
 

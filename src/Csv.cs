@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Collections.Generic;
 using System;
 using System.Text.RegularExpressions;
@@ -88,7 +89,7 @@ public class ExcelData
                         else if (field.FieldType == typeof(int))
                             field.SetValue(temp, int.Parse(strValue));
                         else if (field.FieldType == typeof(float))
-                            field.SetValue(temp, float.Parse(strValue));
+                            field.SetValue(temp, float.Parse(strValue, CultureInfo.InvariantCulture));
                         else
                             Debug.LogError(string.Format("typeof(T) = {0}, field.FieldType = {1} not define", typeof(T),
                                 field.FieldType));

@@ -46,7 +46,7 @@ public class ExamineUpdatePanel : MonoBehaviour
         yield return StartCoroutine(JianCha());
         if (string.IsNullOrEmpty(PlayerPrefs.GetString("玩家账号")))
         {
-            UnityWebRequest webRequest = UnityWebRequest.Get("http://games.example/userapp/v1.User/getAccount");
+            using UnityWebRequest webRequest = UnityWebRequest.Get("http://games.example/userapp/v1.User/getAccount");
             webRequest.timeout = 3;
 
             yield return webRequest.SendWebRequest();
@@ -89,10 +89,10 @@ public class ExamineUpdatePanel : MonoBehaviour
     }
     IEnumerator JianCha()
     {
-        UnityWebRequest www = UnityWebRequest.Get("http://update.example/update.txt");
+        using UnityWebRequest www = UnityWebRequest.Get("http://update.example/update.txt");
         www.timeout = 4;
         yield return www.SendWebRequest();
-        if (www.isNetworkError)
+        if (www.isNetworkError || www.isHttpError)
         {
             PopPanl.Instance.OpenPanl("网络错误");
         }

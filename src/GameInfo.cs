@@ -57,9 +57,9 @@ public class GameInfo
     {
         if (NetworkMng.CodeAnalysis(arg2, arg3))
         {
-            upDateBack?.Invoke();
             cacheData.allDiceInfo = arg1;
             ConfigMng.SetOwnDice(arg1);
+            upDateBack?.Invoke();
         }
     }
     /// <summary>

@@ -99,6 +99,8 @@ public class LoginPanl : MonoBehaviour
         if (string.IsNullOrEmpty(PlayerPrefs.GetString("玩家账号")))
         {
             yield return StartCoroutine(Request());
+            // A failed guest request leaves no account to check.
+            if (string.IsNullOrEmpty(PlayerPrefs.GetString("玩家账号"))) yield break;
         }
 
         GameInfo.accountInfo.account = DecryptDES(PlayerPrefs.GetString("玩家账号"), "CHANGEME");
@@ -145,7 +147,7 @@ public class LoginPanl : MonoBehaviour
     //拿取游客账号密码
     IEnumerator Request()
     {
-        UnityWebRequest webRequest = UnityWebRequest.Get("http://games.example/userapp/v1.User/getAccount");
+        using UnityWebRequest webRequest = UnityWebRequest.Get("http://games.example/userapp/v1.User/getAccount");
         webRequest.timeout = 3;
 
         yield return webRequest.SendWebRequest();

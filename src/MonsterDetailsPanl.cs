@@ -38,6 +38,8 @@ public class MonsterDetailsPanl : MonoBehaviour
             detailsTxt.text = bossInfo.txt;
             monsterTxt.text = bossInfo.name;
             //显示技能
+            foreach (Transform item in skill.parent)
+                if (item != skill) Destroy(item.gameObject);
             string[] str = MyTools.GetParameter(bossInfo.txt2);
             for (int i = 0; i < str.Length; i += 2)
             {

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System;
 using UnityEngine;
 
@@ -63,7 +64,7 @@ public static class MyTools
         string[] str = GetParameter(s);
         float[] properties = new float[str.Length];
         for (int i = 0; i < str.Length; i++){
-            properties[i] = float.Parse(str[i]);
+            properties[i] = float.Parse(str[i], CultureInfo.InvariantCulture);
         }
         return properties;
     }
@@ -79,6 +80,6 @@ public static class MyTools
     }
     public static float ToFloat(this string s)
     {
-        return float.Parse(s);
+        return float.Parse(s, CultureInfo.InvariantCulture);
     }
 }

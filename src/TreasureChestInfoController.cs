@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -86,7 +87,7 @@ public class TreasureChestInfoController : MonoBehaviour
         // zero.
         int fragmentCount = 0;
 
-        float normalChance = float.Parse(treasureChestInfo.ordinary_debris_probability);
+        float normalChance = float.Parse(treasureChestInfo.ordinary_debris_probability, CultureInfo.InvariantCulture);
         float normalNumMax = int.Parse(treasureChestInfo.ordinary_fragment_number_max);
         normalObj.SetActive(normalChance > 0 && normalNumMax > 0);
         if(normalObj.activeSelf) {
@@ -98,7 +99,7 @@ public class TreasureChestInfoController : MonoBehaviour
             }
         }
 
-        float rareChance = float.Parse(treasureChestInfo.rare_debris_probability);
+        float rareChance = float.Parse(treasureChestInfo.rare_debris_probability, CultureInfo.InvariantCulture);
         float rareNumMax = int.Parse(treasureChestInfo.rare_fragment_number_max);
         rareObj.SetActive(rareChance > 0 && rareNumMax > 0);
         if(rareObj.activeSelf) {
@@ -110,7 +111,7 @@ public class TreasureChestInfoController : MonoBehaviour
             }
         }
 
-        float heroChance = float.Parse(treasureChestInfo.epic_debris_probability);
+        float heroChance = float.Parse(treasureChestInfo.epic_debris_probability, CultureInfo.InvariantCulture);
         float heroNumMax = int.Parse(treasureChestInfo.epic_fragment_number_max);
         heroObj.SetActive(heroChance > 0 && heroNumMax > 0);
         if(heroObj.activeSelf) {
@@ -122,7 +123,7 @@ public class TreasureChestInfoController : MonoBehaviour
             }
         }
 
-        float legendChance = float.Parse(treasureChestInfo.legend_debris_probability);
+        float legendChance = float.Parse(treasureChestInfo.legend_debris_probability, CultureInfo.InvariantCulture);
         float legendNumMax = int.Parse(treasureChestInfo.legend_fragment_number_max);
         legendObj.SetActive(legendChance > 0 && legendNumMax > 0);
         if(legendObj.activeSelf) {

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using Xunit;
 
@@ -15,5 +16,22 @@ public class DataTests
         Assert.Equal(3, TabularDataMng.GetBossInfos().Length);
         Assert.True(GameInfo.SceneList.sceneDatass.Length > 16);
         Assert.NotEmpty(AchievementMng.ChengJiutaskSeriess);
+    }
+
+    [Fact]
+    public void OnADeviceWithCommaDecimalsTheTablesReadTheirPointDecimals()
+    {
+        var locale = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            var dice = TabularDataMng.GetDsiceDasics();
+            Assert.Equal(0.5f, dice.First(d => d.id == 1005).attack_speed);
+            Assert.Equal(0.1f, dice.First(d => d.id == 1004).GetSkill()[0]);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = locale;
+        }
     }
 }

@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -32,7 +33,11 @@ public class EndlessTests
         Assert.True(p.WaitFor(() => round.text == "5", 200));
         Assert.Contains("\"4\"", p.Show(UI + "碎片数/Text"));
         p.Click(UI + "下一个Boss");
-        Assert.Contains("技能说明(Clone)", p.Show("Canvas/怪物详情/Panl"));
+        int skills = Regex.Matches(p.Show("Canvas/怪物详情/Panl"), "技能说明\\(Clone\\)").Count;
+        Assert.True(skills > 0);
+        p.Click("Canvas/怪物详情/Panl/关闭");
+        p.Click(UI + "下一个Boss");   // opened again, it shows each skill once
+        Assert.Equal(skills, Regex.Matches(p.Show("Canvas/怪物详情/Panl"), "技能说明\\(Clone\\)").Count);
         // The AI plays the partner board with the SP it shares.
         Assert.NotNull(p.Find("对方2D场景/我方格子合集"));
         Assert.NotEmpty(FightMng.Instance.AIPlayer.playerCTRL.AllDiceUnit);

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -45,5 +46,15 @@ public class StartTests
         run.Player.Wait(2);
         Assert.Equal("启动", SceneManager.GetActiveScene().name);
         Assert.Contains("网络错误", run.Player.Show("Canvas"));
+    }
+
+    [Fact]
+    public void AnErrorFromTheUpdateHostSaysNetworkErrorAndTheGameGoesOn()
+    {
+        using var run = new GameRun(updateFile: "");
+        File.Delete(Path.Combine(run.SaveDir, "update.txt"));   // the update host answers 500
+        run.Start();
+        Assert.True(run.Player.WaitFor(() => GameObject.Find("Canvas") != null && run.Player.Show("Canvas").Contains("网络错误"), 5));
+        Assert.True(run.Player.WaitForScene("Main", 10));
     }
 }
