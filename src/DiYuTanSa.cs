@@ -97,7 +97,7 @@ public class DiYuTanSa : MonsterBossBase
                 {
                     chongCi.transform.up = -Dir;
                     chongCi.transform.localPosition = Vector3.zero;
-                    chongCi.transform.Translate(Dir.normalized*0.6f, Space.Self);
+                    chongCi.transform.Translate(Dir.normalized*0.6f, Space.World);
                 }
             }
 

@@ -177,7 +177,7 @@ public class FightMng : MonoBehaviour
             // 加载sp表
             SpGradeTexts[i].text = "LV." + m_Player.IDAmdSPGrade[id].ToString();
             //升级的sp
-            SpUpgradeTxt[temp].text = m_Player.SP.ToString();
+            SpUpgradeTxt[temp].text = m_Player.GetUpgradeSp(id).ToString();
 
             DicePriceTxt.text = m_Player.DicePrice.ToString();
             HoldSp.text = m_Player.SP.ToString();
@@ -211,6 +211,7 @@ public class FightMng : MonoBehaviour
             //骰子的当前价格赋值
             DicePriceTxt.text = m_Player.DicePrice.ToString();
             HoldSp.text = m_Player.SP.ToString();
+            EventCenter.Broadcast(EventCenter.EventKey.OnDiceLevelUpdate);
 
             return;
         }
@@ -222,6 +223,7 @@ public class FightMng : MonoBehaviour
             HoldSp.text = m_Player.SP.ToString();
 
             createNumber++;
+            EventCenter.Broadcast(EventCenter.EventKey.OnDiceLevelUpdate);
             return;
         }
         m_Player.CreateRandomPosDiceUnit();

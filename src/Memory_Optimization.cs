@@ -506,8 +506,8 @@ public class PVPAppearCTRL
         else
         {
             IsBoss = false;
-            FightMng.Instance.MonsterCreate(hp, 20f, 10, EMonsterType.Ordinary);
-            FightMng.Instance.OtherCTRL.MonsterCreate(hp, 20f, 10, EMonsterType.Ordinary);
+            FightMng.Instance.MonsterCreate(hp, 20f, SP, EMonsterType.Ordinary);
+            FightMng.Instance.OtherCTRL.MonsterCreate(hp, 20f, SP, EMonsterType.Ordinary);
         }
       
     }

@@ -152,7 +152,6 @@ public class MonsterCTRL
             case EMonsterType.Invincible:
                 // Not pooled. MonsterInvincible destroys itself on Vanish and Die.
                 m = GameObject.Instantiate(Resources.Load<MonsterInvincible>("怪物/无敌怪"));
-                m.transform.SetParent(MonsterParent, false);
                 break;
             default:
                 Debug.LogError("怪物类型错误");

@@ -76,11 +76,12 @@ public class NetworkMng : MonoBehaviour
             }
         }
 
-        // A request that is already running for this sender is stopped as well, so its callback
-        // never fires. Clearing the flag lets the next queued request start.
+        // A request that is already running for this sender is stopped and its web request
+        // released, so its callback never fires. Clearing the flag lets the next queued request start.
         if (isRequesting && requesting.sender == obj)
         {
             StopCoroutine(requesting.coroutine);
+            (requesting.enumerator as IDisposable)?.Dispose();
             isRequesting = false;
         }
     }
@@ -129,7 +130,7 @@ public class NetworkMng : MonoBehaviour
 
     private IEnumerator Request<T>(NetworkRequest<T> request)
     {
-        UnityWebRequest post = UnityWebRequest.Put(host + request.url, request.ToByte());
+        using UnityWebRequest post = UnityWebRequest.Put(host + request.url, request.ToByte());
         post.method = "POST";
         post.timeout = 6;
         yield return post.SendWebRequest();

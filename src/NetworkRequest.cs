@@ -82,7 +82,7 @@ public class NetworkRequest<T>
 
     private static byte[] RSAEncrypt(byte[] data, string publicKey)
     {
-        RSACryptoServiceProvider rsaProvider = new RSACryptoServiceProvider();
+        using RSACryptoServiceProvider rsaProvider = new RSACryptoServiceProvider();
 
         rsaProvider.FromXmlString(publicKey);
 

@@ -53,8 +53,9 @@ public class NotGetDiceCell : MonoBehaviour
         if (arg2 == 1)
         {
             piecesProgress.Show(arg1);
-            toggle.interactable = true;
         }
+        // A failed request leaves the cell selectable too.
+        toggle.interactable = true;
     }
 
     /// <summary>

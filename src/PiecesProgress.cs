@@ -94,6 +94,7 @@ public class PiecesProgress : MonoBehaviour
         else
         {
             num.text = info.debris_num + "/MAX";
+            progressBar.fillAmount = 1;
             progressBar.color = cannot;
             jianTouMove.SetActive(false);
             jianTou.SetActive(true);

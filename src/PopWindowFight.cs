@@ -67,6 +67,7 @@ public class PopWindowFight : MonoBehaviour
     {
         PiPei.interactable = true;
         this.sceneName = sceneName;
+        hint.text = hintString;
         gameObject.SetActive(true);
     }
 

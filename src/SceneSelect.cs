@@ -99,7 +99,8 @@ public class SceneSelect : MonoBehaviour
     }
     private void OnNextPageBtnDown()  //点击下一页
     {
-        if (pageIndex + 1 >= pageNum)    //最大页数
+        // The buttons are built when the server's reply arrives; until then there is no page to show.
+        if (pageIndex + 1 >= pageNum || buttons.Count == 0)    //最大页数
         {
             return;
         }

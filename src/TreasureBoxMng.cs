@@ -34,15 +34,15 @@ public class TreasureBoxMng
             Debug.LogError("数组越界");
             return treasureBoxs[0].id;
         }
-        // Cumulative ranges over 0 to 99 with inclusive bounds. With percentages 50|30|15, a roll
-        // of 0 to 50 gives box 0, 51 to 80 box 1, 81 to 95 box 2, and anything above that box 3.
+        // Cumulative ranges over 0 to 99. With percentages 50|30|15, a roll of 0 to 49 gives box 0,
+        // 50 to 79 box 1, 80 to 94 box 2, and anything above that box 3.
         int ran = UnityEngine.Random.Range(0, 100);
-        if (ran <= treasureBoxs[0].rop_probability.GetParameterToInt()[index]){
+        if (ran < treasureBoxs[0].rop_probability.GetParameterToInt()[index]){
             return treasureBoxs[0].id;
-        }else if (ran <= treasureBoxs[0].rop_probability.GetParameterToInt()[index] 
+        }else if (ran < treasureBoxs[0].rop_probability.GetParameterToInt()[index] 
             + treasureBoxs[1].rop_probability.GetParameterToInt()[index]){
             return treasureBoxs[1].id;
-        }else if (ran <= treasureBoxs[0].rop_probability.GetParameterToInt()[index] 
+        }else if (ran < treasureBoxs[0].rop_probability.GetParameterToInt()[index] 
             + treasureBoxs[1].rop_probability.GetParameterToInt()[index] 
             + treasureBoxs[2].rop_probability.GetParameterToInt()[index])
         {
@@ -68,34 +68,33 @@ public class TreasureBoxMng
         BoxDebris boxDebris = new BoxDebris();
         boxDebris.gold_coin = box.gold_coin;
         int[] dia = box.diamonds.GetParameterToInt();
-        // The int Range upper bound is exclusive: "10|20" yields 10 to 19, and "5|5" always yields
-        // 5.
-        boxDebris.diamonds = UnityEngine.Random.Range(dia[0], dia[1]);
+        // Min and max are both given: "10|20" yields 10 to 20, and "5|5" always yields 5.
+        boxDebris.diamonds = UnityEngine.Random.Range(dia[0], dia[1] + 1);
 
        //普通卡牌随机
         int num =box.ordinary_fragment_number;
         float jilv = box.ordinary_debris_falling;
         int[] typeNums = box.ordinary_Drop_type.GetParameterToInt();
-        int typeNum = UnityEngine.Random.Range(typeNums[0], typeNums[1]);
+        int typeNum = UnityEngine.Random.Range(typeNums[0], typeNums[1] + 1);
         BoxDebris.Debris[] ordinary = RangeDice(num, jilv, typeNum, DiceInfoMng.ordinary);
         //稀有卡牌随机
         int num2 = box.rare_fragment_number;
         jilv = box.rare_debris_falling;
         typeNums = box.rare_Drop_type.GetParameterToInt();
-        typeNum = UnityEngine.Random.Range(typeNums[0], typeNums[1]);
+        typeNum = UnityEngine.Random.Range(typeNums[0], typeNums[1] + 1);
         BoxDebris.Debris[] rare = RangeDice(num2, jilv, typeNum, DiceInfoMng.rare);
         //史诗卡牌随机
         int num3 = box.epic_fragment_number;
         jilv = box.epic_debris_falling;
         typeNums = box.epic_Drop_type.GetParameterToInt();
-        typeNum = UnityEngine.Random.Range(typeNums[0], typeNums[1]);
+        typeNum = UnityEngine.Random.Range(typeNums[0], typeNums[1] + 1);
         BoxDebris.Debris[] epic = RangeDice(num3, jilv, typeNum, DiceInfoMng.epic);
         //传奇卡牌随机
         int[] num4 = box.legend_fragment_number.GetParameterToInt();
-        int r = UnityEngine.Random.Range(num4[0], num4[1]);
+        int r = UnityEngine.Random.Range(num4[0], num4[1] + 1);
         jilv = box.legend_debris_falling;
         typeNums = box.legend_Drop_type.GetParameterToInt();
-        typeNum = UnityEngine.Random.Range(typeNums[0], typeNums[1]);
+        typeNum = UnityEngine.Random.Range(typeNums[0], typeNums[1] + 1);
         BoxDebris.Debris[] legend = RangeDice(r, jilv, typeNum, DiceInfoMng.legend);
         // Any rarity array may be null when it was skipped or failed its drop roll.
         boxDebris.ordinary = ordinary;
@@ -115,10 +114,10 @@ public class TreasureBoxMng
         if (num == 0 || jilu == 0 || typeNum == 0){
             return null;
         }
-        // jilu is a percentage; the drop happens when the roll from 0 to 99 is at most jilu, so a
+        // jilu is a percentage; the drop happens when the roll from 0 to 99 is below jilu, so a
         // value of 100 or more always drops.
         int ran = UnityEngine.Random.Range(0, 100);
-        if (ran > jilu){
+        if (ran >= jilu){
             return null;
         }
         // Copying the list lets removals pick distinct cards without changing the shared list. The

@@ -6,13 +6,19 @@ using UnityEngine.UI;
 public class WarningNotices : MonoBehaviour
 {
     Image spriteRenderer;
+    Tweener pulse;
     void Start()
     {
         spriteRenderer = GetComponent<Image> ();
         // Fades alpha to 0 over 1 second and back, forever, so the warning pulses.
-        DOTween.To(() => spriteRenderer.color, x => spriteRenderer.color = x, new Color(1, 1, 1, 0), 1).SetLoops(-1, LoopType.Yoyo);
+        pulse = DOTween.To(() => spriteRenderer.color, x => spriteRenderer.color = x, new Color(1, 1, 1, 0), 1).SetLoops(-1, LoopType.Yoyo);
         // Checks once a second, starting 1 second after start.
         InvokeRepeating("JianCha", 1, 1);
+    }
+    // The pulse never ends by itself, so it goes with the object.
+    void OnDestroy()
+    {
+        pulse?.Kill();
     }
     private void JianCha()
     {

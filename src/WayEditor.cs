@@ -34,6 +34,11 @@ public class WayEditor : MonoBehaviour {
 		AddPoint(-Vector3.up*3);
 	}
 
+	// The material made in Awake belongs to this path alone.
+	private void OnDestroy() {
+		Destroy(line.material);
+	}
+
 	private void Update() {
 		line.positionCount = points.Count;
 		for (int i = 0; i < points.Count; i++) {
