@@ -104,8 +104,8 @@ public class BaoXiangPanl : MonoBehaviour
             return;
         }
         dicePoolPanl.gameObject.SetActive(true);
-        // The pool is fetched once per opening of the panel. ClosePanl resets poolOpened, which
-        // makes the next opening refetch.
+        // The pool is fetched once per opening of the panel. ClosePanl and CloseDiceListPanl reset
+        // poolOpened, which makes the next opening refetch.
         if (poolOpened) return;
         foreach (GameObject item in diceImg)
         {
@@ -118,8 +118,8 @@ public class BaoXiangPanl : MonoBehaviour
         NetworkRequest<DicePoolInfo[]> request = new NetworkRequest<DicePoolInfo[]>("userapp/v1.User_treasure_chest/getJackpot",BackDicePool,true);
         request.AddKeyValue("quality_id", quality_id);
         NetworkMng.Instance.AddPOSTRequest(request,this);
-        // Set before the reply arrives. A failed request still counts as fetched until ClosePanl
-        // runs.
+        // Set before the reply arrives. A failed request still counts as fetched until the panel
+        // closes.
         poolOpened = true;
     }
 
@@ -381,5 +381,7 @@ public class BaoXiangPanl : MonoBehaviour
         SingleShowPanl.gameObject.SetActive(false);
         DiceListPanl.SetActive(false);
         BoxPanl.SetActive(false);
+        poolOpened = false;
+        dicePoolPanl.gameObject.SetActive(false);
     }
 }

@@ -87,8 +87,13 @@ public class FightPanl : MonoBehaviour
 
     private void Start()
     {
-        // Overwrites any previous handler, so this panel alone refreshes after a chest opens.
-        BaoXiangPanl.Instance.OnOpenBox = GetBoxInfo;
+        // Overwrites any previous handler, so this panel alone counts the daily task for an
+        // opened chest and refreshes after it.
+        BaoXiangPanl.Instance.OnOpenBox = () =>
+        {
+            GameTaskProxy.Instance.CommitDailyTask(DailyTaskCommit.KaiHeZuoBaoXiang, 1);
+            GetBoxInfo();
+        };
         GetBoxInfo();
     }
 
@@ -122,9 +127,6 @@ public class FightPanl : MonoBehaviour
 
         NetworkRequest<BoxBackInfo[]> request = new NetworkRequest<BoxBackInfo[]>("userapp/v1.User_treasure_chest/chestList", BackBoxInfo, false);
         NetworkMng.Instance.AddPOSTRequest(request,this);
-        // Counts one daily task every time the chest list refreshes, including at Start and after
-        // each opening.
-        GameTaskProxy.Instance.CommitDailyTask(DailyTaskCommit.KaiHeZuoBaoXiang, 1);
     }
 
     public class BoxBackInfo

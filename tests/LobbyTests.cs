@@ -17,6 +17,8 @@ public class LobbyTests
         var p = run.Start();
         Assert.True(p.WaitForScene("Main", 10));
         p.Wait(2);
+        // The lobby's start credits no chest opened (daily task 4); each opened chest credits one.
+        Assert.Equal(0, ChestsCredited(run));
 
         // The second slot (a 白银宝箱, 60 s) counts down, then can be opened.
         var slot = p.Find(Lobby + "已有宝箱/宝箱2/宝箱").GetComponent<Button>();
@@ -47,11 +49,15 @@ public class LobbyTests
         Assert.NotEmpty(shown);
         Assert.Equal("100", Text(p, Box + "开启后面板/骰子列表/金币/Text"));
         Assert.Equal(12000 + 100, GameInfo.accountInfo.gold);
+        Assert.Equal(1, ChestsCredited(run));
         p.Click(Box + "开启后面板/骰子列表/确定");
 
-        // The endless chest opens at 10/10; then 0/10 leaves its open button disabled.
+        // The endless chest opens at 10/10; then 0/10 leaves its open button disabled. Its pool is fetched
+        // anew, not left from the chest before.
         p.Click(Lobby + "无尽宝箱");
         Assert.True(p.Find(Box + "宝箱/开启").GetComponent<Button>().interactable);
+        p.Click(Box + "宝箱/宝箱/普通骰子 (3)/Button");
+        Assert.True(p.WaitFor(() => Requests(run, "getJackpot") == 2, 3));
         p.Click(Box + "宝箱/开启");
         Assert.True(p.WaitFor(() => Text(p, Lobby + "无尽宝箱/碎片") == "0/10", 5));
         p.Wait(4);
@@ -78,6 +84,11 @@ public class LobbyTests
         Assert.True(p.WaitForScene("无尽模式", 10));
         Assert.Equal(new[] { 1001, 1002, 1003, 1004, 1005 }, GameInfo.DiceTeam);
     }
+
+    static int Requests(GameRun run, string part) => run.Player.Lines.ToArray().Count(l => l.StartsWith("[http]") && l.Contains(part));
+
+    static int ChestsCredited(GameRun run) =>
+        run.Player.Lines.ToArray().Count(l => l.Contains("addDailyTasksRecord") && l.Contains("\"id\":4,"));
 
     static int Active(string path) => GameObject.Find(path) != null ? 1 : 0;
 
