@@ -19,23 +19,30 @@ public class TaskPanl : MonoBehaviour
         ChengJiuContent = transform.Find("背景/成就/Viewport/Content");
         DayPanl = transform.Find("背景/每日任务");
         DayContent = transform.Find("背景/每日任务/Viewport/Content");
-        OpenChengJiuPanl();
+        // Both lists are shown while the rows are built (a row finds its reward texts among active
+        // children), then the achievement list alone.
+        ChengJiuPanl.gameObject.SetActive(true);
+        DayPanl.gameObject.SetActive(true);
         CreateTask();
+        OpenChengJiuPanl();
     }
+    // Each tab shows its list and hides the other.
     public void OpenChengJiuPanl()
     {
-        // Only shows this list and never hides the other, so both can end up visible.
         ChengJiuPanl.gameObject.SetActive(true);
+        DayPanl.gameObject.SetActive(false);
     }
     public void OpenDayPanl()
     {
         DayPanl.gameObject.SetActive(true);
+        ChengJiuPanl.gameObject.SetActive(false);
     }
     private void CreateTask()
     {
         foreach (Transform item in ChengJiuContent) Destroy(item.gameObject);
         foreach (Transform item in DayContent) Destroy(item.gameObject);
-        // Achievement rows and daily rows use the same template and are both filled with false.
+        // Achievement rows and daily rows use the same template; daily rows are filled with true,
+        // so they stay once their series is all claimed.
         foreach (var item in AchievementMng.ChengJiutaskSeriess)
         {
             TaskGrideUI taskGrideUI = Instantiate(grideUI);
@@ -48,7 +55,7 @@ public class TaskPanl : MonoBehaviour
             TaskGrideUI taskGrideUI = Instantiate(grideUI);
             taskGrideUI.transform.SetParent(DayContent, false);
             taskGrideUI.gameObject.SetActive(true);
-            taskGrideUI.SetDate(item,false);
+            taskGrideUI.SetDate(item,true);
         }
     }
 }

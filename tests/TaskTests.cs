@@ -82,11 +82,13 @@ public class TaskTests
         p.Wait(2);
 
         // 1000 gold for 10 diamonds, before the board is first opened: the diamonds count as spent, the gold
-        // gained doesn't; opened again, the board shows the next 10.
+        // gained doesn't; opened again, the board shows the next 10. It opens on the achievements; each tab
+        // shows its list alone.
         p.Do("toggle Canvas/主界面/分页/商城 on");
         Assert.True(p.WaitFor(() => ShopProxy.Instance.exchangeGoldInfoResults != null, 5));
-        for (int i = 1; i <= 2; i++)
+        for (int i = 1; i <= 5; i++)
         {
+            p.Do("toggle Canvas/主界面/分页/商城 on");
             p.Wait(1);
             int gold = GameInfo.accountInfo.gold;
             p.Click("Canvas/主界面/商城界面/Scroll View/Viewport/Content/ShopItem5(Clone)/layoutObj/金币1/btn");
@@ -95,11 +97,20 @@ public class TaskTests
             Assert.True(p.WaitFor(() => GameInfo.accountInfo.gold == gold + 1000, 3));
             p.Do("toggle Canvas/主界面/分页/战斗 on");
             p.Click("Canvas/主界面/战斗界面/成就");
+            Assert.Null(UnityEngine.GameObject.Find(Board + "每日任务"));
+            p.Click(Board + "每日页");
+            Assert.Null(UnityEngine.GameObject.Find(Board + "成就"));
             Assert.Equal(i * 10 + "/50", Text(p.Find(Board + "每日任务/Viewport/Content/成就表格(Clone)#3"), "进度条/进度Txt"));
-            p.Click(Board + "关闭");
-            p.Do("toggle Canvas/主界面/分页/商城 on");
+            if (i < 5) p.Click(Board + "关闭");
         }
         Assert.Equal(0, PlayerPrefsValue.GetTodayGoldNum());
+
+        // 50 spent make both stages of the diamond series claimable; claimed to the last, its daily row stays.
+        p.Click(Board + "每日任务/Viewport/Content/成就表格(Clone)#3/奖励");
+        p.Click(Board + "每日任务/Viewport/Content/成就表格(Clone)#3/奖励");
+        p.Frames(1);
+        Assert.Equal(3, p.Find(Board + "每日任务/Viewport/Content").transform.childCount);
+        Assert.Equal("消费钻石2", Text(p.Find(Board + "每日任务/Viewport/Content/成就表格(Clone)#3"), "任务名"));
 
         var series = new List<TaskSeries>();
         AchievementMng.Init(new Dictionary<string, List<TaskInfo>>(), series,
