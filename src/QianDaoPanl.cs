@@ -149,11 +149,11 @@ public class QianDaoPanl : MonoBehaviour
             if (DateTime.Now > DateTime.Parse(item))
             {
                 TimeSpan sp = DateTime.Now - DateTime.Parse(item);
-                // A claim made sp.Days days ago is marked on slot sp.Days, counted back from now
-                // rather than from the cycle start.
-                if (sp.Days < 7)
+                // A claim made sp.Days days ago is marked on its day's slot, 天数 - sp.Days, when it
+                // falls in the current cycle.
+                if (sp.Days <= 天数)
                 {
-                    qianDaoBtns[sp.Days].SetBtn(QianDaoBtn.EState.YiLingQu, this);
+                    qianDaoBtns[天数 - sp.Days].SetBtn(QianDaoBtn.EState.YiLingQu, this);
                 }
             }
         }
@@ -172,9 +172,8 @@ public class QianDaoPanl : MonoBehaviour
         string[] str = MyTools.GetNonEmptyParameter(PlayerPrefs.GetString("签到日期合集"));
         DateTime date = new DateTime(System.DateTime.Now.Year, System.DateTime.Now.Month, System.DateTime.Now.Day);
         List<string> list = new List<string>(str);
-        // Checks today and the seven days before it, eight dates in all; since a claim keeps at
-        // most seven dates, this loop returns before reaching the end.
-        for (int i = 0; i <= 7; i++)
+        // Checks today and the six days before it, the seven dates a claim keeps at most.
+        for (int i = 0; i < 7; i++)
         {
             DateTime targetDate = date - new TimeSpan(i, 0, 0, 0);
             if (!list.Contains(targetDate.ToString()))

@@ -1,5 +1,7 @@
+using System;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class SignTests
@@ -83,5 +85,37 @@ public class SignTests
         Assert.NotNull(run.Player.Find(slots + "第1天/领取完毕"));
         Assert.NotNull(run.Player.Find(slots + "第2天/待领取"));
         Assert.Single(MyTools.GetNonEmptyParameter(PlayerPrefs.GetString("签到日期合集")));
+    }
+
+    [Fact]
+    public void WeeklyBoardMarksEachClaimOnItsDayAndLightsTheFinalRewardAfterSevenDays()
+    {
+        using var run = new GameRun();
+        const string slots = "Canvas/签到板/签到面板/循环签到/签到按钮/";
+        // A save from earlier days: the board first opened 16 days ago (today is the weekly cycle's last slot),
+        // claimed on each of the six days before today.
+        var today = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day);
+        PlayerPrefs.SetString("起始日期", today.AddDays(-16).ToString());
+        string dates = "";
+        for (int d = 6; d >= 1; d--) dates = MyTools.AddParameter(dates, today.AddDays(-d).ToString());
+        PlayerPrefs.SetString("签到日期合集", dates);
+        var p = run.Start();
+        Assert.True(p.WaitFor(() => GameObject.Find("Canvas/主界面/菜单") != null, 10));
+        OpenBoard(p);
+        for (int d = 1; d <= 6; d++) Assert.NotNull(p.Find(slots + "第" + d + "天/领取完毕"));
+        Assert.Equal(Color.black, p.Find(slots + "最终奖励").GetComponent<Image>().color);
+        p.Click(slots + "第7天/领取");
+
+        // Claimed today too: seven days in a row light the final reward.
+        OpenBoard(p);
+        Assert.NotNull(p.Find(slots + "第7天/领取完毕"));
+        Assert.Equal(Color.white, p.Find(slots + "最终奖励").GetComponent<Image>().color);
+    }
+
+    static void OpenBoard(Player p)
+    {
+        p.Click("Canvas/主界面/菜单");
+        p.Click("Canvas/侧边菜单/面板/签到");
+        p.Wait(1);
     }
 }
