@@ -69,7 +69,7 @@ public class DailySignProxy
                 return false;
         }
 
-        return true;
+        return userSignInfo.sign[7].sign_state == 0;
     }
 
     /// <summary>
