@@ -99,9 +99,8 @@ public class GameTaskProxy
     }
 
     /// <summary>
-    /// Order: unclaimed complete tasks first, then incomplete ones by id, claimed last. The
-    /// comparer does not return 0 for equal items and is not symmetric when both are claimed or
-    /// both complete.
+    /// Order: unclaimed complete tasks first, then incomplete ones by id, claimed last. Two claimed
+    /// or two complete unclaimed tasks compare equal.
     /// </summary>
     void SortingForDailyTask()
     {
@@ -109,7 +108,7 @@ public class GameTaskProxy
         {
             if (a.is_receive == 1)
             {
-                return 1;
+                return b.is_receive == 1 ? 0 : 1;
             }
             else if (b.is_receive == 1)
             {
@@ -123,7 +122,7 @@ public class GameTaskProxy
                 }
                 return 1;
             }
-            return -1;
+            return b.progress < b.parameter ? -1 : 0;
         });
     }
 
@@ -133,14 +132,14 @@ public class GameTaskProxy
         {
             if (a.is_receive == 1)
             {
-                return 1;
+                return b.is_receive == 1 ? 0 : 1;
             }
             else if (b.is_receive == 1)
             {
                 return -1;
             }
             // Among unclaimed items, incomplete goes after complete; two incomplete items are
-            // ordered by big_series.
+            // ordered by big_series, two complete ones compare equal.
             if (a.record < a.info.parameter)
             {
                 if (b.record < b.info.parameter)
@@ -149,7 +148,7 @@ public class GameTaskProxy
                 }
                 return 1;
             }
-            return -1;
+            return b.record < b.info.parameter ? -1 : 0;
         });
     }
 
