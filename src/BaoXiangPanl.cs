@@ -104,7 +104,7 @@ public class BaoXiangPanl : MonoBehaviour
             return;
         }
         dicePoolPanl.gameObject.SetActive(true);
-        // The pool is fetched once per opening of the panel. ClosePanl and CloseDiceListPanl reset
+        // The pool is fetched once per opening of the panel. Each way of closing the panel resets
         // poolOpened, which makes the next opening refetch.
         if (poolOpened) return;
         foreach (GameObject item in diceImg)
@@ -210,6 +210,8 @@ public class BaoXiangPanl : MonoBehaviour
         {
             BoxPanl.SetActive(false);
             RootPanl.gameObject.SetActive(false);
+            poolOpened = false;
+            dicePoolPanl.gameObject.SetActive(false);
             return;
         }
         OpenBoxBtn.interactable = false;

@@ -85,6 +85,33 @@ public class LobbyTests
         Assert.Equal(new[] { 1001, 1002, 1003, 1004, 1005 }, GameInfo.DiceTeam);
     }
 
+    [Fact]
+    public void AChestOpenedAfterARefusedShopChestShowsNoPoolLeftFromIt()
+    {
+        using var run = new GameRun();
+        var p = run.Start();
+        Assert.True(p.WaitForScene("Main", 10));
+        p.Wait(2);
+        p.Do("toggle Canvas/主界面/分页/商城 on");
+        p.Wait(1);
+        // Today's three free chests, then a fourth, its pool looked at first, which the server refuses.
+        for (int i = 1; i <= 4; i++)
+        {
+            p.Click("Canvas/主界面/商城界面/Scroll View/Viewport/Content/ShopItem3(Clone)/layoutObj/宝箱1/btn");
+            if (i == 4) p.Click(Box + "宝箱/宝箱/普通骰子 (3)/Button");
+            p.Click(Box + "宝箱/开启");
+            p.Wait(4);
+            if (i == 4) break;
+            while (GameObject.Find(Box + "开启后面板/单个展示") != null) p.Click(Box + "开启后面板/单个展示/下一个");
+            p.Click(Box + "开启后面板/骰子列表/确定");
+        }
+        Assert.True(run.Printed("今日次数已用完"));
+
+        p.Do("toggle Canvas/主界面/分页/战斗 on");
+        p.Click(Lobby + "无尽宝箱");
+        Assert.Null(GameObject.Find(Box + "宝箱/宝箱/卡池"));
+    }
+
     static int Requests(GameRun run, string part) => run.Player.Lines.ToArray().Count(l => l.StartsWith("[http]") && l.Contains(part));
 
     static int ChestsCredited(GameRun run) =>
