@@ -9,6 +9,8 @@ using UnityEngine.UI;
 public class KuangChanDice : DiceUnitBase
 {
     public Coroutine buff;
+    GameObject txt;
+    Text text;
     public override void StartDiceBuff()
     {
         buff = StartCoroutine(Buff());
@@ -19,25 +21,28 @@ public class KuangChanDice : DiceUnitBase
     }
     private IEnumerator Buff()
     {
-        GameObject txt = GameObject.Instantiate(Resources.Load<GameObject>("骰子/Buff效果/矿产加SP"));
-        Text text = txt.GetComponentInChildren<Text>();
-        txt.transform.SetParent(this.transform,false);
+        // The popup is created on the first start and reused by later starts.
+        if (!txt)
+        {
+            txt = GameObject.Instantiate(Resources.Load<GameObject>("骰子/Buff效果/矿产加SP"));
+            text = txt.GetComponentInChildren<Text>();
+            txt.transform.SetParent(this.transform,false);
+        }
         txt.gameObject.SetActive(false);
         while (true)
         {
             yield return new WaitForSeconds(Property.skill[1]);
             txt.transform.localPosition = Vector3.zero;
             txt.gameObject.SetActive(true);
-            // The shown amount is skill[0] × grade, but the SP actually added is only skill[0],
-            // truncated to an int.
-            text.text = "+" + Property.skill[0] * Property.grade;
+            // Adds skill[0] × grade, truncated to an int, and shows that amount.
+            text.text = "+" + (int)(Property.skill[0] * Property.grade);
             // Each cycle the popup is reset to the centre, floats up 0.71 units over one second,
             // then hides.
             txt.transform.DOLocalMoveY(0.71f, 1f, false).OnComplete(() =>
             {
                 txt.gameObject.SetActive(false);
             });
-            PlayerCTRL.SP += (int)Property.skill[0];
+            PlayerCTRL.SP += (int)(Property.skill[0] * Property.grade);
         }
     }
 }

@@ -33,8 +33,9 @@ public class SaDanDice : DiceUnitBase
 
         base.Init(player, diceUnitPos, spGrade, grade);
 
+        // A new unit starts with the layers already earned this game, without replaying their effect.
         buffInfo = new ValueBuffInfo(EValueType.ATK
-            , 0
+            , Ceng * Property.skill[0]
             , -1
             , this
             , EBuffExclusionType.single);

@@ -60,6 +60,37 @@ public class DiceKindsTests
     }
 
     [Fact]
+    public void EffectsCountTheGradeAndTheLayersEarnedBefore()
+    {
+        using var run = new GameRun();
+        run.Start(null, 3);
+        const string summon = "Canvas/背景/交互UI/出击";
+        string At(DiceUnitBase d) => "2D场景/我方格子合集/" + d.DiceUnitPos.name + "/骰子(Clone)";
+
+        // two KuangChan merged into one of grade 2 mine 16 SP every 5 s
+        var me = Guard(run, 1011).m_Player;
+        run.Player.Click(summon);
+        run.Player.Click(summon);
+        run.Player.Drag(At(me.AllDiceUnit[0]), At(me.AllDiceUnit[1]));
+        Assert.Equal(2, me.AllDiceUnit.Single().Property.grade);
+        int sp = me.SP;
+        Assert.True(run.Player.WaitFor(() => me.SP != sp, 6));
+        Assert.Equal(sp + 16, me.SP);
+
+        // a SaDan summoned after the first layer (ten kills) starts with that layer's attack
+        var fight = Guard(run, 4006);
+        me = fight.m_Player;
+        run.Player.Click(summon);
+        var first = me.AllDiceUnit[0];
+        for (int i = 0; i < 10; i++) fight.MonsterCreate(20, 15, 10, EMonsterType.Ordinary);
+        float atk(DiceUnitBase d) => d.Property.ValueBuff.GetFinalChangeValue(EValueType.ATK, 0);
+        Assert.True(run.Player.WaitFor(() => atk(first) > 0, 30));
+        run.Player.Click(summon);
+        Assert.Equal(2, me.AllDiceUnit.Count);
+        Assert.Equal(atk(first), atk(me.AllDiceUnit[1]));
+    }
+
+    [Fact]
     public void BuffsReplaceCoexistOrStaySingle()
     {
         var ctrl = new ValueBuffCtrl(null);
