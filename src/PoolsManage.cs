@@ -22,12 +22,15 @@ public class PoolsManage : MonoBehaviour
         public int num;
         //父物体
         public Transform parent;
+        //自定义初始化参数
+        public object[] vs;
         //初始化，构造
-        public PoolInfo(int num, GameObject original, Transform parent)
+        public PoolInfo(int num, GameObject original, Transform parent, object[] vs)
         {
             this.original = original;
             this.num = num;
             this.parent = parent;
+            this.vs = vs;
         }
     }
 
@@ -95,14 +98,17 @@ public class PoolsManage : MonoBehaviour
         //判断池子id是否已经存在
         if(Pools.ContainsKey(id))
         {
-            // The elements already built for a duplicate ID are not stored and stay in the scene
-            // inactive.
+            // The elements just built for a duplicate ID are destroyed; the existing pool stays.
             Debug.LogError("对象池ID重复:" + id);
+            foreach (PoolElement e in poolQueue)
+            {
+                Destroy(e.gameObject);
+            }
             return;
         }
 
         //实例化一个池子信息对象
-        PoolInfo _info = new PoolInfo(num, element, parent);
+        PoolInfo _info = new PoolInfo(num, element, parent, vs);
         //保存池子信息
         PoolInfos.Add(id, _info);
 
@@ -146,6 +152,9 @@ public class PoolsManage : MonoBehaviour
                 //初始化池子数据
                 PoolElement poolElement = obj.GetComponent<PoolElement>();
                 poolElement.InitPoolData(poolID, poolInfo.original);
+
+                //自定义初始化
+                poolElement.OnInstantiation(poolInfo.vs);
 
                 //使用
                 poolElement.OnCreate();

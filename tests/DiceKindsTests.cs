@@ -91,6 +91,19 @@ public class DiceKindsTests
     }
 
     [Fact]
+    public void ADicesBulletPoolDrainedPastItsSizeStillShoots()
+    {
+        using var run = new GameRun();
+        run.Start(null, 3);
+        var fight = Guard(run, 1001);
+        run.Player.Click("Canvas/背景/交互UI/出击");
+        // the 200 bullets of Huo's pool all in use: its next shot is a bullet made beyond the pool
+        var huo = fight.m_Player.AllDiceUnit[0];
+        for (int i = 0; i < 200; i++) PoolMng.GetBullet(huo.ToString());
+        Assert.True(run.Player.WaitFor(() => fight.SelfCTRL.Monsters.Any(m => m.HP < m.InitHP), 15));
+    }
+
+    [Fact]
     public void BuffsReplaceCoexistOrStaySingle()
     {
         var ctrl = new ValueBuffCtrl(null);
