@@ -8,6 +8,7 @@ public class FengShengDice : DiceUnitBase
 {
     private Coroutine buff;
     ValueBuffInfo buffInfo;
+    GameObject obj;
     protected override void BulletInit(ref string flyName, ref string hitName, ref ISelectMonster selectMonster, ref System.Type bulletType,ref string bulletPath)
     {
         flyName = "风神";
@@ -33,15 +34,20 @@ public class FengShengDice : DiceUnitBase
     public override void StopDiceBuff()
     {
         StopCoroutine(buff);
+        buffInfo.changeValue = 0;
+        obj.SetActive(false);
     }
 
     private IEnumerator Buff()
     {
-        // The effect object is created once per coroutine start and then toggled on and off, never
-        // destroyed here.
-        GameObject obj = Instantiate(Resources.Load<GameObject>("骰子/Buff效果/风神buff"));
-        obj.transform.SetParent(this.transform,false);
-        obj.transform.localPosition = -Vector3.forward;
+        // The effect object is created on the first start, then toggled on and off and reused by
+        // later starts.
+        if (!obj)
+        {
+            obj = Instantiate(Resources.Load<GameObject>("骰子/Buff效果/风神buff"));
+            obj.transform.SetParent(this.transform,false);
+            obj.transform.localPosition = -Vector3.forward;
+        }
         obj.SetActive(false);
         while (true)
         {         
