@@ -16,14 +16,14 @@ public class ChuCunDice : DiceUnitBase
     protected override void OnExit()
     {
         base.OnExit();
-        // The refund is skill[0] times grade. The text shown below uses a separate formula.
+        // The refund is skill[0] times grade, and the text below shows it.
         PlayerCTRL.AddSp((int)Property.skill[0] * Property.grade);
 
         GameObject p = Object.Instantiate(Resources.Load<GameObject>("骰子/Buff效果/矿产加SP"));
         Text txt = p.GetComponentInChildren<Text>();
         p.transform.position = transform.position;
         p.gameObject.SetActive(true);
-        txt.text = "+" + ((int)Property.skill[0] * (1 + Property.GetGunValue(0)));
+        txt.text = "+" + ((int)Property.skill[0] * Property.grade);
         // The popup floats up for one second and then destroys itself.
         p.transform.DOLocalMoveY(0.35f, 1).OnComplete(() => {
             p.gameObject.SetActive(false);
