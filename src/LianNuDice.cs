@@ -13,8 +13,8 @@ public class LianNuDice : DiceUnitBase
             return a.PathProgress > b.PathProgress ? 1 : a.PathProgress < b.PathProgress ? -1 : 0;
         });
 
-        // Needs at least three monsters; with two or fewer it returns zero.
-        if (monsterBases.Count > 2)
+        // Needs at least two monsters; with fewer it returns zero.
+        if (monsterBases.Count > 1)
         {
             Vector3 dir = monsterBases[1].transform.position - transform.position;
             dir.z = transform.position.z;
