@@ -155,7 +155,6 @@ public abstract class DiceUnitBase : MonoBehaviour
                 return;
             }
             buffs.RemoveAt(buffNum);
-            buffNum += 1;
         }
     }
 
