@@ -451,9 +451,11 @@ public class DiceInfo
         {
             Debug.LogError("图片未找打 骰子/骰子图片/"+diceDasicss.dice_icon);
         }
-        // Logs only when both the thumbnail and first skill image are missing, and names only the
-        // skill image path.
-        if (!thumbnail && !skill1Img)
+        if (!thumbnail)
+        {
+            Debug.LogError("图片未找打 骰子/骰子缩略图/"+diceDasicss.in_the_game_dice_icon);
+        }
+        if (!skill1Img)
         {
             Debug.LogError("图片未找打 骰子/技能图片/"+MyTools.GetParameter(diceDasicss.dice_attribute_icon)[0]);
         }
@@ -469,11 +471,12 @@ public class DiceInfo
     public void ResourceUnload()
     {
         IsInit = false;
-        // Bullet sprite is not unloaded here, although the next ResourceLoad reloads all five.
+        // All five are unloaded; the next ResourceLoad reloads them.
         Resources.UnloadAsset(diceTexture);//卸载
         Resources.UnloadAsset(thumbnail);//卸载
         Resources.UnloadAsset(skill1Img);//卸载
         Resources.UnloadAsset(skill2Img);//卸载
+        Resources.UnloadAsset(bulletSprite);//卸载
     }
 
     /// <summary>
@@ -673,7 +676,7 @@ public class SPGradeInfoTable
     /// <returns></returns>
     float[] GetNullFloat()
     {
-        // Array length comes from the character count of skill_2, not from its parsed values.
-        return new float[skill_2.Length];
+        // Array length is the number of values in skill_2.
+        return new float[MyTools.GetParameterToFloat(skill_2).Length];
     }
 }
