@@ -70,14 +70,15 @@ public class TaskGrideUI : MonoBehaviour
         
          taskBase = taskSeries.GetTask();
         // When everything is claimed, achievement rows remove themselves; daily rows stay and keep
-        // their last content.
+        // their last content, with the claim button off.
         if (taskBase == null)
         {
             if (!IsDay)
             {
                 GameObject.Destroy(this.gameObject);
             }
-
+            // Nothing is left to claim in the row.
+            AwardBtn.interactable = false;
             return;
             
             

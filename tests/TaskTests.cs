@@ -111,6 +111,7 @@ public class TaskTests
         p.Frames(1);
         Assert.Equal(3, p.Find(Board + "每日任务/Viewport/Content").transform.childCount);
         Assert.Equal("消费钻石2", Text(p.Find(Board + "每日任务/Viewport/Content/成就表格(Clone)#3"), "任务名"));
+        Assert.False(p.Find(Board + "每日任务/Viewport/Content/成就表格(Clone)#3/奖励").GetComponent<UnityEngine.UI.Button>().interactable);
 
         var series = new List<TaskSeries>();
         AchievementMng.Init(new Dictionary<string, List<TaskInfo>>(), series,
