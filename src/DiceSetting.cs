@@ -677,6 +677,6 @@ public class SPGradeInfoTable
     float[] GetNullFloat()
     {
         // Array length is the number of values in skill_2.
-        return new float[MyTools.GetParameterToFloat(skill_2).Length];
+        return new float[MyTools.GetParameter(skill_2).Length];
     }
 }

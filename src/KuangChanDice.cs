@@ -35,14 +35,15 @@ public class KuangChanDice : DiceUnitBase
             txt.transform.localPosition = Vector3.zero;
             txt.gameObject.SetActive(true);
             // Adds skill[0] × grade, truncated to an int, and shows that amount.
-            text.text = "+" + (int)(Property.skill[0] * Property.grade);
+            int sp = (int)(Property.skill[0] * Property.grade);
+            text.text = "+" + sp;
             // Each cycle the popup is reset to the centre, floats up 0.71 units over one second,
             // then hides.
             txt.transform.DOLocalMoveY(0.71f, 1f, false).OnComplete(() =>
             {
                 txt.gameObject.SetActive(false);
             });
-            PlayerCTRL.SP += (int)(Property.skill[0] * Property.grade);
+            PlayerCTRL.SP += sp;
         }
     }
 }
