@@ -24,20 +24,20 @@ public class DuLangDice : DiceUnitBase
         buffMod.transform.SetSiblingIndex(0);
     }
     /// <summary>
-    /// Listens to events 1001 and 1004 with the same handler, so the lone check reruns whenever
+    /// Listens to DiceInit and DiceDestroy with the same handler, so the lone check reruns whenever
     /// either event fires.
     /// </summary>
     public override void StartDiceBuff()
     {
         base.StartDiceBuff();
-        EventCenter.AddListener<DiceUnitBase>(1001, OnDiceChange);
-        EventCenter.AddListener<DiceUnitBase>(1004, OnDiceChange);
+        EventCenter.AddListener<DiceUnitBase>(EventType.DiceInit, OnDiceChange);
+        EventCenter.AddListener<DiceUnitBase>(EventType.DiceDestroy, OnDiceChange);
     }
     public override void StopDiceBuff()
     {
         base.StopDiceBuff();
-        EventCenter.RemoveListener<DiceUnitBase>(1001, OnDiceChange);
-        EventCenter.RemoveListener<DiceUnitBase>(1004, OnDiceChange);
+        EventCenter.RemoveListener<DiceUnitBase>(EventType.DiceInit, OnDiceChange);
+        EventCenter.RemoveListener<DiceUnitBase>(EventType.DiceDestroy, OnDiceChange);
         if (atkBuff != null)
         {
             Property.ValueBuff.RemoveValueBuff(atkBuff);

@@ -1,5 +1,5 @@
 /// <summary>
-/// 事件定义. EndOfGame is EventType.EndGame; SaDanDice listens to KillMonster as 1005.
+/// 事件定义. EndOfGame is EventType.EndGame.
 /// </summary>
 public enum EventDefine
 {

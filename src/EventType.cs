@@ -1,6 +1,5 @@
 /// <summary>
-/// 事件类型 (global, so it hides UnityEngine.EventType). Values are EventCenter keys:
-/// DuLangDice and ShengGuangDice listen to DiceInit / DiceDestroy as 1001 / 1004.
+/// 事件类型 (global, so it hides UnityEngine.EventType). Values are EventCenter keys.
 /// </summary>
 public enum EventType
 {

@@ -48,12 +48,12 @@ public class OuLaDice : DiceUnitBase
 
         // With 4 merges and skill[0] 5 the attack bonus is +20.
         buffInfo.changeValue = mergeNum * Property.skill[0];
-        // The static flag makes sure only one reset listener is registered on event 1003 across
+        // The static flag makes sure only one reset listener is registered on EndGame across
         // all instances.
         if (!IsSet)
         {
             IsSet = true;
-            EventCenter.AddListener(1003, End);
+            EventCenter.AddListener(EventType.EndGame, End);
         }
     }
 
@@ -64,7 +64,7 @@ public class OuLaDice : DiceUnitBase
     public static void End()
     {
         mergeNum = 0;
-        EventCenter.RemoveListener(1003, End);
+        EventCenter.RemoveListener(EventType.EndGame, End);
         IsSet = false;
     }
 }

@@ -45,8 +45,8 @@ public class SaDanDice : DiceUnitBase
         if (!IsSet)
         {
             IsSet = true;
-            EventCenter.AddListener<MonsterBase>(1005, OnMonsterDie);
-            EventCenter.AddListener(1003, End);
+            EventCenter.AddListener<MonsterBase>(EventDefine.KillMonster, OnMonsterDie);
+            EventCenter.AddListener(EventType.EndGame, End);
         }
     }
     public static void End()

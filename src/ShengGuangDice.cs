@@ -43,8 +43,8 @@ public class ShengGuangDice : DiceUnitBase
     public override void StartDiceBuff()
     {
         base.StartDiceBuff();
-        EventCenter.AddListener<DiceUnitBase>(1001, OnDiceChange);
-        EventCenter.AddListener<DiceUnitBase>(1004, OnDiceChange);
+        EventCenter.AddListener<DiceUnitBase>(EventType.DiceInit, OnDiceChange);
+        EventCenter.AddListener<DiceUnitBase>(EventType.DiceDestroy, OnDiceChange);
     }
 
     private void OnDiceChange(DiceUnitBase obj)
@@ -94,7 +94,7 @@ public class ShengGuangDice : DiceUnitBase
     public override void StopDiceBuff()
     {
         base.StopDiceBuff();
-        EventCenter.RemoveListener<DiceUnitBase>(1001, OnDiceChange);
-        EventCenter.RemoveListener<DiceUnitBase>(1004, OnDiceChange);
+        EventCenter.RemoveListener<DiceUnitBase>(EventType.DiceInit, OnDiceChange);
+        EventCenter.RemoveListener<DiceUnitBase>(EventType.DiceDestroy, OnDiceChange);
     }
 }
