@@ -160,7 +160,7 @@ public class DiceAttribute
             hurt.atk = monsterBase.HP;
             return hurt;
         }
-        var final = (float) ValueBuff.GetFinalChangeValue(EValueType.ATK, BasicsATK);//伤害
+        var final = ValueBuff.GetFinalChangeValue(EValueType.ATK, BasicsATK);//伤害
         if (Random.Range(0f, 1f) < FinalCrit)
         {
             // Crit multiplies by 1 plus StrikeHarm percent; StrikeHarm 150 turns 100 into 250.

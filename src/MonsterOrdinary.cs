@@ -68,7 +68,7 @@ public class MonsterOrdinary : MonsterBase
     protected override void PlayDieAim()
     {
         var renderer = GetComponent<SpriteRenderer>();
-        if ((bool) renderer)
+        if (renderer)
         {
             // The sprite is hidden here, and OnCreate restores white on the next spawn.
             renderer.color = Color.clear;
@@ -98,11 +98,11 @@ public class MonsterOrdinary : MonsterBase
     {
         base.OnCreate();
         var renderer = GetComponent<SpriteRenderer>();
-        if ((bool)renderer)
+        if (renderer)
         {
             renderer.color = Color.white;
         }
-        if (!(bool) boxcollider)
+        if (!boxcollider)
         {
             boxcollider =GetComponent<Collider2D>();
         }

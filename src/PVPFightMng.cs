@@ -352,7 +352,7 @@ public class PVPFightMng : FightMng
                 else
                 {           
                     //创建怪物
-                    if ((int)UnityEngine.Random.Range(0, 2) >= 1)
+                    if (UnityEngine.Random.Range(0, 2) >= 1)
                     {
                         OtherTime.Add(Time.time + 2f);
                         OtherTime.Add(Time.time + 3.5f);
@@ -373,7 +373,7 @@ public class PVPFightMng : FightMng
                 else
                 {
                     //创建怪物
-                    if ((int)UnityEngine.Random.Range(0, 2) >= 1)
+                    if (UnityEngine.Random.Range(0, 2) >= 1)
                     {
                         SelfTime.Add(Time.time + 2f);
                         SelfTime.Add(Time.time + 3.5f);
