@@ -31,8 +31,7 @@ public class BossInfoMng
     public static BossInfo GetRandomBossInfo() {
         // int Random.Range excludes the maximum, so every entry can be chosen. An empty table
         // throws.
-        int int_Random=Random.Range(0, infos.Length);
-        return infos[int_Random];
+        return infos[Random.Range(0, infos.Length)];
     }
     
 

@@ -454,8 +454,7 @@ public abstract class DiceUnitBase : MonoBehaviour
     {
         Vector3 wordPoint = eventData;
         wordPoint.z = transform.position.z;
-        Vector3 difference = wordPoint - BeginDragDifference;
-        transform.position = difference;
+        transform.position = wordPoint - BeginDragDifference;
     }
 
     /// <summary>

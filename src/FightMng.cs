@@ -165,7 +165,6 @@ public class FightMng : MonoBehaviour
             info.ResourceLoad();
             DiceBtn[i].image.sprite = info.GetDiceSprite();
             int id =  m_Player.SelfDices[i];
-            int temp = i;
             SpGradeTexts[i] = DiceBtn[i].transform.Find("Text").GetComponent<Text>();
             SpUpgradeTxt[i] = DiceBtn[i].transform.Find("SP升级量/Text").GetComponent<Text>();
 
@@ -177,7 +176,7 @@ public class FightMng : MonoBehaviour
             // 加载sp表
             SpGradeTexts[i].text = "LV." + m_Player.IDAmdSPGrade[id].ToString();
             //升级的sp
-            SpUpgradeTxt[temp].text = m_Player.GetUpgradeSp(id).ToString();
+            SpUpgradeTxt[i].text = m_Player.GetUpgradeSp(id).ToString();
 
             DicePriceTxt.text = m_Player.DicePrice.ToString();
             HoldSp.text = m_Player.SP.ToString();

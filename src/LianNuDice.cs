@@ -24,8 +24,7 @@ public class LianNuDice : DiceUnitBase
     }
     protected override void StartATK()
     {
-        var tem = PlayerCTRL.GetCanAttackMonster();
-        var dir = m_SelectMonster.SelectMonster(tem, transform.position);
+        var dir = m_SelectMonster.SelectMonster(PlayerCTRL.GetCanAttackMonster(), transform.position);
         CreateBullet(dir);
         // The second shot aims at its own target (CreateBullet skips a zero direction).
         CreateBullet(SelectMonster(PlayerCTRL.GetCanAttackMonster()));

@@ -20,7 +20,7 @@ public class OpenWindow : MonoBehaviour
         }
         else
         {
-            var one= Instantiate(prefabObj,GameObject.Find("Canvas").transform);
+            Instantiate(prefabObj,GameObject.Find("Canvas").transform);
         }
     }
 }

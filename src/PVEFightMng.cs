@@ -51,8 +51,7 @@ public class PVEFightMng : FightMng
     public override List<MonsterBase> GetCanAttackMonster(MonsterCTRL monsterCTRL)
     {        
         List<MonsterBase> list = new List<MonsterBase> ();
-        MonsterCTRL ctrl = monsterCTRL;
-        list.AddRange(ctrl.Monsters);
+        list.AddRange(monsterCTRL.Monsters);
 
         return list;
     }

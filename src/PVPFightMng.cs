@@ -217,8 +217,7 @@ public class PVPFightMng : FightMng
     public override List<MonsterBase> GetCanAttackMonster(MonsterCTRL monsterCTRL)
     {
         List<MonsterBase> monsterBases = new List<MonsterBase>();
-        MonsterCTRL OtherCTRL = monsterCTRL;
-        monsterBases.AddRange(OtherCTRL.Monsters);
+        monsterBases.AddRange(monsterCTRL.Monsters);
         return monsterBases;
     }
 

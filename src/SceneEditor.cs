@@ -58,10 +58,9 @@ public class SceneEditor : MonoBehaviour {
 	/// </summary>
 	private void Clean() {
 		foreach (MonsterBoCiInfo monsterBoci in monsterBoCiInfo.transform.parent.GetComponentsInChildren<MonsterBoCiInfo>()) {
-			Component temp = monsterBoci;
-			temp.gameObject.SetActive(false);
-			temp.transform.parent = null;
-			GameObject.Destroy(temp.gameObject);
+			monsterBoci.gameObject.SetActive(false);
+			monsterBoci.transform.parent = null;
+			GameObject.Destroy(monsterBoci.gameObject);
 		}
 	}
 }

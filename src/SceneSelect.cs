@@ -209,7 +209,6 @@ public class SceneSelect : MonoBehaviour
             // Turns the slot into a global level index. Slot 5 on page 2 gives 37. GameInfo.Award
             // reads SceneIndex, so it must be set first.
             GameInfo.SceneIndex = btnMaxNum * pageIndex + index;   //把索引值赋予给GameInfo，在主界面显示的时候，可以根据索引值来取得地图名称
-            var awardInfo = sceneDatas[GameInfo.SceneIndex].awardInfos;
             //显示奖励信息
             ShowAward(GameInfo.Award);   
 

@@ -53,7 +53,7 @@ public class SetingOnePanl : MonoBehaviour
     {
         // A new task panel is instantiated under "Canvas" every time this is opened.
         GameObject taskPanl = Resources.Load<GameObject>("GameTask/GameTask");
-        GameObject wait = Instantiate(taskPanl, GameObject.Find("Canvas").transform);
+        Instantiate(taskPanl, GameObject.Find("Canvas").transform);
         ClosePanl();
     }
 

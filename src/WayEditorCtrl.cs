@@ -36,9 +36,8 @@ public class WayEditorCtrl : MonoBehaviour {
 	/// </summary>
 	private void Clean() {
 		foreach (WayEditor w in wayEditors) {
-			Component temp = w;
-			temp.gameObject.SetActive(false);
-			GameObject.Destroy(temp.gameObject);
+			w.gameObject.SetActive(false);
+			GameObject.Destroy(w.gameObject);
 		}
 		wayEditors.Clear();
 	}
