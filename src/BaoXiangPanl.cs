@@ -123,13 +123,13 @@ public class BaoXiangPanl : MonoBehaviour
         poolOpened = true;
     }
 
-    private void BackDicePool(DicePoolInfo[] arg1, int arg2, string arg3)
+    private void BackDicePool(DicePoolInfo[] dicePool, int code, string errMsg)
     {
         // Re-enabled on any reply code. Rows are built only when the code is 1.
         lookDicePoolBtn.interactable = true;
-        if(arg2 == 1)
+        if(code == 1)
         {
-            foreach (var item in arg1)
+            foreach (var item in dicePool)
             {
                 Transform ins = Instantiate(dicePoolInstance, content);
                 DiceInfo info = DiceInfoMng.GetDiceInfo(item.number);
@@ -219,15 +219,15 @@ public class BaoXiangPanl : MonoBehaviour
         request.AddKeyValue("box_id", NowID);
         NetworkMng.Instance.AddPOSTRequest(request,this);
     }
-    private void BackBoxResult(TreasureChestResult arg1, int arg2, string arg3)
+    private void BackBoxResult(TreasureChestResult result, int code, string errMsg)
     {
         // Both OnOpenBox and Show run only when CodeAnalysis accepts the reply code.
-        if (NetworkMng.CodeAnalysis(arg2, arg3))
+        if (NetworkMng.CodeAnalysis(code, errMsg))
         {
             // Notifies listeners first, so the lobby refreshes its chest slots before the reveal
             // starts.
             OnOpenBox?.Invoke();
-            Show(arg1);
+            Show(result);
         }
     }
     private void TextBox()

@@ -42,17 +42,17 @@ public class BuildEditor : MonoBehaviour
     }
 
 
-    void SetX(string arg0)
+    void SetX(string text)
     {
         Vector3 pos = transform.localPosition;
         // float.Parse throws a FormatException on text that is not a number.
-        pos.x = float.Parse(arg0);
+        pos.x = float.Parse(text);
         transform.localPosition = pos;
     }
-    void SetY(string arg0)
+    void SetY(string text)
     {
         Vector3 pos = transform.localPosition;
-        pos.y = float.Parse(arg0);
+        pos.y = float.Parse(text);
         transform.localPosition = pos;
     }
     void OnMove()

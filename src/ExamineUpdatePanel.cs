@@ -67,16 +67,16 @@ public class ExamineUpdatePanel : MonoBehaviour
         NetworkRequest<VerifyInfo> rt = new NetworkRequest<VerifyInfo>("userapp/v1.User/checkAccount", BackVerifyInfo, false);
         NetworkMng.Instance.AddPOSTRequest(rt, this);
     }
-    private void BackVerifyInfo(VerifyInfo arg1, int arg2, string arg3)
+    private void BackVerifyInfo(VerifyInfo verifyInfo, int code, string errMsg)
     {
-        if (NetworkMng.CodeAnalysis(arg2, arg3))
+        if (NetworkMng.CodeAnalysis(code, errMsg))
         {
-            if (arg1.state != 1)
+            if (verifyInfo.state != 1)
             {
                 PopPanl.Instance.OpenPanl("账号错误");
                 return;
             }
-            GameInfo.accountInfo.nickname = arg1.nickname;
+            GameInfo.accountInfo.nickname = verifyInfo.nickname;
 
 
             if (!isUpdate)

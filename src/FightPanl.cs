@@ -46,15 +46,15 @@ public class FightPanl : MonoBehaviour
 
     }
 
-    private void PveBoxInfoBack(PveBoxInfo arg1, int arg2, string arg3)
+    private void PveBoxInfoBack(PveBoxInfo pveBoxInfo, int code, string errMsg)
     {
-        if (NetworkMng.CodeAnalysis(arg2, arg3))
+        if (NetworkMng.CodeAnalysis(code, errMsg))
         {
-            PveDebrisTxt.text = arg1.pve_number + "/" + arg1.pve_consume;
+            PveDebrisTxt.text = pveBoxInfo.pve_number + "/" + pveBoxInfo.pve_consume;
             // Fills the bar as a ratio, for example 3 of 10 gives 0.3. A pve_consume of 0 gives
             // infinity or NaN.
-            JingDuTiao.fillAmount = (float)arg1.pve_number / (float)arg1.pve_consume;
-            if (arg1.pve_number >= arg1.pve_consume)
+            JingDuTiao.fillAmount = (float)pveBoxInfo.pve_number / (float)pveBoxInfo.pve_consume;
+            if (pveBoxInfo.pve_number >= pveBoxInfo.pve_consume)
             {
                 isOpenBox = true;
             }
@@ -138,15 +138,15 @@ public class FightPanl : MonoBehaviour
         public int quality_id;
     }
 
-    private void BackBoxInfo(BoxBackInfo[] arg1, int arg2, string arg3)
+    private void BackBoxInfo(BoxBackInfo[] boxes, int code, string errMsg)
     {
-        if (NetworkMng.CodeAnalysis(arg2, arg3))
+        if (NetworkMng.CodeAnalysis(code, errMsg))
         {
             // Limited by both lengths, so extra server chests are dropped and extra slots stay
             // empty.
-            for (int i = 0; i < arg1.Length && i < baoXiangKaiQIs.Length; i++)
+            for (int i = 0; i < boxes.Length && i < baoXiangKaiQIs.Length; i++)
             {
-                baoXiangKaiQIs[i].ShowBox(arg1[i]);
+                baoXiangKaiQIs[i].ShowBox(boxes[i]);
             }
         }
     }

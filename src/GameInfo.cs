@@ -53,12 +53,12 @@ public class GameInfo
         NetworkMng.Instance.AddPOSTRequest<DiceInfoForNetwork[]>(dice,sender);
     }
     private static Action upDateBack;
-    private static void DiceInfoBack(DiceInfoForNetwork[] arg1, int arg2, string arg3)
+    private static void DiceInfoBack(DiceInfoForNetwork[] diceInfos, int code, string errMsg)
     {
-        if (NetworkMng.CodeAnalysis(arg2, arg3))
+        if (NetworkMng.CodeAnalysis(code, errMsg))
         {
-            cacheData.allDiceInfo = arg1;
-            ConfigMng.SetOwnDice(arg1);
+            cacheData.allDiceInfo = diceInfos;
+            ConfigMng.SetOwnDice(diceInfos);
             upDateBack?.Invoke();
         }
     }
@@ -123,12 +123,12 @@ public class CacheData
         NetworkRequest<DiceInfoForNetwork[]> dice = new NetworkRequest<DiceInfoForNetwork[]>("userapp/v1.User_block/getUserBlock", DiceInfoBack, true);
         NetworkMng.Instance.AddPOSTRequest<DiceInfoForNetwork[]>(dice, this);
     }
-    private void DiceInfoBack(DiceInfoForNetwork[] arg1, int arg2, string arg3)
+    private void DiceInfoBack(DiceInfoForNetwork[] diceInfos, int code, string errMsg)
     {
-        if (NetworkMng.CodeAnalysis(arg2, arg3))
+        if (NetworkMng.CodeAnalysis(code, errMsg))
         {
-            allDiceInfo = arg1;
-            ConfigMng.SetOwnDice(arg1);
+            allDiceInfo = diceInfos;
+            ConfigMng.SetOwnDice(diceInfos);
             onRefreshDiceInfo?.Invoke();
         }
     }

@@ -280,21 +280,21 @@ public class GuardFightMng : FightMng
         EventCenter.Broadcast(EventTypeEnum.SHOW_CHALLENGE_BUTTON);
     }
 
-    private void BackInfo(TreasureChestResult arg1, int arg2, string arg3)
+    private void BackInfo(TreasureChestResult result, int code, string errMsg)
     {
-        if (NetworkMng.CodeAnalysis(arg2, arg3))
+        if (NetworkMng.CodeAnalysis(code, errMsg))
         {
             ShowAward(GameInfo.Award, UIRoot.Find("结束/成功/奖励列表"));
 
             //判断是否给的碎片不为空,推送碎片领取情况
-            if (arg1.fragment == null || arg1.fragment.Length == 0)
+            if (result.fragment == null || result.fragment.Length == 0)
             {
                 return;
             }
             else
             {
                 //显示碎片弹窗
-                BaoXiangPanl.Instance.Show(arg1);    
+                BaoXiangPanl.Instance.Show(result);    
             }
         }
     }

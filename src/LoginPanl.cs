@@ -61,17 +61,17 @@ public class LoginPanl : MonoBehaviour
         NetworkMng.Instance.AddPOSTRequest(rt, this);
     }
 
-    private void BackLogin(LoginInfo arg1, int arg2, string arg3)
+    private void BackLogin(LoginInfo loginInfo, int code, string errMsg)
     {
         LoginBtn.interactable = true;
-        if (arg2 == 0)
+        if (code == 0)
         {
-            PopPanl.Instance.OpenPanl("登录失败:" + arg3);
+            PopPanl.Instance.OpenPanl("登录失败:" + errMsg);
         }
         else
         {
-            PlayerPrefs.SetString("玩家账号", EncryptDES(arg1.mobile, "CHANGEME"));
-            GameInfo.accountInfo.account = arg1.mobile;
+            PlayerPrefs.SetString("玩家账号", EncryptDES(loginInfo.mobile, "CHANGEME"));
+            GameInfo.accountInfo.account = loginInfo.mobile;
             EnterMain();
         }
     }
@@ -86,9 +86,9 @@ public class LoginPanl : MonoBehaviour
         sendTime = 30;
     }
 
-    private void BackCode(string arg1, int arg2, string arg3)
+    private void BackCode(string data, int code, string errMsg)
     {
-        if (arg2 == 0)
+        if (code == 0)
         {
             PopPanl.Instance.OpenPanl("发送失败");
         }
@@ -107,11 +107,11 @@ public class LoginPanl : MonoBehaviour
         NetworkRequest<VerifyInfo> rt = new NetworkRequest<VerifyInfo>("userapp/v1.User/checkAccount", BackVerifyInfo, true);
         NetworkMng.Instance.AddPOSTRequest(rt, this);
     }
-    private void BackVerifyInfo(VerifyInfo arg1, int arg2, string arg3)
+    private void BackVerifyInfo(VerifyInfo verifyInfo, int code, string errMsg)
     {
-        if (NetworkMng.CodeAnalysis(arg2, arg3))
+        if (NetworkMng.CodeAnalysis(code, errMsg))
         {
-            if (arg1.state != 1)
+            if (verifyInfo.state != 1)
             {
                 Debug.LogError("退出");
                 Application.Quit();
@@ -119,7 +119,7 @@ public class LoginPanl : MonoBehaviour
             }
 
 
-            if (arg1.is_phone != 1)
+            if (verifyInfo.is_phone != 1)
             {
                 NoBindingPhone();
                 return;

@@ -67,17 +67,17 @@ public class LoginWindow : MonoBehaviour
         
     }
 
-    private void BackLogin(LoginInfo arg1, int arg2, string arg3)
+    private void BackLogin(LoginInfo loginInfo, int code, string errMsg)
     {
         LoginBtn.interactable = true;
-        if (arg2 == 0)
+        if (code == 0)
         {
-            PopPanl.Instance.OpenPanl("登录失败:" + arg3);
+            PopPanl.Instance.OpenPanl("登录失败:" + errMsg);
             return;
         }
         // The account is stored DES-encrypted under the key LoginPanl and ExamineUpdatePanel read it with.
-        PlayerPrefs.SetString("玩家账号", LoginPanl.EncryptDES(arg1.mobile, "CHANGEME"));
-        GameInfo.accountInfo.account = arg1.mobile;
+        PlayerPrefs.SetString("玩家账号", LoginPanl.EncryptDES(loginInfo.mobile, "CHANGEME"));
+        GameInfo.accountInfo.account = loginInfo.mobile;
         PopPanl.Instance.OpenPanl("登录成功", EnterMain, true);
     }
 
@@ -96,9 +96,9 @@ public class LoginWindow : MonoBehaviour
         sendTime = 30;
     }
 
-    private void BackCode(string arg1, int arg2, string arg3)
+    private void BackCode(string data, int code, string errMsg)
     {
-        if (arg2 == 0)
+        if (code == 0)
         {
             PopPanl.Instance.OpenPanl("发送失败");
         }

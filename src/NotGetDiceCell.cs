@@ -48,11 +48,11 @@ public class NotGetDiceCell : MonoBehaviour
         NetworkMng.Instance.AddPOSTRequest(networkRequest, this);
     }
 
-    private void DiceInfoBack(SingleDiceInfo arg1, int arg2, string arg3)
+    private void DiceInfoBack(SingleDiceInfo diceInfo, int code, string errMsg)
     {
-        if (arg2 == 1)
+        if (code == 1)
         {
-            piecesProgress.Show(arg1);
+            piecesProgress.Show(diceInfo);
         }
         // A failed request leaves the cell selectable too.
         toggle.interactable = true;

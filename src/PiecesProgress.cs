@@ -43,11 +43,11 @@ public class PiecesProgress : MonoBehaviour
         Show(diceInfo);
     }
 
-    private void BackInfo(SingleDiceInfo arg1, int arg2, string arg3)
+    private void BackInfo(SingleDiceInfo diceInfo, int code, string errMsg)
     {
-        if(arg2 == 1)
+        if(code == 1)
         {
-            Show(arg1);
+            Show(diceInfo);
         }
     }
     public void Show(SingleDiceInfo info)

@@ -30,15 +30,15 @@ public class PlayerAccountInfo
         this.diamond = diamond;
         EventCenter.Broadcast(EventDefine.GetNumChange);
     }
-    private void BackBasicsInfo(BasicsInfo arg1, int arg2, string arg3)
+    private void BackBasicsInfo(BasicsInfo basicsInfo, int code, string errMsg)
     {
-        if (NetworkMng.CodeAnalysis(arg2, arg3))
+        if (NetworkMng.CodeAnalysis(code, errMsg))
         {
             // Writes to the shared GameInfo.accountInfo, not to this instance.
-            EventCenter.Broadcast((int)EGameEventID.GameEventPlaryGoldChange, arg1.gold - GameInfo.accountInfo.gold);
-            EventCenter.Broadcast((int)EGameEventID.GameEventPlaryDiamondChange, arg1.diamond - GameInfo.accountInfo.diamond);
-            GameInfo.accountInfo.gold = arg1.gold;
-            GameInfo.accountInfo.diamond = arg1.diamond;
+            EventCenter.Broadcast((int)EGameEventID.GameEventPlaryGoldChange, basicsInfo.gold - GameInfo.accountInfo.gold);
+            EventCenter.Broadcast((int)EGameEventID.GameEventPlaryDiamondChange, basicsInfo.diamond - GameInfo.accountInfo.diamond);
+            GameInfo.accountInfo.gold = basicsInfo.gold;
+            GameInfo.accountInfo.diamond = basicsInfo.diamond;
         }
         // Broadcasts even when the request fails, so listeners redraw with the old values.
         EventCenter.Broadcast(EventDefine.GetNumChange);

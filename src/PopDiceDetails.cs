@@ -262,25 +262,25 @@ public class PopDiceDetails : MonoBehaviour
     /// <summary>
     /// 升级回调
     /// </summary>
-    /// <param name="arg1"></param>
-    /// <param name="arg2"></param>
-    /// <param name="arg3"></param>
-    private void CallBack(UpInfo arg1, int arg2, string arg3)
+    /// <param name="upInfo"></param>
+    /// <param name="code"></param>
+    /// <param name="errMsg"></param>
+    private void CallBack(UpInfo upInfo, int code, string errMsg)
     {
         // When CodeAnalysis rejects the response, nothing below runs and the upgrade button stays
         // disabled.
-        if (NetworkMng.CodeAnalysis(arg2, arg3))
+        if (NetworkMng.CodeAnalysis(code, errMsg))
         {
-            EventCenter.Broadcast(EventType.SINGLEDICE_UP, id, arg1);
-            GameInfo.accountInfo.RefreshBaseInfo(arg1.gold);
+            EventCenter.Broadcast(EventType.SINGLEDICE_UP, id, upInfo);
+            GameInfo.accountInfo.RefreshBaseInfo(upInfo.gold);
             // the new level and next cost come from the dice's own info
             UpDataDiceInfo();
             // The shard progress is redrawn from the counts returned after the upgrade, not from
             // cached data.
-            piecesProgress.Show(arg1.debris_num, arg1.expend_debris, arg1.is_have);
+            piecesProgress.Show(upInfo.debris_num, upInfo.expend_debris, upInfo.is_have);
             // The next upgrade needs enough gold and enough shards. For example, gold 500 against
             // expend_gold 600 keeps the button disabled even if shards are enough.
-            if (arg1.gold >= arg1.expend_gold && arg1.debris_num >= arg1.expend_debris)
+            if (upInfo.gold >= upInfo.expend_gold && upInfo.debris_num >= upInfo.expend_debris)
             {
                 GoldUpgradeBtn.interactable = true;
             }
@@ -297,23 +297,23 @@ public class PopDiceDetails : MonoBehaviour
     /// <summary>
     /// 数据回调
     /// </summary>
-    /// <param name="arg1"></param>
-    /// <param name="arg2"></param>
-    /// <param name="arg3"></param>
-    public void BackData(SingleDiceInfo arg1, int arg2, string arg3)
+    /// <param name="diceInfo"></param>
+    /// <param name="code"></param>
+    /// <param name="errMsg"></param>
+    public void BackData(SingleDiceInfo diceInfo, int code, string errMsg)
     {
-        JiBeiTxt.text = arg1.level +"级";
+        JiBeiTxt.text = diceInfo.level +"级";
         // An upgrade_state of 0 hides the upgrade button completely. Returning here also leaves
         // the cost text as OpenPanl set it.
-        if (arg1.upgrade_state == 0)
+        if (diceInfo.upgrade_state == 0)
         {
             GoldUpgradeBtn.gameObject.SetActive(false);
             return;
         }
-        GoldUpgradeTxt.text = arg1.expend_gold.ToString();
+        GoldUpgradeTxt.text = diceInfo.expend_gold.ToString();
         // Only upgrade_state 1 can enable the button. Any other nonzero state shows the cost but
         // keeps the button disabled.
-        if (arg1.debris_num >= arg1.expend_debris && GameInfo.accountInfo.gold >= arg1.expend_gold && arg1.upgrade_state == 1)
+        if (diceInfo.debris_num >= diceInfo.expend_debris && GameInfo.accountInfo.gold >= diceInfo.expend_gold && diceInfo.upgrade_state == 1)
         {
             GoldUpgradeBtn.interactable = true;
         }

@@ -73,19 +73,19 @@ public class SceneSelect : MonoBehaviour
     /// <summary>
     /// Runs only on a successful reply. The clear count may arrive as a string or as a number.
     /// </summary>
-    private void BackInfo(object arg1, int arg2, string arg3)
+    private void BackInfo(object data, int code, string errMsg)
     {
-        if (NetworkMng.CodeAnalysis(arg2, arg3))
+        if (NetworkMng.CodeAnalysis(code, errMsg))
         {
             int level = 0;//玩家通关数
-            if (arg1 is string)
+            if (data is string)
             {
-                level = MyTools.ToInt((string)arg1);
+                level = MyTools.ToInt((string)data);
             }
             else
             {
                 // Any reply that is not a string is unboxed as an int.
-                level =(int)arg1;
+                level =(int)data;
             }
            
             // Award and the unlock check in ShowBtn both read this value, so it must be set before

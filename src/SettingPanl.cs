@@ -70,9 +70,9 @@ public class SettingPanl : MonoBehaviour
         Panl.SetActive(false);
         AudioMng.Instance?.PlayWindowClick();
     }
-    private void EffectSet(bool arg0)
+    private void EffectSet(bool isOn)
     {
-        if (arg0)
+        if (isOn)
         {
             effect.GetComponentInChildren<Text>(true).text = "开启";
             PlayerPrefs.SetInt("音效", 0);
@@ -82,11 +82,11 @@ public class SettingPanl : MonoBehaviour
             effect.GetComponentInChildren<Text>(true).text = "关闭";
             PlayerPrefs.SetInt("音效", -1);
         }
-        effectOpne = arg0;
+        effectOpne = isOn;
     }
-    private void BGNSet(bool arg0)
+    private void BGNSet(bool isOn)
     {
-        if (arg0)
+        if (isOn)
         {
             BGMtg.GetComponentInChildren<Text>(true).text = "开启";
             PlayerPrefs.SetInt("BGM", 0);
@@ -96,6 +96,6 @@ public class SettingPanl : MonoBehaviour
             BGMtg.GetComponentInChildren<Text>(true).text = "关闭";
             PlayerPrefs.SetInt("BGM", -1);
         }
-        BgmOpen = arg0;
+        BgmOpen = isOn;
     }
 }

@@ -22,13 +22,13 @@ public class UpdateAwardPanl : MonoBehaviour
         NetworkMng.Instance.AddPOSTRequest<BackData>(network, this);
     }
 
-    private void CallBack(BackData arg1, int arg2, string arg3)
+    private void CallBack(BackData backData, int code, string errMsg)
     {
         // A status of 1 means success; on any other status the panel stays hidden.
-        if(arg2 == 1)
+        if(code == 1)
         {
             panl.gameObject.SetActive(true);
-            diamondTex.text = "X" + arg1.diamond;
+            diamondTex.text = "X" + backData.diamond;
         }
     }
 
