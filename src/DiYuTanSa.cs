@@ -28,8 +28,8 @@ public class DiYuTanSa : MonsterBossBase
         List<DiceUnitBase> diceUnitBases = new List<DiceUnitBase>(playerCTRL.AllDiceUnit);
         // 4 to 8 dice, because the int upper bound is exclusive. The count is also capped by how
         // many dice exist.
-        int int_Num = UnityEngine.Random.Range(4,9);
-        for (int i = 0; i < int_Num && i<diceUnitBases.Count; i++)
+        int count = UnityEngine.Random.Range(4,9);
+        for (int i = 0; i < count && i<diceUnitBases.Count; i++)
         {
             CreateBuff(diceUnitBases[i].transform.position);
             diceUnitBases[i].DestroySelf();
@@ -75,9 +75,9 @@ public class DiYuTanSa : MonsterBossBase
     /// <param name="vector3"></param>
     void CreateBuff(Vector3 vector3)
     {
-        Transform transform1 = Instantiate(Resources.Load<Transform>("怪物/特效/降级"));
-        transform1.position = vector3;
-        Destroy(transform1.gameObject,1);
+        Transform effect = Instantiate(Resources.Load<Transform>("怪物/特效/降级"));
+        effect.position = vector3;
+        Destroy(effect.gameObject,1);
     }
 
     protected IEnumerator BossMove()

@@ -202,10 +202,10 @@ public abstract class DiceUnitBase : MonoBehaviour
         Invoke("GunColorRecover", .2f);
     }
 
-    protected virtual BulletBase BulletSet(SpriteRenderer i, Vector3 dir)
+    protected virtual BulletBase BulletSet(SpriteRenderer muzzle, Vector3 dir)
     {
         BulletBase bulletBase = PoolMng.GetBullet(poolName).GetComponent<BulletBase>();
-        bulletBase.Init(this, i.transform.position, dir, CreateBuff);
+        bulletBase.Init(this, muzzle.transform.position, dir, CreateBuff);
         bulletBase.CreateValueBuff = CreateValueBuff;
         return bulletBase;
     }
@@ -441,18 +441,18 @@ public abstract class DiceUnitBase : MonoBehaviour
     /// Stores the offset between the grab point and the centre so the dice does not jump when
     /// picked up.
     /// </summary>
-    public void OnBeginDrag(Vector3 eventData)
+    public void OnBeginDrag(Vector3 position)
     {
         sortingGroup.sortingOrder += 1;
-        Vector3 wordPoint = eventData;
+        Vector3 wordPoint = position;
         wordPoint.z = transform.position.z;
         BeginDragDifference = wordPoint - transform.position;
         StartMerge();
     }
 
-    public void OnDrag(Vector3 eventData)
+    public void OnDrag(Vector3 position)
     {
-        Vector3 wordPoint = eventData;
+        Vector3 wordPoint = position;
         wordPoint.z = transform.position.z;
         transform.position = wordPoint - BeginDragDifference;
     }
@@ -461,7 +461,7 @@ public abstract class DiceUnitBase : MonoBehaviour
     /// The unity null check skips all of this if a merge already destroyed the dice during the
     /// drag.
     /// </summary>
-    public void OnEndDrag(Vector3 eventData)
+    public void OnEndDrag(Vector3 position)
     {
         if (this) {
             sortingGroup.sortingOrder -= 1;

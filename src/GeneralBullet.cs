@@ -30,9 +30,9 @@ public class GeneralBullet : BulletBase
     //记录碰撞次数
     private int collisionNum;
 
-    public override void Init(DiceUnitBase diceUnit, Vector3 vector2, Vector3 dir, Func<BuffMonsterBase> buffMonsterBase)
+    public override void Init(DiceUnitBase diceUnit, Vector3 pos, Vector3 dir, Func<BuffMonsterBase> createBuff)
     {
-        base.Init(diceUnit, vector2, dir, buffMonsterBase);
+        base.Init(diceUnit, pos, dir, createBuff);
 
         //处理贴图
         try

@@ -12,9 +12,9 @@ public class HuoDice : DiceUnitBase
         flyName = "火";
     }
 
-    protected override BulletBase BulletSet(SpriteRenderer i, Vector3 dir)
+    protected override BulletBase BulletSet(SpriteRenderer muzzle, Vector3 dir)
     {
-        ScopeBullet bullet = base.BulletSet(i, dir) as ScopeBullet;
+        ScopeBullet bullet = base.BulletSet(muzzle, dir) as ScopeBullet;
         // The scope is fixed at 1 and does not scale with grade or skill.
         bullet.scope = 1;
         return bullet;

@@ -15,9 +15,9 @@ public class InsertBullet : GeneralBullet
 
     Vector3 offset;
 
-    public override void Init(DiceUnitBase diceUnit, Vector3 vector2, Vector3 dir, Func<BuffMonsterBase> buffMonsterBase)
+    public override void Init(DiceUnitBase diceUnit, Vector3 pos, Vector3 dir, Func<BuffMonsterBase> createBuff)
     {
-        base.Init(diceUnit, vector2, dir, buffMonsterBase);
+        base.Init(diceUnit, pos, dir, createBuff);
         targetMonster = null;
         StartCoroutine(Move());
         // Lifetime of 2 seconds runs even after the bullet has stuck to a monster.

@@ -6,9 +6,9 @@ using UnityEngine;
 public class JiGuangBullet : BulletBase
 {
     protected SkeletonAnimation jiGuang;
-    public override void Init(DiceUnitBase diceUnit, Vector3 vector2, Vector3 dir ,System.Func<BuffMonsterBase> buffMonsterBase)
+    public override void Init(DiceUnitBase diceUnit, Vector3 pos, Vector3 dir ,System.Func<BuffMonsterBase> createBuff)
     {
-        base.Init(diceUnit, vector2, dir, buffMonsterBase);
+        base.Init(diceUnit, pos, dir, createBuff);
         if (!jiGuang)
         {
             jiGuang = transform.Find("激光").GetComponent<SkeletonAnimation>();
@@ -18,7 +18,7 @@ public class JiGuangBullet : BulletBase
 
         // Hits come back ordered by distance, so i staggers damage by 0.05 s per monster and the
         // third lands at 0.1 s.
-        RaycastHit2D[] hints = Physics2D.CircleCastAll(vector2, 0.1f, dir);
+        RaycastHit2D[] hints = Physics2D.CircleCastAll(pos, 0.1f, dir);
         int i = 0;
         foreach (var hint in hints)
         {

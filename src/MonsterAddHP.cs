@@ -68,9 +68,9 @@ public class MonsterAddHP : MonsterOrdinary
         {
             // Each tick heals InitHP/40, truncated. 20 ticks heal half of InitHP, for example 1000
             // HP gives 25 per tick and 500 in total. Below 40 HP each tick heals 0.
-            float float_Heal = monsterBase.InitHP / 20f/2;
+            float heal = monsterBase.InitHP / 20f/2;
 
-            monsterBase.HP += (int)float_Heal; 
+            monsterBase.HP += (int)heal; 
 
             monsterBase.HP = Mathf.Clamp(monsterBase.HP,0, monsterBase.InitHP);
         }

@@ -61,14 +61,14 @@ public abstract class MonsterBase : PoolElement
     {
         get
         {
-            float float_Speed= ValueBuff.GetFinalChangeValue(EValueType.Speed, baseSpeed);
+            float speed= ValueBuff.GetFinalChangeValue(EValueType.Speed, baseSpeed);
             // Negative speed buffs are treated as a standstill.
-            if (float_Speed<0)
+            if (speed<0)
             {
                 return 0;
             }
 
-            return float_Speed;
+            return speed;
         }
     }
 
@@ -279,12 +279,12 @@ public abstract class MonsterBase : PoolElement
             return 0;
         }
 
-        float int_value = atk;
+        float damage = atk;
         // Incoming damage goes through the value buffs first, and the result is truncated to an
         // integer.
-        int_value = ValueBuff.GetFinalChangeValue(EValueType.BuckleBlood, int_value);
-        m_hP -= (int)int_value;
-        SetHint((int)int_value, info);
+        damage = ValueBuff.GetFinalChangeValue(EValueType.BuckleBlood, damage);
+        m_hP -= (int)damage;
+        SetHint((int)damage, info);
         // FightMng is notified before Die clears the buffs and despawns the monster.
         if (m_hP <= 0)
         {

@@ -43,10 +43,10 @@ public class MonsterWay
     public static MonsterWay GetMonsterWay(Transform[] poss)
     {
         List<Vector3> pos = new List<Vector3>();
-        foreach (var VARIABLE in poss)
+        foreach (var point in poss)
         {
             // World positions are used, not local ones.
-            pos.Add(VARIABLE.position);
+            pos.Add(point.position);
         }
 
         return new MonsterWay(pos.ToArray());

@@ -12,9 +12,9 @@ public class PierceBullet : GeneralBullet
     /// 存储攻击过的
     /// </summary>
     List<MonsterBase> attackeds = new List<MonsterBase>();
-    public override void Init(DiceUnitBase diceUnit, Vector3 vector2, Vector3 dir, Func<BuffMonsterBase> buffMonsterBase)
+    public override void Init(DiceUnitBase diceUnit, Vector3 pos, Vector3 dir, Func<BuffMonsterBase> createBuff)
     {
-        base.Init(diceUnit, vector2, dir, buffMonsterBase);
+        base.Init(diceUnit, pos, dir, createBuff);
         // The list is reused across pooled lives, so it must be cleared or old targets would be
         // skipped.
         attackeds.Clear();

@@ -18,9 +18,9 @@ public class ReflectBullet : GeneralBullet
     /// </summary>
     protected bool isReflect = true;
     
-    public override void Init(DiceUnitBase diceUnit, Vector3 vector2, Vector3 dir, Func<BuffMonsterBase> buffMonsterBase)
+    public override void Init(DiceUnitBase diceUnit, Vector3 pos, Vector3 dir, Func<BuffMonsterBase> createBuff)
     {
-        base.Init(diceUnit, vector2, dir, buffMonsterBase);
+        base.Init(diceUnit, pos, dir, createBuff);
         if(isReflect)
             surplusCollide = 4 + (diceUnit.Property.grade - 1) * 2;
         else

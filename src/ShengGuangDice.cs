@@ -32,10 +32,10 @@ public class ShengGuangDice : DiceUnitBase
 
         base.Init(player, diceUnitPos, spGrade, grade);
     }
-    protected override BulletBase BulletSet(SpriteRenderer i, Vector3 dir)
+    protected override BulletBase BulletSet(SpriteRenderer muzzle, Vector3 dir)
     {
         // Assumes the base bullet is a ShengGungBullet; any other type would make the cast null.
-        BulletBase temp = base.BulletSet(i, dir);
+        BulletBase temp = base.BulletSet(muzzle, dir);
         (temp as ShengGungBullet).IsFanWei = IsSG;
         return temp;
     }

@@ -12,9 +12,9 @@ public class ShouLieDice : DiceUnitBase
         flyName = "狩猎 小";
     }
 
-    protected override BulletBase BulletSet(SpriteRenderer i, Vector3 dir)
+    protected override BulletBase BulletSet(SpriteRenderer muzzle, Vector3 dir)
     {
-        var temp = (ShouLieBullet)base.BulletSet(i, dir);
+        var temp = (ShouLieBullet)base.BulletSet(muzzle, dir);
         // The counter is incremented before the base attack spawns the bullet, so the 5th, 10th
         // and later shots are the ones that match.
         if (ATKNum % 5 == 0)

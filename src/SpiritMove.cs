@@ -17,13 +17,13 @@ public class SpiritMove : MonoBehaviour, IDragHandler, IEndDragHandler, IBeginDr
     #region 拖拽相关
     public void OnBeginDrag(PointerEventData eventData)
     {   //指向红方块
-        Ray ray1 = Camera.main.ScreenPointToRay(Input.mousePosition);
-        RaycastHit hit1;
+        Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+        RaycastHit hit;
         // Only objects tagged "方块" are picked up. Otherwise dice stays null, and OnDrag and
         // OnEndDrag leave it alone.
-        if (Physics.Raycast(ray1, out hit1) && hit1.transform.tag == "方块")
+        if (Physics.Raycast(ray, out hit) && hit.transform.tag == "方块")
         {
-            dice = hit1.transform.GetComponent<DiceUnitBase>();
+            dice = hit.transform.GetComponent<DiceUnitBase>();
             dice.OnBeginDrag(Camera.main.ScreenToWorldPoint(Input.mousePosition));
         }
     }
@@ -54,11 +54,11 @@ public class SpiritMove : MonoBehaviour, IDragHandler, IEndDragHandler, IBeginDr
     #endregion
     public void OnPointerDown(PointerEventData eventData)
     {
-        RaycastHit hit1;
-        Ray ray1 = Camera.main.ScreenPointToRay(Input.mousePosition);
+        RaycastHit hit;
+        Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 
         //其中包含了一些怪的判断
-        if (Physics.Raycast(ray1, out hit1))
+        if (Physics.Raycast(ray, out hit))
         {
             return;
         }

@@ -72,30 +72,30 @@ public class TreasureBoxMng
         boxDebris.diamonds = UnityEngine.Random.Range(dia[0], dia[1] + 1);
 
        //普通卡牌随机
-        int num =box.ordinary_fragment_number;
+        int ordinaryNum =box.ordinary_fragment_number;
         float jilv = box.ordinary_debris_falling;
         int[] typeNums = box.ordinary_Drop_type.GetParameterToInt();
         int typeNum = UnityEngine.Random.Range(typeNums[0], typeNums[1] + 1);
-        BoxDebris.Debris[] ordinary = RangeDice(num, jilv, typeNum, DiceInfoMng.ordinary);
+        BoxDebris.Debris[] ordinary = RangeDice(ordinaryNum, jilv, typeNum, DiceInfoMng.ordinary);
         //稀有卡牌随机
-        int num2 = box.rare_fragment_number;
+        int rareNum = box.rare_fragment_number;
         jilv = box.rare_debris_falling;
         typeNums = box.rare_Drop_type.GetParameterToInt();
         typeNum = UnityEngine.Random.Range(typeNums[0], typeNums[1] + 1);
-        BoxDebris.Debris[] rare = RangeDice(num2, jilv, typeNum, DiceInfoMng.rare);
+        BoxDebris.Debris[] rare = RangeDice(rareNum, jilv, typeNum, DiceInfoMng.rare);
         //史诗卡牌随机
-        int num3 = box.epic_fragment_number;
+        int epicNum = box.epic_fragment_number;
         jilv = box.epic_debris_falling;
         typeNums = box.epic_Drop_type.GetParameterToInt();
         typeNum = UnityEngine.Random.Range(typeNums[0], typeNums[1] + 1);
-        BoxDebris.Debris[] epic = RangeDice(num3, jilv, typeNum, DiceInfoMng.epic);
+        BoxDebris.Debris[] epic = RangeDice(epicNum, jilv, typeNum, DiceInfoMng.epic);
         //传奇卡牌随机
-        int[] num4 = box.legend_fragment_number.GetParameterToInt();
-        int r = UnityEngine.Random.Range(num4[0], num4[1] + 1);
+        int[] legendNums = box.legend_fragment_number.GetParameterToInt();
+        int legendNum = UnityEngine.Random.Range(legendNums[0], legendNums[1] + 1);
         jilv = box.legend_debris_falling;
         typeNums = box.legend_Drop_type.GetParameterToInt();
         typeNum = UnityEngine.Random.Range(typeNums[0], typeNums[1] + 1);
-        BoxDebris.Debris[] legend = RangeDice(r, jilv, typeNum, DiceInfoMng.legend);
+        BoxDebris.Debris[] legend = RangeDice(legendNum, jilv, typeNum, DiceInfoMng.legend);
         // Any rarity array may be null when it was skipped or failed its drop roll.
         boxDebris.ordinary = ordinary;
         boxDebris.rare_fragment = rare;

@@ -78,14 +78,14 @@ using UnityEngine;
                 case EBuffExclusionType.replace:
                     if (buffs.ContainsKey(valueBuffInfo.valueType))
                     {
-                        var list1 = buffs[valueBuffInfo.valueType];
+                        var typeBuffs = buffs[valueBuffInfo.valueType];
 
-                        for (int i = 0; i < list1.Count; i++)
+                        for (int i = 0; i < typeBuffs.Count; i++)
                         {
                             // Matching is by runtime class, not by sender or amount.
-                            if (list1[i].GetType() == valueBuffInfo.GetType())
+                            if (typeBuffs[i].GetType() == valueBuffInfo.GetType())
                             {
-                                RemoveValueBuff(list1[i]);
+                                RemoveValueBuff(typeBuffs[i]);
                                 break;
                             }
                         }
@@ -98,11 +98,11 @@ using UnityEngine;
                 case EBuffExclusionType.single:
                     if (buffs.ContainsKey(valueBuffInfo.valueType))
                     {
-                        var list1 = buffs[valueBuffInfo.valueType];
+                        var typeBuffs = buffs[valueBuffInfo.valueType];
 
-                        for (int i = 0; i < list1.Count; i++)
+                        for (int i = 0; i < typeBuffs.Count; i++)
                         {
-                            if (list1[i].GetType() == valueBuffInfo.GetType())
+                            if (typeBuffs[i].GetType() == valueBuffInfo.GetType())
                             {
                                 return false;
                             }
@@ -174,13 +174,13 @@ using UnityEngine;
         {
             if (buffs.ContainsKey(type))
             {
-                var list1 = buffs[type];
-                for (int i = list1.Count-1; i >=0; i--)
+                var typeBuffs = buffs[type];
+                for (int i = typeBuffs.Count-1; i >=0; i--)
                 {
-                    if (list1[i].sender == dice)
+                    if (typeBuffs[i].sender == dice)
                     {
-                        list1[i].Clean();
-                        list1.RemoveAt(i);
+                        typeBuffs[i].Clean();
+                        typeBuffs.RemoveAt(i);
                     }
                 }
             }

@@ -48,10 +48,10 @@ public class WayEditor : MonoBehaviour {
 	/// <summary>
 	/// 这是供外界调用的
 	/// </summary>
-	/// <param name="eventData"></param>
-	public void OnDrag(Vector3 eventData) {
-		eventData.z = transform.position.z;
-		transform.position = eventData;
+	/// <param name="position"></param>
+	public void OnDrag(Vector3 position) {
+		position.z = transform.position.z;
+		transform.position = position;
 	}
 	public void SetInfo(WayInfo poss) {
 		// At least two positions are needed to fill the two built-in points; shorter data leaves
@@ -70,7 +70,7 @@ public class WayEditor : MonoBehaviour {
 	/// <summary>
 	/// Saves world positions, so reloading restores them even if the parent moved.
 	/// </summary>
-	public WayInfo Getnfo() {
+	public WayInfo GetInfo() {
 		WayInfo wayInfo = new WayInfo();
 		wayInfo.father = transform.position;
 		List<Vector3> temp = new List<Vector3>();

@@ -27,7 +27,7 @@ public class WayEditorCtrl : MonoBehaviour {
 	public WayInfo[] GetInfo() {
 		List<WayInfo> ws = new List<WayInfo>();
 		foreach (WayEditor wayEditor in wayEditors) {
-			ws.Add(wayEditor.Getnfo());
+			ws.Add(wayEditor.GetInfo());
 		}
 		return ws.ToArray();
 	}
