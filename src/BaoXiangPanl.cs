@@ -83,7 +83,7 @@ public class BaoXiangPanl : MonoBehaviour
         dicePoolInstance = content.Find("Image");
         lookDicePoolBtn = BoxPanl.transform.Find("宝箱/普通骰子 (3)/Button").GetComponent<Button>();
         dicePoolPanl = BoxPanl.transform.Find("宝箱/卡池");
-        lookDicePoolBtn.onClick.AddListener(LockDicePool);
+        lookDicePoolBtn.onClick.AddListener(LookDicePool);
     }
 
     private void ClosePanl()
@@ -96,7 +96,7 @@ public class BaoXiangPanl : MonoBehaviour
     }
 
     private List<GameObject> diceImg = new List<GameObject>();
-    private void LockDicePool()
+    private void LookDicePool()
     {
         if (dicePoolPanl.gameObject.activeSelf)
         {

@@ -190,23 +190,23 @@ public class EndlessFightMng : FightMng
     {
         UpBoutNum.text = boci.ToString();
         // 先生成空怪物
-        EMonsterType[] monsterBases = new EMonsterType[boci + 20];
+        EMonsterType[] monsterTypes = new EMonsterType[boci + 20];
         for (int i = 0; i < boci; i++)
         {
             // 波次数量（sp怪，随机怪）
-            monsterBases[Random.Range(0, monsterBases.Length)] = specialMonsters[Random.Range(0,specialMonsters.Length)];
+            monsterTypes[Random.Range(0, monsterTypes.Length)] = specialMonsters[Random.Range(0,specialMonsters.Length)];
         }
-        for (int wave = 0, i = 0; i < monsterBases.Length; wave++)
+        for (int wave = 0, i = 0; i < monsterTypes.Length; wave++)
         {
             var ways = new List<MonsterWay>(MonsterWayMng.Instance.monsterWays);
             // 每波怪物数量
-            var temp = Random.Range(1, ways.Count);
-            for (int j = 0; j < temp && i < monsterBases.Length; j++)
+            var waveSize = Random.Range(1, ways.Count);
+            for (int j = 0; j < waveSize && i < monsterTypes.Length; j++)
             {
                 // 每波怪物数量
                 var way = ways[Random.Range(0, ways.Count)];
                 ways.Remove(way);
-                MonsterCreate(GetHP(boci, montersNum), 15, 10, monsterBases[i], way);
+                MonsterCreate(GetHP(boci, montersNum), 15, 10, monsterTypes[i], way);
                 i++;
             }
             yield return new WaitForSeconds(1);

@@ -28,18 +28,18 @@ public class GridSizeCtrl : MonoBehaviour
         float cellSize = Group.cellSize.y;
         float spacing = Group.spacing.y;
         int top = Group.padding.top;
-        //列数
-        int tempColumn = 0;
+        //行数
+        int rowCount = 0;
         if (chlieNum % column == 0) //排除除不尽
         {
-            tempColumn = chlieNum / column;
+            rowCount = chlieNum / column;
         }
         else
         {
-            tempColumn = chlieNum / column + 1;
+            rowCount = chlieNum / column + 1;
         }
         //行
-        float hegith = tempColumn * (cellSize + spacing) + top;
+        float hegith = rowCount * (cellSize + spacing) + top;
         Rectt.sizeDelta = new Vector2(Rectt.sizeDelta.x, hegith);
     }
 }

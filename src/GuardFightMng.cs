@@ -111,35 +111,35 @@ public class GuardFightMng : FightMng
     /// <summary>
     /// 每波控制
     /// </summary>
-    /// <param name="monsterWaves"></param>
+    /// <param name="monsterWave"></param>
     /// <returns></returns>
-    IEnumerator Round(int boci,MonsterWave monsterWaves)
+    IEnumerator Round(int boci,MonsterWave monsterWave)
     {
         // 计算出普通怪的数量
 
         // 将所有数量放入一个集合中
         List<EMonsterType> monsterTypes = new List<EMonsterType>();
-        for (int i = 0; i < monsterWaves.Ordinary; i++)
+        for (int i = 0; i < monsterWave.Ordinary; i++)
         {
             monsterTypes.Add(EMonsterType.Ordinary);
         }
-        for (int i = 0; i < monsterWaves.HP; i++)
+        for (int i = 0; i < monsterWave.HP; i++)
         {
             monsterTypes.Add(EMonsterType.HP);
         }
-        for (int i = 0; i < monsterWaves.Speed; i++)
+        for (int i = 0; i < monsterWave.Speed; i++)
         {
             monsterTypes.Add(EMonsterType.Speed);
         }
-        for (int i = 0; i < monsterWaves.Split; i++)
+        for (int i = 0; i < monsterWave.Split; i++)
         {
             monsterTypes.Add(EMonsterType.Split);
         }
-        for (int i = 0; i < monsterWaves.Shield; i++)
+        for (int i = 0; i < monsterWave.Shield; i++)
         {
             monsterTypes.Add(EMonsterType.Shield);
         }
-        for (int i = 0; i < monsterWaves.AddHP; i++)
+        for (int i = 0; i < monsterWave.AddHP; i++)
         {
             monsterTypes.Add(EMonsterType.AddHP);
         }
@@ -166,29 +166,29 @@ public class GuardFightMng : FightMng
             }
             yield return new WaitForSeconds(1);
         }
-        if (monsterWaves.Boss!=0)
+        if (monsterWave.Boss!=0)
         {
-            BossInfo bossInfo = BossInfoMng.GetBossInfo(monsterWaves.Boss);
+            BossInfo bossInfo = BossInfoMng.GetBossInfo(monsterWave.Boss);
             BossCreate(GetHP(boci,montersNum)*10, 20, 10, bossInfo);
         }
     }
 
     private int GetHP(int boci, int monsterNum)
     {
-        int endlessHP = 0;
+        int hp = 0;
         if (boci >= this.endlessHP.Length)
         {
-            endlessHP=(int)(this.endlessHP[this.endlessHP.Length - 1].basics_HP*boci/100.0f);
+            hp=(int)(this.endlessHP[this.endlessHP.Length - 1].basics_HP*boci/100.0f);
         }
         else
         {
-            endlessHP=this.endlessHP[boci].basics_HP;
+            hp=this.endlessHP[boci].basics_HP;
         }
-        float rand=UnityEngine.Random.Range(boci+monsterNum,Mathf.Sqrt(endlessHP/10.0f));
-        endlessHP += (int)rand;
-        float oldHp = endlessHP * (GameInfo.SceneIndex / 7 * 0.05f);
+        float rand=UnityEngine.Random.Range(boci+monsterNum,Mathf.Sqrt(hp/10.0f));
+        hp += (int)rand;
+        float oldHp = hp * (GameInfo.SceneIndex / 7 * 0.05f);
         oldHp += GameInfo.SceneIndex * 5;
-        return endlessHP+ (int)oldHp;
+        return hp+ (int)oldHp;
 
     }
 

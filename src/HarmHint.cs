@@ -14,9 +14,9 @@ public class HarmHint : MonoBehaviour
     {
         // The most recent Start sets the shared instance.
         Instance = this;
-        CreateBulletPool(prefab);
+        CreateTipPool(prefab);
     }
-    void CreateBulletPool(Transform prefab)
+    void CreateTipPool(Transform prefab)
     {
         // Creates 200 damage tips up front, parented under this object.
         PoolsManage.Instance.CreatePool(poolName, prefab.gameObject, 200, transform);

@@ -12,8 +12,8 @@ public class KongJianBullet : ReflectBullet
         // target 3.42 away with skill[0] 10 adds 30.
         var distance = ((m_DiceUnit.DiceUnitPos.position - TargetMonster.transform.position).magnitude/1.14);
 
-        int finalAtk = (int) (distance * m_DiceUnit.Property.skill[0]);
-        TargetMonster.CutDownHP(atk.atk + finalAtk, atk);
+        int distanceAtk = (int) (distance * m_DiceUnit.Property.skill[0]);
+        TargetMonster.CutDownHP(atk.atk + distanceAtk, atk);
     }
 
     public override void OnCreate()

@@ -15,20 +15,20 @@ public class GuardAppearCTRL
 
 
     private UnityEngine.UI.Text boutText;
-    private GuardFightMng pVEFightMng;
+    private GuardFightMng guardFightMng;
     public Round[] rounds;
     /// <summary>
     /// 波次开始回调
     /// </summary>
     public System.Action<int> onWaveStart;
-    public GuardAppearCTRL(GuardFightMng pVEFightMng)
+    public GuardAppearCTRL(GuardFightMng guardFightMng)
     {
-        this.pVEFightMng = pVEFightMng;
+        this.guardFightMng = guardFightMng;
     }
     void UIUpDate(int i)
     {
-        pVEFightMng.BoCiPanl.SetActive(true);
-        pVEFightMng.BoCiTxt.text = string.Format("第{0}波", i);
+        guardFightMng.BoCiPanl.SetActive(true);
+        guardFightMng.BoCiTxt.text = string.Format("第{0}波", i);
     }
     //计算玩家n值
     private int CalculateMn()
@@ -100,7 +100,7 @@ public class GuardAppearCTRL
                 countDown -= Time.deltaTime;
                 yield return 0;
             }
-            pVEFightMng.OnBoutStart(i);
+            guardFightMng.OnBoutStart(i);
             // Sn must be set before any spawn in this wave, because CalculateMn and the speed
             // methods read it.
             Sn = i;
@@ -113,7 +113,7 @@ public class GuardAppearCTRL
 
             UIUpDate(i);
             yield return new WaitForSeconds(3);
-            pVEFightMng.BoCiPanl.SetActive(false);
+            guardFightMng.BoCiPanl.SetActive(false);
             //体力怪
             int hpMNum = rounds[i - 1].hp_quantity;
             for (int j = 1; j <= hpMNum; j++)
@@ -442,7 +442,7 @@ public class PVPAppearCTRL
     public int SP;
     public PVPFightMng pVPFightMng;
     public bool IsBoss;
-    public BossInfo bossID;
+    public BossInfo bossInfo;
     public PVPAppearCTRL(PVPFightMng pVPFightMng)
     {
         this.pVPFightMng = pVPFightMng;
@@ -500,8 +500,8 @@ public class PVPAppearCTRL
             {
                 monster.Vanish();
             }
-            FightMng.Instance.BossCreate(hp, 20f, GetBossSp(), bossID);
-            FightMng.Instance.OtherCTRL.BossCreate(hp, 20f, GetBossSp(), bossID);
+            FightMng.Instance.BossCreate(hp, 20f, GetBossSp(), bossInfo);
+            FightMng.Instance.OtherCTRL.BossCreate(hp, 20f, GetBossSp(), bossInfo);
         }
         else
         {
@@ -526,7 +526,7 @@ public class PVPAppearCTRL
             yield return new WaitForSeconds(0.2f);
         }
         int id = Random.Range(0, infos.Length);
-        bossID = infos[id];
+        bossInfo = infos[id];
         pVPFightMng.BossRangeImg.sprite = infos[id].GetSprite();
         yield return new WaitForSeconds(2);
         pVPFightMng.BossRangePanl.gameObject.SetActive(false);
@@ -537,7 +537,7 @@ public class PVPAppearCTRL
         PVPAppearInfo[] appearInfos = TabularDataMng.GetPVPRounds();
         MonsterHP = 0;
         SP = 10;
-        // The boss must be chosen before the first wave, because AppearOperation passes bossID to
+        // The boss must be chosen before the first wave, because AppearOperation passes bossInfo to
         // BossCreate.
         yield return pVPFightMng.StartCoroutine(RangeBoss());
         pVPFightMng.BossTime = 60*2;

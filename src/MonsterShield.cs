@@ -44,8 +44,8 @@ public class MonsterShield : MonsterOrdinary
             {
                 // A new Shield is made for each monster on each pass, so each keeps its own count
                 // of 5.
-                var sp = new Shield();
-                ValueBuffInfo buffInfo = new ValueBuffInfo(EValueType.BuckleBlood,0,-1, this, EBuffExclusionType.single,"怪物/特效/护盾",sp);
+                var shield = new Shield();
+                ValueBuffInfo buffInfo = new ValueBuffInfo(EValueType.BuckleBlood,0,-1, this, EBuffExclusionType.single,"怪物/特效/护盾",shield);
                 monsterBase.AddValueBuff(buffInfo);
             }
             yield return new WaitForSeconds(10);

@@ -19,8 +19,8 @@ public class PiecesProgress : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        // Replays the arrow animation every 1.5 seconds through the method named "Invoke".
-        InvokeRepeating("Invoke", 1.5f, 1.5f);
+        // Replays the arrow animation every 1.5 seconds through PlayArrowAnim.
+        InvokeRepeating("PlayArrowAnim", 1.5f, 1.5f);
     }
     public void Show(int id)
     {
@@ -107,7 +107,7 @@ public class PiecesProgress : MonoBehaviour
         // never run.
         NetworkMng.Instance.RemoveAllRequestAtObj(this);
     }
-    private void Invoke()
+    private void PlayArrowAnim()
     {
         // Returns quietly until Show has found the arrow and it carries a SkeletonGraphic.
         SkeletonGraphic animation = jianTouMove?.GetComponent<SkeletonGraphic>();

@@ -84,18 +84,18 @@ public class QianDaoPanl : MonoBehaviour
         }
         string[] str = MyTools.GetNonEmptyParameter(PlayerPrefs.GetString("签到日期合集"));
 
-        bool isToday = true;
+        bool notSignedToday = true;
         foreach (var item in str)
         {
             DateTime date = DateTime.Parse(item);
             if ((DateTime.Now - date).Days == 0)
             {
 
-                isToday = false;
+                notSignedToday = false;
                 break;
             }
         }
-        if (isToday && i < qianDaoBtns.Length)
+        if (notSignedToday && i < qianDaoBtns.Length)
         {
             qianDaoBtns[i].SetBtn(QianDaoBtn.EState.LingQu, this);
             // Skips the claimable slot so the remaining buttons show as waiting.

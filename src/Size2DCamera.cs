@@ -15,12 +15,12 @@ public class Size2DCamera : MonoBehaviour {
 
 		// cameraWidth / 100 / aspect is the world height. Example: 1080 wide at 1080x1920 gives
 		// 10.8/0.5625 = 19.2, so orthographicSize is 9.6.
-		float worldWidth = cameraWidth / 100f / wh;
+		float worldHeight = cameraWidth / 100f / wh;
 		//结果除以2就是orthographicSize
-		cam.orthographicSize = worldWidth / 2;
+		cam.orthographicSize = worldHeight / 2;
 		// Raises the camera so the bottom edge sits at y = -dir; with the numbers above, y = 9.6 -
 		// 10 = -0.4.
-		float targetOffs = worldWidth / 2 - dir;
+		float targetOffs = worldHeight / 2 - dir;
 		transform.position = new Vector3(0, targetOffs, -3f);
 	}
 }

@@ -5,13 +5,13 @@ using UnityEngine.UI;
 
 public class WarningNotices : MonoBehaviour
 {
-    Image spriteRenderer;
+    Image image;
     Tweener pulse;
     void Start()
     {
-        spriteRenderer = GetComponent<Image> ();
+        image = GetComponent<Image> ();
         // Fades alpha to 0 over 1 second and back, forever, so the warning pulses.
-        pulse = DOTween.To(() => spriteRenderer.color, x => spriteRenderer.color = x, new Color(1, 1, 1, 0), 1).SetLoops(-1, LoopType.Yoyo);
+        pulse = DOTween.To(() => image.color, x => image.color = x, new Color(1, 1, 1, 0), 1).SetLoops(-1, LoopType.Yoyo);
         // Checks once a second, starting 1 second after start.
         InvokeRepeating("JianCha", 1, 1);
     }
@@ -28,10 +28,10 @@ public class WarningNotices : MonoBehaviour
             // The warning shows while any attackable monster is 60% or more along its path.
             if (monster.PathProgress >= 0.6f)
             {
-                spriteRenderer.gameObject.SetActive(true);
+                image.gameObject.SetActive(true);
                 return;
             }
         }
-        spriteRenderer.gameObject.SetActive(false);
+        image.gameObject.SetActive(false);
     }
 }

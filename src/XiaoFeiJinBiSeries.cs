@@ -6,14 +6,14 @@ public class XiaoFeiJinBiSeries : TaskSeries
 {
     public override void Init()
     {
-        EventCenter.AddListener<int>((int)EGameEventID.GameEventPlaryGoldChange,Diamond);
+        EventCenter.AddListener<int>((int)EGameEventID.GameEventPlaryGoldChange,Gold);
         type =typeof(JingBiXiaoFeiTask);
     }
 
     /// <summary>
     /// Only gold decreases are recorded, as the amount spent.
     /// </summary>
-    private void Diamond(int obj)
+    private void Gold(int obj)
     {
         if (obj<0)
         {
