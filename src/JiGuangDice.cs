@@ -6,7 +6,7 @@ using UnityEngine;
 public class JiGuangDice : DiceUnitBase
 {
     /// <summary>
-    /// ATKNum is never read, and buffInfo stays registered with a value of 0 in the shown code.
+    /// ATKNum is never read, and buffInfo stays registered with a value of 0.
     /// </summary>
     private int ATKNum = 0;
     ValueBuffInfo buffInfo;

@@ -65,7 +65,7 @@ public class SaiYaRenDice : DiceUnitBase
 
 
     /// <summary>
-    /// Always returns 0.3 and is not used in the shown code.
+    /// Always returns 0.3; nothing uses it.
     /// </summary>
     class MaxAtkSpeed : ValueBuffInfo.SpecialBuff
     {
