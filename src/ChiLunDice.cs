@@ -46,18 +46,18 @@ public class ChiLunDice : DiceUnitBase
     /// <summary>
     /// Counts only neighbours whose ID matches this dice.
     /// </summary>
-    protected override void AddRoundBuff(DiceUnitBase obj)
+    protected override void AddRoundBuff(DiceUnitBase neighbour)
     {
-        base.AddRoundBuff(obj);
-        if(obj.ID == ID) {
+        base.AddRoundBuff(neighbour);
+        if(neighbour.ID == ID) {
             diceNum++;
         }
     }
 
-    protected override void RemoveRoundBuff(DiceUnitBase obj)
+    protected override void RemoveRoundBuff(DiceUnitBase neighbour)
     {
-        base.RemoveRoundBuff(obj);
-        if (obj.ID == ID){
+        base.RemoveRoundBuff(neighbour);
+        if (neighbour.ID == ID){
             diceNum--;
         }
     }

@@ -259,11 +259,11 @@ public abstract class DiceUnitBase : MonoBehaviour
         buffShowCtrl.Update();
     }
 
-    protected virtual void AddRoundBuff(DiceUnitBase obj)
+    protected virtual void AddRoundBuff(DiceUnitBase neighbour)
     {
 
     }
-    protected virtual void RemoveRoundBuff(DiceUnitBase obj)
+    protected virtual void RemoveRoundBuff(DiceUnitBase neighbour)
     {
 
     }

@@ -5,22 +5,22 @@ using UnityEngine;
 /// </summary>
 public class EMoDice : DiceUnitBase
 {
-    protected override void AddRoundBuff(DiceUnitBase obj)
+    protected override void AddRoundBuff(DiceUnitBase neighbour)
     {
-        base.AddRoundBuff(obj);
+        base.AddRoundBuff(neighbour);
         // The value is skill[0] scaled by one plus the gun value, so a gun value of 0.2 gives
         // skill[0] × 1.2; replace exclusion means a new grant overwrites an older one.
         var buffinfo = new ValueBuffInfo(EValueType.Kill
                     , Property.skill[0] * (1 + Property.GetGunValue(0))
                     , -1
                     , this, EBuffExclusionType.replace, "骰子/Buff效果/恶魔buff");
-        obj.Property.ValueBuff.AddValueBuff(buffinfo);
+        neighbour.Property.ValueBuff.AddValueBuff(buffinfo);
     }
-    protected override void RemoveRoundBuff(DiceUnitBase obj)
+    protected override void RemoveRoundBuff(DiceUnitBase neighbour)
     {
-        base.RemoveRoundBuff(obj);
+        base.RemoveRoundBuff(neighbour);
         // Removes only the Kill buff this unit gave, leaving Kill buffs from other sources in
         // place.
-        obj.Property.ValueBuff.RemoveDiceBuff(EValueType.Kill, this);
+        neighbour.Property.ValueBuff.RemoveDiceBuff(EValueType.Kill, this);
     }
 }

@@ -113,9 +113,9 @@ public class EndlessFightMng : FightMng
     }
 
     void OpneMonsterDetailsPanl()=> MonsterDetailsPanl.Instance.OpenPanl(cacheBossInfo.id);
-    void OnMonsterDie(MonsterBase obj)
+    void OnMonsterDie(MonsterBase monster)
     {
-        switch (obj.Type)
+        switch (monster.Type)
         {
             case EMonsterType.Ordinary:
                 score += 10 + (minute * 30);

@@ -14,9 +14,9 @@ public class PvpWinNumSeries : TaskSeries
     /// <summary>
     /// Counts only wins.
     /// </summary>
-    private void PvpWin(bool obj)
+    private void PvpWin(bool isWin)
     {
-        if (obj)
+        if (isWin)
         {
             PlayerPrefsValue.AddToDayWinNum();
         }

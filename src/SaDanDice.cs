@@ -59,9 +59,9 @@ public class SaDanDice : DiceUnitBase
     /// A normal monster gives 1, a boss 5, and any other type 3. At most one layer is gained per
     /// kill.
     /// </summary>
-    static void OnMonsterDie(MonsterBase obj)
+    static void OnMonsterDie(MonsterBase monster)
     {
-        switch (obj.Type)
+        switch (monster.Type)
         {
             case EMonsterType.Monster:
                 mNum += 1;

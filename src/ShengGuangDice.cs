@@ -47,7 +47,7 @@ public class ShengGuangDice : DiceUnitBase
         EventCenter.AddListener<DiceUnitBase>(EventType.DiceDestroy, OnDiceChange);
     }
 
-    private void OnDiceChange(DiceUnitBase obj)
+    private void OnDiceChange(DiceUnitBase dice)
     {
         // This guard uses Unity's destroyed-object check, because the listener can still fire
         // after the object is destroyed.

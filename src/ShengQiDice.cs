@@ -12,21 +12,21 @@ public class ShengQiDice : DiceUnitBase
         bulletType = typeof(ZeroReflectBullet);
     }
 
-    protected override void AddRoundBuff(DiceUnitBase obj)
+    protected override void AddRoundBuff(DiceUnitBase neighbour)
     {
-        base.AddRoundBuff(obj);
+        base.AddRoundBuff(neighbour);
         var buffinfo = new ValueBuffInfo(EValueType.Crit
                     , GetSkillValue()
                     , -1
                     , this, EBuffExclusionType.single, "骰子/Buff效果/圣骑Buff");
-        obj.Property.ValueBuff.AddValueBuff(buffinfo);
+        neighbour.Property.ValueBuff.AddValueBuff(buffinfo);
         // The list only grows; removing a buff does not prune it.
         valueBuffInfos.Add(buffinfo);
     }
-    protected override void RemoveRoundBuff(DiceUnitBase obj)
+    protected override void RemoveRoundBuff(DiceUnitBase neighbour)
     {
-        base.RemoveRoundBuff(obj);
-        obj.Property.ValueBuff.RemoveDiceBuff(EValueType.Crit, this);
+        base.RemoveRoundBuff(neighbour);
+        neighbour.Property.ValueBuff.RemoveDiceBuff(EValueType.Crit, this);
     }
 
     private float GetSkillValue()

@@ -13,11 +13,11 @@ public class XiaoFeiJinBiSeries : TaskSeries
     /// <summary>
     /// Only gold decreases are recorded, as the amount spent.
     /// </summary>
-    private void Gold(int obj)
+    private void Gold(int change)
     {
-        if (obj<0)
+        if (change<0)
         {
-            PlayerPrefsValue.AddTodayGoldNum(-obj);
+            PlayerPrefsValue.AddTodayGoldNum(-change);
         }
 
     }

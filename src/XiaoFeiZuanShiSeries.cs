@@ -14,11 +14,11 @@ public class XiaoFeiZuanShiSeries : TaskSeries
     /// <summary>
     /// Only decreases (spending) are recorded, as the amount spent.
     /// </summary>
-    private void Diamond(int obj)
+    private void Diamond(int change)
     {
-        if (obj<0)
+        if (change<0)
         {
-            PlayerPrefsValue.AddTodayZuanShiNum(-obj);
+            PlayerPrefsValue.AddTodayZuanShiNum(-change);
         }
 
     }
