@@ -53,18 +53,18 @@ public class WayEditor : MonoBehaviour {
 		position.z = transform.position.z;
 		transform.position = position;
 	}
-	public void SetInfo(WayInfo poss) {
+	public void SetInfo(WayInfo wayInfo) {
 		// At least two positions are needed to fill the two built-in points; shorter data leaves
 		// the path at its defaults.
-		if (poss.poss.Length <= 1) {
-			Debug.LogError("路线数据长度错误：" + poss.poss.Length);
+		if (wayInfo.poss.Length <= 1) {
+			Debug.LogError("路线数据长度错误：" + wayInfo.poss.Length);
 			return;
 		}
-		transform.position = poss.father;
-		points[0].position = poss.poss[0];
-		points[1].position = poss.poss[1];
-		for (int i = 2; i < poss.poss.Length; i++) {
-			AddPoint(poss.poss[i]);
+		transform.position = wayInfo.father;
+		points[0].position = wayInfo.poss[0];
+		points[1].position = wayInfo.poss[1];
+		for (int i = 2; i < wayInfo.poss.Length; i++) {
+			AddPoint(wayInfo.poss[i]);
 		}
 	}
 	/// <summary>
